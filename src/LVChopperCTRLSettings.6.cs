@@ -1,0 +1,325 @@
+using System;
+using System.ComponentModel;
+using RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper;
+using RaltaLia.Instruments.LVChopperCTRL.Resources.Translation;
+using RaltaLia.Settings;
+
+namespace RaltaLia.Instruments.LVChopperCTRL
+{
+    public class LVChopperCTRLSettings : Setting
+    {
+        private FunctionType chopperType;
+
+        /// <summary>
+        /// Assigning a function type rebuilds the read-only flags, categories and allowed switch
+        /// states. These are rebuilt only here; changing StartStop or DCBus alone does not trigger
+        /// them.
+        /// </summary>
+        public FunctionType ChopperType
+        {
+            get { return chopperType; }
+            set
+            {
+                // The field is set first because UpdateReadOnly and UpdateCategories switch on
+                // chopperType. Assigning it after the update calls would apply the previous type's
+                // rules.
+                chopperType = value;
+                UpdateReadOnly();
+                UpdateCategories();
+                // Unlike the two calls before it, this one reads the type through
+                // this["ChopperType"].Value, not the field.
+                UpdateAllowedValue();
+            }
+        }
+        public DCBusEnum DCBus { get; set; }
+        public Int32 SwitchingFrequency { get; set; }
+        public ReferenceInputEnum ReferenceInput { get; set; }
+        public RotationEnum Rotation { get; set; }
+        public Int32 DutyCycle { get; set; }
+        public Int32 KneeVoltage { get; set; }
+        public Single KneeFrequency { get; set; }
+        public ModulationTypeEnum ModulationType { get; set; }
+        public Single Kp { get; set; }
+        public Single Ki { get; set; }
+        public FeedbackEnum Feedback { get; set; }
+        public Int32 CutOffFreq { get; set; }
+        public Single AccRampChopper4Q { get; set; }
+        public Single DecRampChopper4Q { get; set; }
+        public QState Q1 { get; set; }
+        public QState Q4 { get; set; }
+        public QState Q2 { get; set; }
+        public QState Q5 { get; set; }
+        public QState Q3 { get; set; }
+        public QState Q6 { get; set; }
+
+        public StartStopStatus StartStop { set; get; }
+
+        /// <summary>
+        /// Locks parameters and switches for the current function type. Rotation, Feedback and
+        /// ReferenceInput are locked only while StartStop is Start. A type not listed in the switch
+        /// keeps the unlocked defaults set at the top.
+        /// </summary>
+        private void UpdateReadOnly()
+        {
+            // StartStop is read through the setting indexer and cast, so its stored value must be
+            // a StartStopStatus.
+            this["Rotation"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+            // These defaults are written on every call so that locks from a previously selected
+            // type do not carry over to the new one.
+            this["SwitchingFrequency"].ReadOnly = false;
+            this["ModulationType"].ReadOnly = false;
+            this["Feedback"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+            this["ReferenceInput"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+            this["Q1"].ReadOnly = false;
+            this["Q2"].ReadOnly = false;
+            this["Q3"].ReadOnly = false;
+            this["Q4"].ReadOnly = false;
+            this["Q5"].ReadOnly = false;
+            this["Q6"].ReadOnly = false;
+            this["StartStop"].ReadOnly = false;
+            // Each case only adds locks on top of the defaults. Q switches are locked
+            // unconditionally, while the listed numeric parameters are locked only while running.
+            switch (chopperType)
+            {
+                case FunctionType.Buck:
+                    {
+                        this["Q1"].ReadOnly = true;
+                        this["Q2"].ReadOnly = true;
+                        this["Q3"].ReadOnly = true;
+                        this["Q5"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                case FunctionType.Buck2Rechopper4Q1RIo:
+                    {
+                        this["Q2"].ReadOnly = true;
+                        this["Q3"].ReadOnly = true;
+                        this["Q5"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                case FunctionType.Chopper:
+                    {
+                        this["Q2"].ReadOnly = true;
+                        this["Q3"].ReadOnly = true;
+                        this["Q4"].ReadOnly = true;
+                        this["Q5"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                case FunctionType.Chopper4Q:
+                    {
+                        this["Q1"].ReadOnly = true;
+                        this["Q2"].ReadOnly = true;
+                        this["Q3"].ReadOnly = true;
+                        this["Q5"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                case FunctionType.DCMotorControlModel21:
+                    {
+                        this["Q3"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                case FunctionType.SeparatelyExitedMotor:
+                    {
+                        this["Q2"].ReadOnly = true;
+                        this["Q3"].ReadOnly = true;
+                        this["Q4"].ReadOnly = true;
+                        this["Q5"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                case FunctionType.DCGenerator:
+                    {
+                        this["Q1"].ReadOnly = true;
+                        this["Q2"].ReadOnly = true;
+                        this["Q3"].ReadOnly = true;
+                        this["Q5"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                case FunctionType.DCMotorControlModel26:
+                    {
+                        // Q2 and Q5 stay editable only when DCBus is NoBus. With any bus selected
+                        // they are locked together with Q3 and Q6.
+                        if ((DCBusEnum)this["DCBus"].Value != DCBusEnum.NoBus)
+                        {
+                            this["Q2"].ReadOnly = true;
+                            this["Q5"].ReadOnly = true;
+                        }
+                        this["Q3"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                // Same switch rule as DCMotorControlModel26. In addition, SwitchingFrequency is
+                // frozen while running.
+                case FunctionType.Chopper16kHz:
+                    {
+                        this["SwitchingFrequency"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+                        if ((DCBusEnum)this["DCBus"].Value != DCBusEnum.NoBus)
+                        {
+                            this["Q2"].ReadOnly = true;
+                            this["Q5"].ReadOnly = true;
+                        }
+                        this["Q3"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                // No Q switch is locked for this type. Only the modulation settings are frozen
+                // while running.
+                case FunctionType.Sinetriangulation:
+                    {
+                        this["SwitchingFrequency"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+                        this["ModulationType"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+                        break;
+                    }
+                case FunctionType.Voltageandcurrentlimitation:
+                    {
+                        // KneeFrequency and KneeVoltage are set only in this case; every other
+                        // type leaves them as they were.
+                        this["KneeFrequency"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+                        this["KneeVoltage"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+                        this["SwitchingFrequency"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+                        this["ModulationType"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
+                        break;
+                    }
+                case FunctionType.DCMotorControlP21:
+                    {
+                        this["Q3"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+                case FunctionType.ACMotorControl:
+                    {
+                        this["Q3"].ReadOnly = true;
+                        this["Q6"].ReadOnly = true;
+                        break;
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Moves parameters between display categories. Everything starts in the LKEY_125 group
+        /// with 4, and only ACMotorControl and DCMotorControlP21 regroup some of them.
+        /// </summary>
+        private void UpdateCategories()
+        {
+            // The reset runs first so that switching away from a motor-control type returns its
+            // parameters to LKEY_125.
+            this["Q1"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["Q2"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["Q3"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["Q4"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["Q5"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["Q6"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["Kp"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["Ki"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["CutOffFreq"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["DutyCycle"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["ReferenceInput"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["AccRampChopper4Q"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["DecRampChopper4Q"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            // Both motor-control types put Q1, Q2, Q4 and Q5 under the four-quadrant chopper
+            // group. Q3 and Q6 stay in LKEY_125, matching the types that lock them in
+            // UpdateReadOnly.
+            switch (chopperType)
+            {
+                case FunctionType.ACMotorControl:
+                    {
+                        this["ReferenceInput"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["Kp"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["Ki"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["Q1"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
+                        this["Q2"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
+                        this["Q4"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
+                        this["Q5"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
+                        this["AccRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["DecRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        break;
+                    }
+                case FunctionType.DCMotorControlP21:
+                    {
+                        this["ReferenceInput"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["Kp"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["Ki"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        // Only DCMotorControlP21 moves CutOffFreq to current control. Under
+                        // ACMotorControl it stays in LKEY_125.
+                        this["CutOffFreq"].ChangeCategory(Strings.CatCurrentControl, "CatCurrentControl", 2);
+                        this["Q1"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
+                        this["Q2"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
+                        this["Q4"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
+                        this["Q5"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
+                        this["AccRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["DecRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        break;
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Restricts which enum values each Q switch and ReferenceInput may take. Each call
+        /// replaces the arrays, so a type's restriction lasts only until the next type change.
+        /// </summary>
+        private void UpdateAllowedValue()
+        {
+            // The default set allows InverseCommand; DC is allowed only for DCMotorControlModel26
+            // and ThreePhaseInverter.
+            this["Q1"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
+            this["Q2"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
+            this["Q3"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
+            this["Q4"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
+            this["Q5"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
+            this["Q6"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
+            // The default reference sources are ManualPanel and InternalRef.
+            this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.ManualPanel, ReferenceInputEnum.InternalRef };
+            // The stored type is cast to Int32, so the case labels are cast the same way to
+            // compare.
+            switch ((Int32)this["ChopperType"].Value)
+            {
+                case (Int32)FunctionType.DCMotorControlModel21:
+                    {
+                        // DCMotorControlModel21 swaps InternalRef for FunctionGenerator;
+                        // ManualPanel stays available.
+                        this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.ManualPanel, ReferenceInputEnum.FunctionGenerator };
+                        break;
+                    }
+                case (Int32)FunctionType.DCMotorControlModel26:
+                    {
+                        // For DCMotorControlModel26, DC replaces InverseCommand on all six
+                        // switches, including those UpdateReadOnly has locked.
+                        this["Q1"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q2"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q3"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q4"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q5"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q6"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        break;
+                    }
+                case (Int32)FunctionType.ThreePhaseInverter:
+                    {
+                        this["Q1"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q2"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q3"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q4"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q5"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q6"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        break;
+                    }
+                case (Int32)FunctionType.ACMotorControl:
+                    {
+                        // This assigns the same set as the default above, so the allowed sources
+                        // for this type equal those of unlisted types.
+                        this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.ManualPanel, ReferenceInputEnum.InternalRef };
+                        break;
+                    }
+                case (Int32)FunctionType.DCMotorControlP21:
+                    {
+                        this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.ManualPanel, ReferenceInputEnum.InternalRef };
+                        break;
+                    }
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+namespace RaltaLia.Instruments.LVChopperCTRL
+{
+	using RaltaLia;
+	using RaltaLia.AcqInterfaces;
+	using RaltaLia.Acq;
+	using RaltaLia.LVDacEms.LVEmsCommon;
+	using RaltaLia.Windows.Forms;
+	using System.Windows.Forms;
+	
+	/// <summary>
+	/// Mode factory class to get DC value of the Source and load.
+	/// </summary>
+	public class MeterModeVoltageDC : MeterMode
+	{
+		/// <summary>
+		/// Instantiate a MeterModeVoltageDC object.
+		/// </summary>
+		public MeterModeVoltageDC()
+		{
+			// This constructor registers one DC mode that uses voltage units.
+			InitMode();
+		}
+		
+		/// <summary>
+		/// Initializes the mode
+		/// </summary>
+		protected override void InitMode()
+		{
+			base.AddMode(Resources.Translation.Strings.ModeDC, new MeterUnitsVoltage(), true);
+		}
+	}
+}
