@@ -3,7 +3,7 @@ using System;
 using System.ComponentModel;
 using RaltaLia.Settings;
 using RaltaLia.LVDacEms.LVEmsCommon;
-using RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper;
+using static RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper;
 
 namespace RaltaLia.Instruments.LVChopperCTRL
 {
@@ -327,7 +327,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(StartStopStatus.START)]
+        [DefaultValue(StartStopStatus.Start)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "LKEY_129", "")]

@@ -1,59 +1,13 @@
 using System;
 using System.ComponentModel;
-using RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper;
+using static RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper;
 using RaltaLia.Instruments.LVChopperCTRL.Resources.Translation;
 using RaltaLia.Settings;
 
 namespace RaltaLia.Instruments.LVChopperCTRL
 {
-    public class LVChopperCTRLSettings : Setting
+    public partial class LVChopperCTRLSettings : Setting
     {
-        private FunctionType chopperType;
-
-        /// <summary>
-        /// Assigning a function type rebuilds the read-only flags, categories and allowed switch
-        /// states. These are rebuilt only here; changing StartStop or DCBus alone does not trigger
-        /// them.
-        /// </summary>
-        public FunctionType ChopperType
-        {
-            get { return chopperType; }
-            set
-            {
-                // The field is set first because UpdateReadOnly and UpdateCategories switch on
-                // chopperType. Assigning it after the update calls would apply the previous type's
-                // rules.
-                chopperType = value;
-                UpdateReadOnly();
-                UpdateCategories();
-                // Unlike the two calls before it, this one reads the type through
-                // this["ChopperType"].Value, not the field.
-                UpdateAllowedValue();
-            }
-        }
-        public DCBusEnum DCBus { get; set; }
-        public Int32 SwitchingFrequency { get; set; }
-        public ReferenceInputEnum ReferenceInput { get; set; }
-        public RotationEnum Rotation { get; set; }
-        public Int32 DutyCycle { get; set; }
-        public Int32 KneeVoltage { get; set; }
-        public Single KneeFrequency { get; set; }
-        public ModulationTypeEnum ModulationType { get; set; }
-        public Single Kp { get; set; }
-        public Single Ki { get; set; }
-        public FeedbackEnum Feedback { get; set; }
-        public Int32 CutOffFreq { get; set; }
-        public Single AccRampChopper4Q { get; set; }
-        public Single DecRampChopper4Q { get; set; }
-        public QState Q1 { get; set; }
-        public QState Q4 { get; set; }
-        public QState Q2 { get; set; }
-        public QState Q5 { get; set; }
-        public QState Q3 { get; set; }
-        public QState Q6 { get; set; }
-
-        public StartStopStatus StartStop { set; get; }
-
         /// <summary>
         /// Locks parameters and switches for the current function type. Rotation, Feedback and
         /// ReferenceInput are locked only while StartStop is Start. A type not listed in the switch

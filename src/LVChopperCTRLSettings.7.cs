@@ -4,10 +4,10 @@ using System.Windows.Forms;
 using System.IO.Ports;
 using System.Runtime.CompilerServices;
 
-using RaltaLia.LocalizationLib;
+using RaltaLia.Localization;
 using RaltaLia.Settings;
-using RaltaLia.GuiComponentsLib;
-using RaltaLia.WindowsFormsLib;
+using RaltaLia.Windows.GuiComponents;
+using RaltaLia.Windows.Forms;
 using RaltaLia.AcqInterfaces;
 using RaltaLia.LVDacEms.LVEmsCommon;
 

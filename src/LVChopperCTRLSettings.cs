@@ -31,11 +31,47 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         public const int CurrentControlOrder = 2;
         public const int FourQuadrantChopper = 1;
 
+        /// <summary>
+        /// Names of the settings, as OnSettingsChanged switches on them and passes them to
+        /// this[...] and WriteSetting. Each is the name of the property it stands for.
+        /// </summary>
+        public const string CONST_CHOPPER_TYPE = "ChopperType";
+        public const string CONST_DCBUS = "DCBus";
+        public const string CONST_STARTSTOP = "StartStop";
+        public const string CONST_FREQ = "Frequency";
+        public const string CONST_FREQSWITCH = "SwitchingFrequency";
+        public const string CONST_DUTYCYCLE = "DutyCycle";
+        public const string CONST_VOLTAGE = "Voltage";
+        public const string CONST_KNEEVOL = "KneeVoltage";
+        public const string CONST_MODULATIONTYPE = "ModulationType";
+        public const string CONST_ROTATION = "Rotation";
+        public const string CONST_REFINPUT = "ReferenceInput";
+        public const string CONST_REF = "Reference";
+        public const string CONST_SPEEDCMD = "SpeedCommand";
+        public const string CONST_PULLEYRATIO = "PulleyRatio";
+        public const string CONST_CUTOFFFREQ = "CutOffFreq";
+        public const string CONST_KP = "Kp";
+        public const string CONST_KI = "Ki";
+        public const string CONST_CURRENTCMD = "CurrentCmd";
+        public const string CONST_CURRENTLIMIT = "CurrentLimit";
+        public const string CONST_FEEDBACKRANGE = "FeedbackRange";
+        public const string CONST_FEEDBACK = "Feedback";
+        public const string CONST_ACCRAMP = "AccRampChopper";
+        public const string CONST_DECRAMP = "DecRampChopper";
+        public const string CONST_ACCRAMP4Q = "AccRampChopper4Q";
+        public const string CONST_DECRAMP4Q = "DecRampChopper4Q";
+        public const string CONST_ACCRAMPVPINV = "AccRampInverter";
+        public const string CONST_DECRAMPVPINV = "DecRampInverter";
+        public const string CONST_ACCRAMPFDBACK = "AccRampFeedback";
+        public const string CONST_DECRAMPFDBACK = "DecRampFeedback";
+
         #endregion
 
         #region Private Members
 
         /// <summary>
+        /// Full-scale values for the feedback maxima; each setting is divided by its own one before
+        /// it is sent.
         /// The E4 and I4 feedback limits come in high and low pairs, one per input range. The high
         /// limit is ten times the low one: 800/80 V, 40/4 A and 4/0.4 A.
         /// </summary>
@@ -71,7 +107,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         private const float FEEDBACK_MAX_E4I4_MIN = 32f;
 
         // General
-		private LVEmsChopper.FunctionType				chopperType = LVEmsChopper.FunctionType.ChopperFourQuadrants;
+		/// <summary>
+		/// Selects the display names in UpdateDisplayName; starts as HVDC.
+		/// </summary>
+		private LVEmsChopper.FunctionType				chopperType = LVEmsChopper.FunctionType.HVDC;
         private LVEmsChopper.DCBusEnum					dcBus;
         private int                                     dutyCycle;
         private int									    voltage = 100;
@@ -140,7 +179,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         /// </summary>
         bool fctChanged = false;
 
+        /// <summary>
+        /// Holds the network frequency set by SetACNetwork; it chooses the 50 or 60 Hz metering
+        /// base frequency.
+        /// </summary>
         LVEmsGlobal.ACNetwork acNetwork;
+        /// <summary>
+        /// Index of the controller instance requested from the acquisition factory for every write.
+        /// </summary>
         int module9063Index;
         bool daiOpened;
         #endregion
@@ -229,19 +275,31 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         #region General Category
         /// <summary>
         /// Chopper type
+        /// Assigning a function type rebuilds the read-only flags, categories and allowed switch
+        /// states.
         /// </summary>
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(LVEmsChopper.FunctionType.ChopperFourQuadrants)]
+        [DefaultValue(LVEmsChopper.FunctionType.HVDC)]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSelectionOrder, "LKEY_124", "LKEY_123", "")]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         public LVEmsChopper.FunctionType ChopperType
         {
-            // Assigning here only stores the value. Nothing in this setter raises the change event
-            // itself.
+            // Nothing in this setter raises the change event itself.
             get { return chopperType; }
-            set { chopperType = value; }
+            set
+            {
+                // The field is set first because UpdateReadOnly and UpdateCategories switch on
+                // chopperType. Assigning it after the update calls would apply the previous type's
+                // rules.
+                chopperType = value;
+                UpdateReadOnly();
+                UpdateCategories();
+                // Unlike the two calls before it, this one reads the type through
+                // this["ChopperType"].Value, not the field.
+                UpdateAllowedValue();
+            }
         }
         
         
