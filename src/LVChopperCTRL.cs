@@ -170,12 +170,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
             }
             var fenetreForm = ((LVChopperCTRLModuleForm)moduleInstance.ModuleForm);
-            if (args.Length > 3)
+            // Started alone, the program drives the first module (index 0).
+            int index = args.Length > 3 ? System.Convert.ToInt32(args[3]) : 0;
             {
-                fenetreForm.SetModule9063Index(System.Convert.ToInt32(args[3]));
-                module9063Index = System.Convert.ToInt32(args[3]);
+                fenetreForm.SetModule9063Index(index);
+                module9063Index = index;
 
-                moduleInstance.SetModule9063Index(System.Convert.ToInt32(args[3]));
+                moduleInstance.SetModule9063Index(index);
             }
 
             moduleInstance.StartThreads();

@@ -66,7 +66,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         [InlineData(LVEmsChopper.FunctionType.FourQuad_64_44, typeof(MeterModeDutyCycleQ4))]
         [InlineData(LVEmsChopper.FunctionType.Buck_Boost_64_86, typeof(MeterModeDutyCycleQ1Q4))]
         [InlineData(LVEmsChopper.FunctionType.BuckChopper_HS_62_248, typeof(MeterModeDutyCycleQ1Q4Q2Q5))]
-        [InlineData(LVEmsChopper.FunctionType.DoubleChopper4Q, typeof(MeterModeDutyCycleQ1))]
+        [InlineData(LVEmsChopper.FunctionType.TwoWayChopper, typeof(MeterModeDutyCycleQ1))]
         public void EachFunctionTypeGetsItsDutyCycleModes(LVEmsChopper.FunctionType type, Type modes)
         {
             var meter = new Meter();

@@ -33,6 +33,8 @@ namespace RaltaLia.LVDacEmsAcq
   --launch [EXE]        start the program (default <repo>/src/bin/Debug/net48/LVChopperCTRL.exe)
                         with the five host arguments and act as its host
   --module N            9063 module index given to the launched program (default 0)
+  --no-repeat           print a getter call only when its answer changed (the program asks
+                        GetSampleFrequency 4 times a second)
 console commands: range E|I LOW|HIGH, quit, help (and with --launch the host commands)";
 
         public static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -57,6 +59,13 @@ console commands: range E|I LOW|HIGH, quit, help (and with --launch the host com
         {
             if (v == null) return "null";
             if (v is string) return (string)v;
+            if (v is Enum)
+            {
+                // An enum value with several names (aliases) prints its first declared name.
+                foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Public | BindingFlags.Static))
+                    if (f.GetValue(null).Equals(v)) return f.Name;
+                return Convert.ToString(Convert.ToInt64(v), Inv);
+            }
             if (v is ICollection)
             {
                 List<string> items = new List<string>();
@@ -89,6 +98,7 @@ console commands: range E|I LOW|HIGH, quit, help (and with --launch the host com
                         case "--port1": port1 = int.Parse(args[++i], Inv); break;
                         case "--port2": port2 = int.Parse(args[++i], Inv); break;
                         case "--module": module = int.Parse(args[++i], Inv); break;
+                        case "--no-repeat": DaiController.NoRepeat = true; break;
                         case "--measurements": measurements = Path.GetFullPath(args[++i]); break;
                         case "--program": programDirs.Add(Path.GetFullPath(args[++i])); break;
                         case "--launch":
@@ -120,6 +130,8 @@ console commands: range E|I LOW|HIGH, quit, help (and with --launch the host com
                 probeDirs.Add(Path.Combine(repo, "src", "bin", "Release", "net48"));
             }
             probeDirs.Add(ExeDir);
+            for (int i = probeDirs.Count - 1; i > 0; i--)
+                if (probeDirs.IndexOf(probeDirs[i]) < i) probeDirs.RemoveAt(i);
             AppDomain.CurrentDomain.AssemblyResolve += Resolve;
 
             Measurements.Init(measurements);
@@ -135,7 +147,7 @@ console commands: range E|I LOW|HIGH, quit, help (and with --launch the host com
             catch (Exception e)
             {
                 Console.Error.WriteLine("LVDacEmsAcq: cannot serve on ports " + port1 + " and " + port2 + ": " + e.Message);
-                return 1;
+                Exit(1);
             }
             Print("LVDacEmsAcq serving tcp://localhost:" + port1 + "/LVDacEmsAcq.rem and tcp://localhost:" + port2 + "/LVDacEmsAcq.rem");
             Print("measurements " + measurements);
@@ -145,7 +157,7 @@ console commands: range E|I LOW|HIGH, quit, help (and with --launch the host com
             if (doLaunch)
             {
                 host = new Host(launch, port1, module);
-                if (!host.Start()) return 1;
+                if (!host.Start()) Exit(1);
             }
 
             // Console commands, one per line. On end of input keep serving: until the launched
@@ -156,13 +168,14 @@ console commands: range E|I LOW|HIGH, quit, help (and with --launch the host com
                 string[] t = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 if (t.Length == 0) continue;
                 string cmd = t[0].ToLowerInvariant();
-                if (cmd == "quit" || cmd == "exit") { Print("bye"); Environment.Exit(0); }
+                if (cmd == "quit" || cmd == "exit") { Print("bye"); Exit(0); }
                 try
                 {
                     if (cmd == "help")
                         Print(Usage + (host != null ? "\n" + Host.Commands : ""));
-                    else if (cmd == "range" && t.Length == 3)
+                    else if (cmd == "range")
                     {
+                        if (t.Length != 3) throw new ArgumentException("range E|I LOW|HIGH");
                         bool high = t[2].ToUpperInvariant().StartsWith("H");
                         if (!high && !t[2].ToUpperInvariant().StartsWith("L")) throw new ArgumentException("range E|I LOW|HIGH");
                         if (t[1].ToUpperInvariant() == "E") DaiController.RangeE = high ? LVEmsGlobal.InputRangeE.High : LVEmsGlobal.InputRangeE.Low;
@@ -177,12 +190,35 @@ console commands: range E|I LOW|HIGH, quit, help (and with --launch the host com
                 }
                 catch (Exception e)
                 {
-                    while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-                    Print("error: " + e.Message);
+                    Print("error: " + Message(e));
                 }
             }
             Thread.Sleep(Timeout.Infinite);
             return 0;
+        }
+
+        /// <summary>The message of an exception, unwrapping reflection's wrapper.</summary>
+        public static string Message(Exception e)
+        {
+            while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+            return e.Message;
+        }
+
+        [System.Runtime.InteropServices.DllImport("libc", EntryPoint = "_exit")]
+        static extern void UnixExit(int code);
+
+        /// <summary>Ends the process with code. Mono's Environment.Exit can wait for ever on the
+        /// remoting channels' threads (blocked in accept()), so under Mono on Unix the process
+        /// ends through _exit once the output is flushed.</summary>
+        public static void Exit(int code)
+        {
+            lock (outLock) Console.Out.Flush();
+            if (Type.GetType("Mono.Runtime") != null && Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                try { UnixExit(code); }
+                catch (Exception) { }
+            }
+            Environment.Exit(code);
         }
 
         static void RegisterChannel(string name, int port)

@@ -10,8 +10,6 @@ using System.Runtime.CompilerServices;
 using RaltaLia.Acq;
 using RaltaLia.AcqInterfaces;
 using RaltaLia.LVDacEms.LVEmsCommon;
-using RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper;
-using RaltaLia.LVDacEms.LVEmsCommon.LVEms8960;
 
 namespace RaltaLia.LVDacEmsAcq
 {
@@ -87,8 +85,20 @@ namespace RaltaLia.LVDacEmsAcq
         }
         void Log0([CallerMemberName] string call = "") { Log(new object[0], call); }
         void Log1(object v, [CallerMemberName] string call = "") { Log(new[] { v }, call); }
+        /// <summary>With --no-repeat, a getter call that gives the same answer as its last one
+        /// (the program polls GetSampleFrequency 4 times a second) is not printed again.</summary>
+        public static bool NoRepeat;
+        readonly Dictionary<string, string> lastAnswers = new Dictionary<string, string>();
+
         T Answer<T>(T value, object arg, [CallerMemberName] string call = "")
         {
+            if (NoRepeat)
+                lock (lastAnswers)
+                {
+                    string key = call + " " + Program.Format(arg), answer = Program.Format(value), last;
+                    if (lastAnswers.TryGetValue(key, out last) && last == answer) return value;
+                    lastAnswers[key] = answer;
+                }
             Log(arg == null ? new object[] { "->", value } : new object[] { arg, "->", value }, call);
             return value;
         }
@@ -112,7 +122,7 @@ namespace RaltaLia.LVDacEmsAcq
         public void OpenChoppers() { Log0(); }
         public void CloseChoppers() { Log0(); }
         public void RefreshChopper() { Log0(); }
-        public void SetChopperType(FunctionType type) { Log1(type); }
+        public void SetChopperType(LVEmsChopper.FunctionType type) { Log1(type); }
         public void SetChopperPower(bool on) { Log1(on); }
         public void SetChopperDutyCycle(float value) { Log1(value); }
         public void SetChopperSwitchingFrequency(float value) { Log1(value); }
@@ -120,18 +130,18 @@ namespace RaltaLia.LVDacEmsAcq
         public void SetChopperVoltage(float value) { Log1(value); }
         public void SetChopperKneeFrequency(float value) { Log1(value); }
         public void SetChopperKneeVoltage(float value) { Log1(value); }
-        public void SetChopperModulationType(ModulationTypeEnum value) { Log1(value); }
-        public void SetChopperOutput1P(QState state) { Log1(state); }
-        public void SetChopperOutput1N(QState state) { Log1(state); }
-        public void SetChopperOutput2P(QState state) { Log1(state); }
-        public void SetChopperOutput2N(QState state) { Log1(state); }
-        public void SetChopperOutput3P(QState state) { Log1(state); }
-        public void SetChopperOutput3N(QState state) { Log1(state); }
-        public void SetChopperRefInput(ReferenceInputEnum value) { Log1(value); }
+        public void SetChopperModulationType(LVEmsChopper.ModulationTypeEnum value) { Log1(value); }
+        public void SetChopperOutput1P(LVEmsChopper.QState state) { Log1(state); }
+        public void SetChopperOutput1N(LVEmsChopper.QState state) { Log1(state); }
+        public void SetChopperOutput2P(LVEmsChopper.QState state) { Log1(state); }
+        public void SetChopperOutput2N(LVEmsChopper.QState state) { Log1(state); }
+        public void SetChopperOutput3P(LVEmsChopper.QState state) { Log1(state); }
+        public void SetChopperOutput3N(LVEmsChopper.QState state) { Log1(state); }
+        public void SetChopperRefInput(LVEmsChopper.ReferenceInputEnum value) { Log1(value); }
         public void SetChopperReference(float value) { Log1(value); }
         public void SetChopperSpeedCommand(float value) { Log1(value); }
         public void SetChopperPulleyRatio(LVEmsChopper.PulleyRatio value) { Log1(value); }
-        public void SetChopperRotation(RotationEnum value) { Log1(value); }
+        public void SetChopperRotation(LVEmsChopper.RotationEnum value) { Log1(value); }
         public void SetChopperFC(int value) { Log1(value); }
         public void SetChopperDCBusCutOffFreq(int value) { Log1(value); }
         public void SetChopperCurrentCmd(float value) { Log1(value); }
@@ -140,8 +150,8 @@ namespace RaltaLia.LVDacEmsAcq
         public void SetChopperKi(float value) { Log1(value); }
         public void SetChopperCurrentControlKp(float value) { Log1(value); }
         public void SetChopperCurrentControlKi(float value) { Log1(value); }
-        public void SetChopperFeedback(FeedbackEnum value) { Log1(value); }
-        public void SetChopperFeedbackRange(FeedbackRange value) { Log1(value); }
+        public void SetChopperFeedback(LVEmsChopper.FeedbackEnum value) { Log1(value); }
+        public void SetChopperFeedbackRange(LVEmsChopper.FeedbackRange value) { Log1(value); }
         public void SetChopperFeedbackMax(float fraction) { Log1(fraction); }
         public void SetChopperAccelerationRamp(float value) { Log1(value); }
         public void SetChopperDecelerationRamp(float value) { Log1(value); }
@@ -165,8 +175,8 @@ namespace RaltaLia.LVDacEmsAcq
         public void Set8960OpStatus(int status) { Log1(status); }
         public void Set8960PulleyRatio(int ratio) { Log1(ratio); }
         public void Set8960TqCTPrimeMoverCW(float torque) { Log1(torque); }
-        public void SetThermistorType(ThermistorType type) { Log1(type); }
-        public void StartInFirmware(Power power) { Log1(power); }
+        public void SetThermistorType(LVEms8960.ThermistorType type) { Log1(type); }
+        public void StartInFirmware(LVEms8960.Power power) { Log1(power); }
     }
 
     /// <summary>The measurements file, read again for every record, and the filler of the

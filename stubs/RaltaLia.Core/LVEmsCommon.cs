@@ -182,15 +182,14 @@ namespace RaltaLia.LVDacEms.LVEmsCommon
     {
         public static readonly object[] BasePackChopper =
         {
-            LVEmsChopper.FunctionType.HVDC,
-            LVEmsChopper.FunctionType.SingleChopper,
-            LVEmsChopper.FunctionType.DoubleChopper4Q,
-            LVEmsChopper.FunctionType.DoubleChopper6Q,
-            LVEmsChopper.FunctionType.DCMachineCTRL4Q,
-            LVEmsChopper.FunctionType.SingleInverter,
-            LVEmsChopper.FunctionType.DoubleInverter,
-            LVEmsChopper.FunctionType.TwoWayChopper,
-            LVEmsChopper.FunctionType.DCMachineCTRLFdBack4Q,
+            LVEmsChopper.FunctionType.BuckChopperHS, LVEmsChopper.FunctionType.BoostChopper,
+            LVEmsChopper.FunctionType.BuckBoost, LVEmsChopper.FunctionType.BuckChopperLS,
+            LVEmsChopper.FunctionType.FourQuadrantsChopper, LVEmsChopper.FunctionType.FeedbackBuckChopper,
+            LVEmsChopper.FunctionType.FeedbackBoostChopper, LVEmsChopper.FunctionType.DCToDCConverter,
+            LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation, LVEmsChopper.FunctionType.FourQuadrantsChopperFacade,
+            LVEmsChopper.FunctionType.SinglePhaseUnipolar, LVEmsChopper.FunctionType.GateDrive,
+            LVEmsChopper.FunctionType.ThreePhasePWM, LVEmsChopper.FunctionType.ThreePhase180,
+            LVEmsChopper.FunctionType.ThreePhaseVF,
         };
 
         readonly int[] packages;

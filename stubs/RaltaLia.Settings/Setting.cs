@@ -98,17 +98,12 @@ namespace RaltaLia.Settings
             foreach (SettingModifier item in Items()) WriteSetting(item.Name);
         }
 
-        /// <summary>The items of every readable, browsable public property, in declaration order.</summary>
+        /// <summary>The items of every readable public property, in declaration order.</summary>
         internal List<SettingModifier> Items()
         {
             List<SettingModifier> list = new List<SettingModifier>();
             foreach (PropertyInfo p in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-            {
-                if (!p.CanRead || p.GetIndexParameters().Length != 0) continue;
-                BrowsableAttribute b = (BrowsableAttribute)Attribute.GetCustomAttribute(p, typeof(BrowsableAttribute));
-                if (b != null && !b.Browsable) continue;
-                list.Add(this[p.Name]);
-            }
+                if (p.CanRead && p.GetIndexParameters().Length == 0) list.Add(this[p.Name]);
             return list;
         }
 
@@ -233,7 +228,7 @@ namespace RaltaLia.Settings
             if (h != null) h(this, new SettingEventArgs(this));
         }
 
-        /// <summary>Whether the grid shows the item.</summary>
+        /// <summary>Whether the grid shows the item (starts from the Browsable attribute).</summary>
         public bool Visible { get; set; }
         /// <summary>Whether the grid lets the user edit it.</summary>
         public bool ReadOnly { get; set; }
@@ -390,7 +385,7 @@ namespace RaltaLia.Settings
                     list.Add(a);
             list.Add(new BrowsableAttribute(item.Visible));
             list.Add(new ReadOnlyAttribute(item.ReadOnly));
-            list.Add(new CategoryAttribute(CategoryText(item)));
+            if (item.Category != null) list.Add(new CategoryAttribute(CategoryText(item)));
             list.Add(new DisplayNameAttribute(item.DisplayName));
             list.Add(new DescriptionAttribute(item.Description ?? ""));
             list.Add(new TypeConverterAttribute(item.TypeConverter));

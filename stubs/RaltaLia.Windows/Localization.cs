@@ -66,7 +66,9 @@ namespace RaltaLia.Localization
         {
             Control ui = FindUiControl();
             if (ui != null && ui.InvokeRequired) { ui.Invoke(new Action<string>(SetLanguage), code); return; }
-            CultureInfo culture = CultureInfo.GetCultureInfo(code);
+            CultureInfo culture;
+            try { culture = CultureInfo.GetCultureInfo(code); }
+            catch (ArgumentException) { Trace.WriteLine("LVLanguage: unknown language " + code); return; }
             language = code;
             Thread.CurrentThread.CurrentUICulture = culture;
             CultureInfo.DefaultThreadCurrentUICulture = culture;

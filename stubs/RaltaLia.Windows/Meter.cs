@@ -255,8 +255,9 @@ namespace RaltaLia.Windows.Forms
             {
                 StringFormat near = new StringFormat { Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap };
                 StringFormat far = new StringFormat(near) { Alignment = StringAlignment.Far };
-                g.DrawString(meterName, bold, brush, new RectangleF(x, 3, w * 0.6f, 16), near);
-                g.DrawString(modes.CurrentModeName, bold, brush, new RectangleF(x + w * 0.6f, 3, w * 0.4f, 16), far);
+                float nameWidth = Math.Min(w, g.MeasureString(meterName, bold).Width + 2);
+                g.DrawString(meterName, bold, brush, new RectangleF(x, 3, nameWidth, 16), near);
+                g.DrawString(modes.CurrentModeName, bold, brush, new RectangleF(x + nameWidth, 3, w - nameWidth, 16), far);
                 g.DrawString(description, small, brush, new RectangleF(x, 20, w, 26),
                              new StringFormat { Trimming = StringTrimming.EllipsisWord });
 
