@@ -49,22 +49,20 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             var loaded = new ManualResetEvent(false);
             Instrument.Loaded += e => loaded.Set();
             Assert.True(loaded.WaitOne(30000), "the program did not load");
+            // Dialogs the program opens are answered OK and their texts kept in Dialogs.
+            Ui(() => { var timer = new System.Windows.Forms.Timer { Interval = 100 }; timer.Tick += (s, e) => CloseDialogs(); timer.Start(); });
         }
 
-        /// <summary>Runs on the UI thread and returns when done; dialogs it opens are answered OK
-        /// and their texts kept in Dialogs.</summary>
-        public T Ui<T>(Func<T> f)
-        {
-            return (T)Form.Invoke((Func<T>)(() =>
-            {
-                var timer = new System.Windows.Forms.Timer { Interval = 100 };
-                timer.Tick += (s, e) => CloseDialogs();
-                timer.Start();
-                try { return f(); } finally { timer.Dispose(); }
-            }));
-        }
+        /// <summary>Runs on the UI thread and returns when done.</summary>
+        public T Ui<T>(Func<T> f) { return (T)Form.Invoke(f); }
 
         public void Ui(Action a) { Ui(() => { a(); return 0; }); }
+
+        /// <summary>A click on the control, as the user's (check boxes and buttons toggle and raise Click).</summary>
+        public void Click(Control c)
+        {
+            Ui(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty }));
+        }
 
         public readonly List<string> Dialogs = new List<string>();
 
@@ -73,7 +71,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 if (f.Modal)
                 {
-                    Dialogs.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != "")));
+                    lock (Dialogs) Dialogs.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != "")));
                     f.DialogResult = DialogResult.OK;
                 }
         }

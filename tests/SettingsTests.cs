@@ -1,25 +1,62 @@
+using System;
+using System.ComponentModel;
 using System.Linq;
 using RaltaLia.LVDacEms.LVEmsCommon;
+using RaltaLia.Settings;
 using Xunit;
 
 namespace RaltaLia.Instruments.LVChopperCTRL.Tests
 {
-    /// <summary>The settings' own rules, through the merged settings class as the program joins it.</summary>
+    /// <summary>The settings grid, the knobs and Start/Stop drive the module, through the program's own
+    /// classes as its start joins them.</summary>
     [Collection("app")]
     public class SettingsTests
     {
         readonly App app = App.Instance;
+        LVChopperCTRLSettings Settings { get { return app.Settings; } }
+        LVChopperCTRLGraphicPanel Panel { get { return app.Form.ChopperCTRLGraphicPanel; } }
+
+        string[] Set(string name, object value) { return app.Calls(() => app.Ui(() => Settings[name].Value = value)); }
+
+        string[] GridItems() { return app.Ui(() => TypeDescriptor.GetProperties(Settings).Cast<PropertyDescriptor>().Select(p => p.Name).ToArray()); }
+
+        [Fact]
+        public void ChoosingAFunctionWritesItAndTheGridShowsTheItemsItUses()
+        {
+            string[] calls = Set("ChopperType", LVEmsChopper.FunctionType.BuckChopperHS);
+            Assert.Contains("9063[0] SetChopperType BuckChopperHS", calls);
+            Assert.Contains("SwitchingFrequency", GridItems());
+            Assert.DoesNotContain("Kp", GridItems());
+
+            calls = Set("ChopperType", LVEmsChopper.FunctionType.FourQuadrantsChopperFacade);
+            Assert.Contains("9063[0] SetChopperType FourQuadrantsChopperFacade", calls);
+            Assert.Contains("9063[0] SetChopperKp 60", calls);
+            Assert.Contains("Kp", GridItems());
+            Assert.DoesNotContain("Q1", GridItems());
+        }
+
+        [Fact]
+        public void AValueOutsideItsLimitsIsRefusedByTheGridAndNothingIsWritten()
+        {
+            Set("ChopperType", LVEmsChopper.FunctionType.BuckChopperHS);
+            PropertyDescriptor item = app.Ui(() => TypeDescriptor.GetProperties(Settings)["SwitchingFrequency"]);
+
+            string[] calls = app.Calls(() => Assert.ThrowsAny<Exception>(() => app.Ui(() => item.Converter.ConvertFrom(null, null, "30000"))));
+
+            Assert.Empty(calls);
+            Assert.Equal(20000, app.Ui(() => (int)Settings["SwitchingFrequency"].Up));
+        }
 
         [Fact]
         public void AQSwitchThatConductsWithItsLegPartnerTurnsThePartnerOff()
         {
-            var settings = app.Settings;
-            app.Ui(() => { settings["Q1"].Value = LVEmsChopper.QState.Off; settings["Q4"].Value = LVEmsChopper.QState.On; });
-            app.Dialogs.Clear();
+            Set("Q1", LVEmsChopper.QState.Off);
+            Set("Q4", LVEmsChopper.QState.On);
+            lock (app.Dialogs) app.Dialogs.Clear();
 
-            string[] calls = app.Calls(() => app.Ui(() => settings["Q1"].Value = LVEmsChopper.QState.On));
+            string[] calls = Set("Q1", LVEmsChopper.QState.On);
 
-            Assert.Equal(LVEmsChopper.QState.Off, (LVEmsChopper.QState)app.Ui(() => settings["Q4"].Value));
+            Assert.Equal(LVEmsChopper.QState.Off, app.Ui(() => Settings["Q4"].Value));
             Assert.Contains("9063[0] SetChopperOutput1P On", calls);
             Assert.Single(app.Dialogs);
         }
@@ -27,9 +64,71 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         [Fact]
         public void AFeedbackMaximumIsSentAsTheFractionOfItsRange()
         {
-            string[] calls = app.Calls(() => app.Ui(() => app.Settings["FeedbackMaxI4Low"].Value = 2f));
+            Assert.Contains("9063[0] SetChopperFeedbackMax 0.5", Set("FeedbackMaxI4Low", 2f));
+            Assert.Contains("9063[0] SetChopperFeedbackMax 0.25", Set("FeedbackMaxE4High", 200f));
+        }
 
-            Assert.Contains("9063[0] SetChopperFeedbackMax 0.5", calls);
+        [Fact]
+        public void TheFeedbackRangeSetsTheCurrentLimitsAndAsksTheHostForARange()
+        {
+            int asked = -1;
+            app.Instrument.RangeUpdateNeeded += (range, module) => asked = range;
+
+            string[] calls = Set("FeedbackRange", LVEmsChopper.FeedbackRange.F4A);
+
+            Assert.Contains("9063[0] SetChopperFeedbackRange F4A", calls);
+            Assert.Contains("9063[0] SetChopperCurrentLimit 2", calls);
+            Assert.Equal(4f, app.Ui(() => Settings["CurrentLimit"].Up));
+            Assert.Equal((int)LVEmsGlobal.RangeSelection.rangeFeedback4A, asked);
+
+            Set("FeedbackRange", LVEmsChopper.FeedbackRange.F6_7A);
+            Assert.Equal(40f, app.Ui(() => Settings["CurrentLimit"].Up));
+            Assert.Equal((int)LVEmsGlobal.RangeSelection.rangeFeedback6_7A, asked);
+        }
+
+        [Fact]
+        public void TheStartStopButtonAndTheStartStopItemSwitchTheChopperAndFollowEachOther()
+        {
+            Set("StartStop", StartStopStatus.Stop);
+
+            string[] calls = app.Calls(() => app.Click(Panel.ButtonStartStop));
+            Assert.Contains("9063[0] SetChopperPower True", calls);
+            Assert.Equal(StartStopStatus.Start, app.Ui(() => Settings["StartStop"].Value));
+
+            calls = Set("StartStop", StartStopStatus.Stop);
+            Assert.Contains("9063[0] SetChopperPower False", calls);
+            Assert.False(app.Ui(() => Panel.ButtonStartStop.Checked));
+        }
+
+        [Fact]
+        public void TheKnobsSetTheFunctionsValuesAndFollowTheGrid()
+        {
+            Set("ChopperType", LVEmsChopper.FunctionType.BuckChopperHS);
+
+            Assert.Equal(new[] { "9063[0] SetChopperDutyCycle 40" }, app.Calls(() => app.Ui(() => Panel.FirstKnobButton.Value = 40)));
+            Assert.Equal(new[] { "9063[0] SetChopperSwitchingFrequency 5000" }, app.Calls(() => app.Ui(() => Panel.SecondKnobButton.Value = 5000)));
+            Assert.Equal(40, app.Ui(() => Settings["DutyCycle"].Value));
+
+            Assert.Equal(new[] { "9063[0] SetChopperDutyCycle 25" }, Set("DutyCycle", 25));
+            Assert.Equal(25f, app.Ui(() => Panel.FirstKnobButton.Value));
+
+            Set("ChopperType", LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation);
+            Assert.Equal(new[] { "9063[0] SetChopperSpeedCommand -300" }, app.Calls(() => app.Ui(() => Panel.FirstKnobButton.Value = -300)));
+        }
+
+        [Fact]
+        public void The8960SettingsWriteToTheModuleAndTheTorqueStaysWithinThePulleyRatioLimit()
+        {
+            var s8960 = app.Form.Settings8960;
+            app.Ui(() => s8960["PRatio"].Value = LVEms8960.PulleyRatio.MoverToLoad_24_24);
+            app.Ui(() => s8960["TqCTPrimeMoverCW"].Value = 2.5f);
+
+            string[] calls = app.Calls(() => app.Ui(() => s8960["PRatio"].Value = LVEms8960.PulleyRatio.MoverToLoad_24_12));
+
+            Assert.Contains("9063[0] Set8960PulleyRatio 0", calls);
+            Assert.Contains("9063[0] Set8960TqCTPrimeMoverCW 1.5", calls);
+            Assert.Equal(1.5f, app.Ui(() => s8960["TqCTPrimeMoverCW"].Value));
+            Assert.Contains("9063[0] SetThermistorType Type_10K", app.Calls(() => app.Ui(() => s8960["ThermistorType"].Value = LVEms8960.ThermistorType.Type_10K)));
         }
     }
 }

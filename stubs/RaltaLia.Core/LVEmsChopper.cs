@@ -126,13 +126,13 @@ namespace RaltaLia.LVDacEms.LVEmsCommon
             Voltageandcurrentlimitation = 119
         }
 
-        public enum DCBusEnum { Bus120, DCBUS, High, Unipolar, Bipolar, cFull, NoBus }
+        public enum DCBusEnum { Bus120, DCBUS, cFull = DCBUS, High, Unipolar, Bipolar, NoBus }
         public enum FeedbackEnum { E4 = 0, I4 = 1, Speed = 2, AI2 = 3, EI = 4, Acquisition, Calculated, E46359, I, U }
-        public enum FeedbackRange { HighRange, SmallCurrent, F6_7A, F4A, High, Low }
-        public enum ModulationTypeEnum { LVEmsChopperModulationSine, LVEmsChopperModulationSquare, PWM, ModulationPO }
+        public enum FeedbackRange { F6_7A, HighRange = F6_7A, High = F6_7A, F4A, SmallCurrent = F4A, Low = F4A }
+        public enum ModulationTypeEnum { LVEmsChopperModulationSine, PWM = LVEmsChopperModulationSine, LVEmsChopperModulationSquare, ModulationPO = LVEmsChopperModulationSquare }
         public enum PulleyRatio { N505, r1Over1, R1 = r1Over1, Ratio3to1 }
         public enum QState { Off, _1 = Off, None = Off, On, TrueCommand = On, PWM, LVEmsChopperQEmpty, LVEmsChopperQDiode, LVEmsChopperQDiodeTransistor, InverseCommand, DC }
-        public enum ReferenceInputEnum { Percentage, InternalRef = Percentage, Knob, LVEmsChopperReferenceInput1 = Knob, ManualPanel = Knob, PotentiometerInput = Knob, Bus, Bipolar, FunctionGenerator }
+        public enum ReferenceInputEnum { Percentage, Knob, LVEmsChopperReferenceInput1 = Knob, ManualPanel = Knob, PotentiometerInput = Knob, Bus, InternalRef = Bus, Bipolar, FunctionGenerator = Bipolar }
         public enum RotationEnum { Forward, Backward, ForwardBackward }
     }
 }
