@@ -73,6 +73,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		private   System.Windows.Forms.MenuItem				menuItem1;
 		private   System.Windows.Forms.MenuItem				viewRefreshMenu;
 		private   System.Windows.Forms.MenuItem				viewContinuousRefreshMenu;
+		private   System.Windows.Forms.MenuItem				viewScadaMenu;
 		private   System.Windows.Forms.StatusStrip			statusStrip;
 		private   System.Windows.Forms.ToolStripStatusLabel	toolStripStatusLabelSerialNumber;
 		private   WeifenLuo.WinFormsUI.Docking.DockPanel	dockPanelMeters;
@@ -703,6 +704,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			settingsPanel8960.DockState = WeifenLuo.WinFormsUI.Docking.DockState.DockRightAutoHide;
 			scadaPanel.Show(dockPanel, WeifenLuo.WinFormsUI.Docking.DockState.Document);
 			scadaView = true;
+			connectionsForm.ScadaView = true;
+			schematicForm.ScadaView = true;
+			schematicForm.Show();
 			this.settings8960.WriteSetting("ScadaView");
 			this.settings.WriteSetting("ScadaView");
 			// In SCADA view, continuous refresh is always started.
@@ -729,6 +733,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 				this.settings.WriteSetting("NormalView");
 			}
 			scadaView = false;
+			// The connections and schematic forms are created after the first ShowNormal of OnLoad.
+			if (schematicForm != null)
+			{
+				connectionsForm.ScadaView = false;
+				schematicForm.ScadaView = false;
+				schematicForm.Hide();
+			}
 			SelectStartOrStopMeter();
 		}
 		#endregion
@@ -833,6 +844,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					// The check mark tracks real panel visibility each time the menu opens.
 					// ShowChopperCTRLSettingsPanel relies on it to decide whether to show or hide.
 					settingsMenu.Checked = ! this.ChopperCTRLSettingsPanel.IsHidden;
+					viewScadaMenu.Checked = scadaView;
 					break;
 				default:
 					break;
@@ -949,6 +961,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this.settings.WriteSetting("Refresh");
 					break;
 
+				case "View.Scada":
+					if (scadaView)
+						ShowNormal();
+					else
+						ShowScada();
+					break;
 				case "View.ContinuousRefresh":
 					// The menu check mark holds the toggle state, shared with the graphic panel's
 					// button.
@@ -1080,6 +1098,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			this.menuItem4 = new System.Windows.Forms.MenuItem();
 			this.viewRefreshMenu = new System.Windows.Forms.MenuItem();
 			this.viewContinuousRefreshMenu = new System.Windows.Forms.MenuItem();
+			this.viewScadaMenu = new System.Windows.Forms.MenuItem();
 			this.fileMenu = new System.Windows.Forms.MenuItem();
 			this.helpMenu = new System.Windows.Forms.MenuItem();
 			this.languageProvider = new RaltaLia.Windows.Forms.LVLanguagePropertyProvider(this.components);
@@ -1132,7 +1151,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             this.menuZoomOut,
             this.menuItem4,
             this.viewRefreshMenu,
-            this.viewContinuousRefreshMenu});
+            this.viewContinuousRefreshMenu,
+            this.viewScadaMenu});
 			this.viewMenu.Text = "&View";
 			this.languageProvider.SetTranslationID(this.viewMenu, "LKEY_112");
 			// 
@@ -1177,6 +1197,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			this.viewContinuousRefreshMenu.Shortcut = System.Windows.Forms.Shortcut.F6;
 			this.viewContinuousRefreshMenu.Text = "&Continuous Refresh";
 			this.languageProvider.SetTranslationID(this.viewContinuousRefreshMenu, "MenuContinuousRefresh");
+			// 
+			// viewScadaMenu
+			// 
+			this.idProvider.SetId(this.viewScadaMenu, "View.Scada");
+			this.viewScadaMenu.Index = 7;
+			this.viewScadaMenu.Text = "Show SCADA View";
+			this.languageProvider.SetTranslationID(this.viewScadaMenu, "ShowScadaView");
 			// 
 			// fileMenu
 			// 

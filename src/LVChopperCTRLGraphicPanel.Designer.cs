@@ -19,6 +19,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         System.ComponentModel.IContainer components;
         private LVLabel labelStartStop;
+        private System.Windows.Forms.Button connectionsButton;
 
         LVGroupBox metersGroupBox;
         private LVCheckBox contRefreshButton;
@@ -305,6 +306,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             }
             labelStartStop.Left = left - 6;
             buttonStartStop.Left = left + 8;
+            connectionsButton.Left = left - 12;
             left += 70;
             metersGroupBox.Left = left;
         }
@@ -328,6 +330,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             this.secondKnobButton = new LVKnobBtn();
             this.buttonStartStop = new LVCheckBox();
             this.labelStartStop = new LVLabel();
+            this.connectionsButton = new System.Windows.Forms.Button();
             this.metersGroupBox.SuspendLayout();
             this.firstKnobGrpBox.SuspendLayout();
             this.secondKnobGrpBox.SuspendLayout();
@@ -601,6 +604,16 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             this.labelStartStop.Text = "Start/Stop";
             this.labelStartStop.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
             // 
+            // connectionsButton
+            // 
+            this.connectionsButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
+            this.connectionsButton.Location = new System.Drawing.Point(237, 120);
+            this.connectionsButton.Name = "connectionsButton";
+            this.connectionsButton.Size = new System.Drawing.Size(80, 40);
+            this.connectionsButton.TabIndex = 12;
+            this.connectionsButton.Text = "Show Connections";
+            this.connectionsButton.Click += new System.EventHandler(this.OnButtonShowConnections);
+            // 
             // LVChopperCTRLGraphicPanel
             // 
             this.AllowEndUserDocking = false;
@@ -610,6 +623,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             this.ControlBox = false;
             this.Controls.Add(this.metersGroupBox);
             this.Controls.Add(this.labelStartStop);
+            this.Controls.Add(this.connectionsButton);
             this.Controls.Add(this.buttonStartStop);
             this.Controls.Add(this.secondKnobGrpBox);
             this.Controls.Add(this.firstKnobGrpBox);
@@ -993,6 +1007,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
           LVEmsChopper.DCBusEnum dcBus = (LVEmsChopper.DCBusEnum) this.moduleForm.SettingsChopper["DCBus"].Value;
           LVThreadSafe.SetPropertyFromResKey((Control) this.metersGroupBox, translateKey, "Meters", "Text", (object) null);
           LVThreadSafe.SetPropertyFromResKey((Control) this.labelStartStop, translateKey, "StartStop", "Text", (object) null);
+          LVThreadSafe.SetPropertyFromResKey((Control) this.connectionsButton, translateKey, "ShowConnections", "Text", (object) null);
           LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
           switch (functionType)
           {

@@ -58,6 +58,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
 
         public void Ui(Action a) { Ui(() => { a(); return 0; }); }
 
+        /// <summary>A private member of the main form (its menu items).</summary>
+        public T FormField<T>(string name)
+        {
+            return (T)typeof(LVChopperCTRLModuleForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+        }
+
         /// <summary>A click on the control, as the user's (check boxes and buttons toggle and raise Click).</summary>
         public void Click(Control c)
         {
@@ -71,10 +77,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 if (f.Modal)
                 {
-                    lock (Dialogs) Dialogs.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != "")));
+                    lock (Dialogs) Dialogs.Add(f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != "")));
                     f.DialogResult = DialogResult.OK;
                 }
         }
+
+        /// <summary>Where the log stands, and the calls logged since.</summary>
+        public int Mark { get { return log.Count; } }
+        public string[] Since(int mark) { return log.Since(mark); }
 
         /// <summary>The controller calls logged while action ran.</summary>
         public string[] Calls(Action action)
