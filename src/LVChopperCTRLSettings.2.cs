@@ -327,7 +327,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(StartStopStatus.Start)]
+        [DefaultValue(StartStopStatus.START)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "LKEY_129", "")]
