@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using RaltaLia.LVDacEms.LVEmsCommon;
 using RaltaLia.Settings;
 using Xunit;
@@ -45,6 +48,35 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
 
             Assert.Empty(calls);
             Assert.Equal(20000, app.Ui(() => (int)Settings["SwitchingFrequency"].Up));
+        }
+
+        [Fact]
+        public void AMouseWheelNotchOnAGridItemStepsItByItsStep()
+        {
+            Set("ChopperType", LVEmsChopper.FunctionType.BuckChopperLS);
+            Set("SwitchingFrequency", 1000);
+            var panel = app.Form.ChopperCTRLSettingsPanel;
+            var grid = (PropertyGrid)typeof(LVChopperCTRLSettingsPanel).GetField("propertyGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+            app.Ui(() =>
+            {
+                GridItem root = grid.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                grid.SelectedGridItem = Descendants(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "SwitchingFrequency");
+            });
+
+            string[] calls = app.Calls(() => app.Ui(() => typeof(LVChopperCTRLSettingsPanel).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(MouseEventArgs) }, null)
+                .Invoke(panel, new object[] { grid, new MouseEventArgs(MouseButtons.None, 0, 0, 0, 240) })));
+
+            Assert.Equal(new[] { "9063[0] SetChopperSwitchingFrequency 1002" }, calls);
+        }
+
+        static IEnumerable<GridItem> Descendants(GridItem item)
+        {
+            foreach (GridItem child in item.GridItems)
+            {
+                yield return child;
+                foreach (GridItem d in Descendants(child)) yield return d;
+            }
         }
 
         [Fact]
