@@ -20,11 +20,11 @@ namespace RaltaLia.LVDacEmsAcq
     class Host
     {
         public const string Commands =
-@"host commands: table | save FILE | restore [FILE] (no FILE: the state of the last SavingState) | state |
+@"host commands: table | save FILE | restore [FILE] (no FILE: the state of the last SavingState) |
   lang CODE | packages N N ... [8960[=M]] | stop | reconnect | acnet NAME | 8960 on|off |
   dai open N | dai close | conn SERIAL STATE | getconn | close | quit";
 
-        static readonly string[] commandNames = { "table", "save", "restore", "state", "lang", "packages", "stop",
+        static readonly string[] commandNames = { "table", "save", "restore", "lang", "packages", "stop",
             "reconnect", "acnet", "8960", "dai", "conn", "getconn", "close" };
 
         readonly string exe;
@@ -156,11 +156,6 @@ namespace RaltaLia.LVDacEmsAcq
         public bool Execute(string cmd, string[] t)
         {
             if (!IsCommand(cmd)) return false;
-            if (cmd == "state")
-            {
-                PrintState(sink.LastState);
-                return true;
-            }
             if (proxy == null) throw new InvalidOperationException("not connected to the program");
             switch (cmd)
             {
@@ -243,16 +238,6 @@ namespace RaltaLia.LVDacEmsAcq
         static void Need(string[] t, int count, string usage)
         {
             if (t.Length != count) throw new ArgumentException("usage: " + usage);
-        }
-
-        /// <summary>One line: the state's type and its fields.</summary>
-        public static void PrintState(IEmsSerializable state)
-        {
-            if (state == null) { Program.Print("state none"); return; }
-            string line = "state " + state.GetType().Name;
-            foreach (FieldInfo f in state.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-                line += " " + f.Name + "=" + Program.Format(f.GetValue(state));
-            Program.Print(line);
         }
     }
 
