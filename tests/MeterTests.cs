@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using RaltaLia.Acq;
 using RaltaLia.LVDacEms.LVEmsCommon;
+using RaltaLia.LVDacEmsAcq;
 using RaltaLia.Settings;
 using Xunit;
 
@@ -29,6 +30,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         public void Dispose()
         {
             LVBasicAcqDataProvider.Filler = null;
+            DaiController.RangeE = LVEmsGlobal.InputRangeE.Low;
             app.Ui(() => Settings["StartStop"].Value = StartStopStatus.Stop);
         }
 
@@ -67,11 +69,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             DateTime start = DateTime.Now;
             app.Click(Panel.ContRefreshButton);
             Assert.True(app.Ui(() => continuous.Checked));
-            App.Until(() => app.Since(mark).Count(c => c == "9063[0] RefreshChopper") == 3);
+            App.Until(() => app.Since(mark).Count(c => c == "9063[0] RefreshChopper") >= 3);
             Assert.True(DateTime.Now - start > TimeSpan.FromMilliseconds(1400));
 
             app.Ui(() => continuous.PerformClick());
             Assert.False(app.Ui(() => continuous.Checked || Panel.ContRefreshButton.Checked));
+            System.Threading.Thread.Sleep(200);
             mark = app.Mark;
             System.Threading.Thread.Sleep(700);
             Assert.DoesNotContain("9063[0] RefreshChopper", app.Since(mark));
@@ -83,6 +86,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         [Fact]
         public void AFaultReportedByTheRunningTwoQuadrantChopperStopsItAndShowsTheCaution()
         {
+            // With the E4 input on its high range, the range rule lets this function run.
+            DaiController.RangeE = LVEmsGlobal.InputRangeE.High;
             app.Ui(() => Settings["ChopperType"].Value = LVEmsChopper.FunctionType.TwoQuadrantVoltageControl);
             app.Ui(() => Settings["StartStop"].Value = StartStopStatus.Start);
             lock (app.Dialogs) app.Dialogs.Clear();

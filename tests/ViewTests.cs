@@ -92,13 +92,15 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
                     for (int n = 0; n < 2048; n++)
                         BitConverter.GetBytes((float)(inputs[channel, 0] * Math.Sin(2 * Math.PI * 8 * n / 2048 + inputs[channel, 1] * Math.PI / 180))).CopyTo(record.mData, 4 * (2048 * channel + n));
             };
-            string[] calls = app.Calls(() => { Menu("viewScadaMenu"); System.Threading.Thread.Sleep(700); });
+            int mark = app.Mark;
+            Menu("viewScadaMenu");
+            App.Until(() => app.Since(mark).Any(c => c.StartsWith("9063[0] SetMeteringInputs")));
+            string[] calls = app.Since(mark);
 
             Assert.True(app.Ui(() => Form.ScadaPanel.Visible && !Form.DiagramPanel.Visible && Form.SchematicForm.Visible));
             Assert.Equal(DockState.DockRightAutoHide, app.Ui(() => Form.ChopperCTRLSettingsPanel.DockState));
             Assert.False(app.Ui(() => Form.ChopperCTRLSettingsPanel8960.IsHidden));
             Assert.Contains("9063[0] Start8960", calls);
-            Assert.Contains(calls, c => c.StartsWith("9063[0] SetMeteringInputs"));
             var values = Field<Label[]>(Form.ScadaPanel, "scadaValues");
             // P = 2 x 100 x 2 / 2 x cos 60 = 100 W, Q = 2 x 100 sin 60 = 173.21 var, P3 = 50 W.
             App.Until(() => app.Ui(() => values[1].Text) == 100.ToString("F2"));
