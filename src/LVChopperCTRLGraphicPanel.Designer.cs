@@ -609,7 +609,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             this.connectionsButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             this.connectionsButton.Location = new System.Drawing.Point(237, 120);
             this.connectionsButton.Name = "connectionsButton";
-            this.connectionsButton.Size = new System.Drawing.Size(70, 40);
+            this.connectionsButton.Size = new System.Drawing.Size(80, 40);
             this.connectionsButton.TabIndex = 12;
             this.connectionsButton.Text = "Show Connections";
             this.connectionsButton.Click += new System.EventHandler(this.OnButtonShowConnections);
