@@ -34,9 +34,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             Console.SetOut(log);
             // The program's timers run on the thread pool, which Mono grows slowly under load.
             ThreadPool.SetMinThreads(16, 16);
-            IDictionary<string, object> props = new Dictionary<string, object> { { "name", "acq" }, { "port", AcqPort } };
+            var props = new System.Collections.Hashtable { { "name", "acq" }, { "port", AcqPort } };
             var server = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
-            ChannelServices.RegisterChannel(new TcpChannel((System.Collections.IDictionary)new System.Collections.Hashtable(props.ToDictionary(p => p.Key, p => p.Value)), new BinaryClientFormatterSinkProvider(), server), false);
+            ChannelServices.RegisterChannel(new TcpChannel(props, new BinaryClientFormatterSinkProvider(), server), false);
             RemotingServices.Marshal(new AcqFactory(), "LVDacEmsAcq.rem");
 
             Application.ThreadException += (s, e) => Console.Error.WriteLine("ui: " + e.Exception);
