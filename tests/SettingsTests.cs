@@ -56,18 +56,22 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             Set("ChopperType", LVEmsChopper.FunctionType.BuckChopperLS);
             Set("SwitchingFrequency", 1000);
             var panel = app.Form.ChopperCTRLSettingsPanel;
-            var grid = (PropertyGrid)typeof(LVChopperCTRLSettingsPanel).GetField("propertyGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
-            app.Ui(() =>
-            {
-                GridItem root = grid.SelectedGridItem;
-                while (root.Parent != null) root = root.Parent;
-                grid.SelectedGridItem = Descendants(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "SwitchingFrequency");
-            });
+            PropertyGrid grid = Grid;
+            app.Ui(() => grid.SelectedGridItem = ItemOfGrid("SwitchingFrequency"));
 
             string[] calls = app.Calls(() => app.Ui(() => typeof(LVChopperCTRLSettingsPanel).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(MouseEventArgs) }, null)
                 .Invoke(panel, new object[] { grid, new MouseEventArgs(MouseButtons.None, 0, 0, 0, 240) })));
 
             Assert.Equal(new[] { "9063[0] SetChopperSwitchingFrequency 1002" }, calls);
+        }
+
+        PropertyGrid Grid { get { return (PropertyGrid)typeof(LVChopperCTRLSettingsPanel).GetField("propertyGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app.Form.ChopperCTRLSettingsPanel); } }
+
+        GridItem ItemOfGrid(string name)
+        {
+            GridItem root = Grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            return Descendants(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == name);
         }
 
         static IEnumerable<GridItem> Descendants(GridItem item)
@@ -82,14 +86,19 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         [Fact]
         public void AQSwitchThatConductsWithItsLegPartnerTurnsThePartnerOff()
         {
+            Set("ChopperType", LVEmsChopper.FunctionType.BuckChopperHS);
             Set("Q1", LVEmsChopper.QState.Off);
             Set("Q4", LVEmsChopper.QState.On);
             lock (app.Dialogs) app.Dialogs.Clear();
 
-            string[] calls = Set("Q1", LVEmsChopper.QState.On);
+            // Written as the grid writes it; the warning is answered while the write goes on.
+            int mark = app.Mark;
+            PropertyDescriptor q1 = app.Ui(() => ItemOfGrid("Q1").PropertyDescriptor);
+            IAsyncResult write = app.Form.BeginInvoke(new Action(() => q1.SetValue(Settings, LVEmsChopper.QState.On)));
+            Assert.True(write.AsyncWaitHandle.WaitOne(10000), "the program stopped answering");
 
             Assert.Equal(LVEmsChopper.QState.Off, app.Ui(() => Settings["Q4"].Value));
-            Assert.Contains("9063[0] SetChopperOutput1P On", calls);
+            Assert.Contains("9063[0] SetChopperOutput1P On", app.Since(mark));
             Assert.Single(app.Dialogs);
         }
 

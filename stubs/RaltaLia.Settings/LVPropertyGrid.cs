@@ -55,7 +55,8 @@ namespace RaltaLia.Windows.Forms
         }
 
         /// <summary>Re-reads the items (which are visible, their names and values) and selects again the
-        /// item that was selected. Asked while the grid itself is writing an item, it runs once after.</summary>
+        /// item that was selected. Asked while the grid itself is writing an item (a message box shown by
+        /// the write included), it runs once after the write is over.</summary>
         public override void Refresh()
         {
             if (SettingPropertyDescriptor.GridWriteDepth > 0 && IsHandleCreated)
@@ -63,7 +64,7 @@ namespace RaltaLia.Windows.Forms
                 if (!refreshPending)
                 {
                     refreshPending = true;
-                    BeginInvoke(new MethodInvoker(delegate { refreshPending = false; Refresh(); }));
+                    SettingPropertyDescriptor.WriteOver += RefreshAfterWrite;
                 }
                 return;
             }
@@ -78,6 +79,14 @@ namespace RaltaLia.Windows.Forms
             {
                 try { SelectedGridItem = again; } catch (Exception) { }
             }
+        }
+
+        /// <summary>Posted when the grid's write is over, so that the refresh runs after the grid's own
+        /// handling of that write.</summary>
+        void RefreshAfterWrite()
+        {
+            if (IsDisposed) return;
+            BeginInvoke(new MethodInvoker(delegate { refreshPending = false; Refresh(); }));
         }
 
         static GridItem Find(GridItem item, string name)

@@ -368,6 +368,8 @@ namespace RaltaLia.Settings
     internal sealed class SettingPropertyDescriptor : PropertyDescriptor
     {
         [ThreadStatic] internal static int GridWriteDepth;
+        /// <summary>Called once when the grid's outermost write is over.</summary>
+        [ThreadStatic] internal static Action WriteOver;
         readonly SettingModifier item;
 
         public SettingPropertyDescriptor(SettingModifier item) : base(item.Name, BuildAttributes(item))
@@ -416,7 +418,15 @@ namespace RaltaLia.Settings
         {
             GridWriteDepth++;
             try { item.Value = value; }
-            finally { GridWriteDepth--; }
+            finally
+            {
+                if (--GridWriteDepth == 0 && WriteOver != null)
+                {
+                    Action over = WriteOver;
+                    WriteOver = null;
+                    over();
+                }
+            }
             OnValueChanged(component, EventArgs.Empty);
         }
 
