@@ -19,7 +19,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         System.ComponentModel.IContainer components;
         private LVLabel labelStartStop;
-        private System.Windows.Forms.Button connectionsButton;
+        private LVButton connectionsButton;
 
         LVGroupBox metersGroupBox;
         private LVCheckBox contRefreshButton;
@@ -330,7 +330,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             this.secondKnobButton = new LVKnobBtn();
             this.buttonStartStop = new LVCheckBox();
             this.labelStartStop = new LVLabel();
-            this.connectionsButton = new System.Windows.Forms.Button();
+            this.connectionsButton = new LVButton();
             this.metersGroupBox.SuspendLayout();
             this.firstKnobGrpBox.SuspendLayout();
             this.secondKnobGrpBox.SuspendLayout();

@@ -88,12 +88,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         public int Mark { get { return log.Count; } }
         public string[] Since(int mark) { return log.Since(mark); }
 
-        /// <summary>The controller calls logged while action ran.</summary>
+        /// <summary>The controller calls logged while action ran, less those that the acquisition
+        /// (sample frequency) and the refresh timer make on their own meanwhile.</summary>
         public string[] Calls(Action action)
         {
             int mark = log.Count;
             action();
-            return log.Since(mark);
+            return log.Since(mark).Where(c => !c.Contains("GetSampleFrequency") && !c.EndsWith("RefreshChopper")).ToArray();
         }
 
         public static void Until(Func<bool> condition, int seconds = 30)

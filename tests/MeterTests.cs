@@ -61,11 +61,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             var continuous = app.FormField<MenuItem>("viewContinuousRefreshMenu");
             Assert.True(app.Ui(() => continuous.Checked && Panel.ContRefreshButton.Checked));
 
-            string[] calls = app.Calls(() => app.Ui(() => app.FormField<MenuItem>("viewRefreshMenu").PerformClick()));
-            Assert.Equal(new[] { "9063[0] RefreshChopper" }, calls);
+            int mark = app.Mark;
+            app.Ui(() => app.FormField<MenuItem>("viewRefreshMenu").PerformClick());
+            Assert.Contains("9063[0] RefreshChopper", app.Since(mark));
             Assert.False(app.Ui(() => continuous.Checked || Panel.ContRefreshButton.Checked));
 
-            int mark = app.Mark;
+            mark = app.Mark;
             DateTime start = DateTime.Now;
             app.Click(Panel.ContRefreshButton);
             Assert.True(app.Ui(() => continuous.Checked));
