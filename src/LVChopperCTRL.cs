@@ -67,9 +67,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		//Destructeur
 		public override void Dispose()
 		{
-			if (this.Closing != null)
-				this.Closing(new LVInstrumentEventArgs(this));
-
 			this.mMainForm.Closed -= new EventHandler(this.OnMainFormClosing);
 			this.mMainForm.Load -= new EventHandler(this.OnMainFormLoading);
 
@@ -159,7 +156,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 moduleInstance.ClientPort = clientPort;
 
                 moduleInstance.Initialize();
-                LVChopperCTRLInstrument = new LVChopperCTRL(moduleInstance, args[0], args[1], System.Convert.ToInt32(args[4]));
+                LVChopperCTRLInstrument = new LVChopperCTRL(moduleInstance, args[0], args[1], args.Length > 4 ? System.Convert.ToInt32(args[4]) : 0);
             }
             else
             {

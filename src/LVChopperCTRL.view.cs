@@ -913,6 +913,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			LVModule module = LVChopperCTRL.GetApp().Module;
 			IFactory factory = module.AcqFactory;
 			moduleEms = (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), this.module9063Index);
+			// Continuous refresh ends with the window, before the choppers are closed.
+			timerRefresh.Stop();
 
 			// Focus goes back to the owner window before this form closes.
 			IntPtr hWP = ((LVApp)LVChopperCTRL.GetApp()).GetWndParent();

@@ -74,8 +74,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         #region Méthodes privées
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
-			e.Cancel = true;
-			Hide();
+			if (e.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				Hide();
+			}
+			base.OnFormClosing(e);
 		}
         #endregion
 

@@ -74,11 +74,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// </summary>
 		public override void Dispose()
 		{
-			((LVAcqClient)acqClient).StopThread();
-            ((LVAcqClient)acqClientScada).StopThread();
-            ((LVAcqClient)acqClient8960Scada).StopThread();
-            // Dispose casts all three clients, so calling it before StartThreads throws a
-            // NullReferenceException on the first null client.
+			((LVAcqClient)acqClient)?.StopThread();
+            ((LVAcqClient)acqClientScada)?.StopThread();
+            ((LVAcqClient)acqClient8960Scada)?.StopThread();
+            // Clients that StartThreads has not created yet are skipped.
             base.Dispose();
 		}
 		
@@ -88,9 +87,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// </summary>
 		public virtual int Initialize()
 		{
-			// The form is given the top window handle and added to Controls here, not kept in
-			// moduleForm.
-			Controls.Add(new LVChopperCTRLModuleForm(mParentWindow));
+			// The form is given the top window handle, kept in moduleForm and added to Controls.
+			moduleForm = new LVChopperCTRLModuleForm(mParentWindow);
+			Controls.Add(moduleForm);
 			return 0;
 		}
 		
@@ -133,8 +132,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		{
 			get
 			{
-				// moduleForm is never assigned in this class, so this returns the panel only if
-				// another part of the class sets it.
 				return moduleForm.ChopperCTRLSettingsPanel;
 			}
 		}

@@ -85,10 +85,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// <param name="e"></param>
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{			
-			// Closing is cancelled and the form hidden, so the same instance and its settings
-			// subscription survive and can be shown again.
-			e.Cancel = true;
-			this.Hide();
+			// A close by the user is cancelled and the form hidden, so the same instance and its
+			// settings subscription survive and can be shown again. Any other close goes on.
+			if (e.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				this.Hide();
+			}
+			base.OnFormClosing(e);
 		}		
 
 		/// <summary>

@@ -21,11 +21,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Step(5f, 1f)]
         public float FeedbackMaxE4LowI4Low
         {
-            // FeedbackMaxE4LowI4Low, FeedbackMaxE4HighI4Low, FeedbackMaxE4LowI4High and
-            // FeedbackMaxE4HighI4High all read and write the same feedbackMax field. Writing any
-            // one of them changes what the other three return.
-            get { return feedbackMax; }
-            set { feedbackMax = value; }
+            get { return feedbackMaxE4LowI4Low; }
+            set { feedbackMaxE4LowI4Low = value; }
         }
 
         [Browsable(true)]
@@ -34,15 +31,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 32f, 3200f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4LowI4Low", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4HighI4Low", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4HighI4Low
         {
-            // This property shares feedbackMax but validates against 32 to 3200. A value accepted
-            // here, such as 1000, is then also returned by FeedbackMaxE4LowI4Low, whose range
-            // stops at 320.
-            get { return feedbackMax; }
-            set { feedbackMax = value; }
+            get { return feedbackMaxE4HighI4Low; }
+            set { feedbackMaxE4HighI4Low = value; }
         }
 
         [Browsable(true)]
@@ -51,14 +45,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 32f, 3200f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4LowI4Low", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4LowI4High", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4LowI4High
         {
-            // This property has the same 32 to 3200 range as FeedbackMaxE4HighI4Low and writes the
-            // same shared feedbackMax field.
-            get { return feedbackMax; }
-            set { feedbackMax = value; }
+            // This property has the same 32 to 3200 range as FeedbackMaxE4HighI4Low.
+            get { return feedbackMaxE4LowI4High; }
+            set { feedbackMaxE4LowI4High = value; }
         }
 
         [Browsable(true)]
@@ -71,10 +64,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Step(5f, 1f)]
         public float FeedbackMaxE4HighI4High
         {
-            // This property has the widest range of the four, 32 to 32000. A value such as 20000
-            // stored here is returned by the other three, whose ranges are narrower.
-            get { return feedbackMax; }
-            set { feedbackMax = value; }
+            // This property has the widest range of the four, 32 to 32000.
+            get { return feedbackMaxE4HighI4High; }
+            set { feedbackMaxE4HighI4High = value; }
         }
 
         [Browsable(true)]

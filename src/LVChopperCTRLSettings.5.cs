@@ -546,11 +546,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 // operator already chose is kept.
                                 if ((LVEmsChopper.ModulationTypeEnum)(int)base[CONST_MODULATIONTYPE].Value == LVEmsChopper.ModulationTypeEnum.LVEmsChopperModulationSquare)
                                 {
-                                    // The value is assigned before the limit is raised. If the
-                                    // previous function left the limit at 100, 117 is above it at
-                                    // the moment the value is written.
-                                    base[CONST_VOLTAGE].Value = 117;
+                                    // The limit is raised before the value is assigned, so 117
+                                    // is within it even if the previous function left it at 100.
                                     base[CONST_VOLTAGE].Up = 117;
+                                    base[CONST_VOLTAGE].Value = 117;
                                 }
                                 else
                                 {

@@ -22,6 +22,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             // type do not carry over to the new one.
             this["SwitchingFrequency"].ReadOnly = false;
             this["ModulationType"].ReadOnly = false;
+            this["KneeFrequency"].ReadOnly = false;
+            this["KneeVoltage"].ReadOnly = false;
             this["Feedback"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
             this["ReferenceInput"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
             this["Q1"].ReadOnly = false;
@@ -131,8 +133,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     }
                 case FunctionType.Voltageandcurrentlimitation:
                     {
-                        // KneeFrequency and KneeVoltage are set only in this case; every other
-                        // type leaves them as they were.
+                        // KneeFrequency and KneeVoltage are locked only in this case.
                         this["KneeFrequency"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
                         this["KneeVoltage"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);
                         this["SwitchingFrequency"].ReadOnly = ((StartStopStatus)this["StartStop"].Value == StartStopStatus.Start);

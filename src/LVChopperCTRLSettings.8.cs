@@ -38,6 +38,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             LVModule module = LVChopperCTRL.GetApp().Module;
             LVChopperCTRLModuleForm form = (LVChopperCTRLModuleForm)module.ModuleForm;
 
+            // Elapsed is raised on a pool thread; the handler goes on on the form's UI thread,
+            // since it changes the form's controls and may show a warning box.
+            if (form.InvokeRequired)
+            {
+                form.BeginInvoke(new ElapsedEventHandler(OnTimerRange), source, e);
+                return;
+            }
+
             LVEmsChopper.FunctionType type = (LVEmsChopper.FunctionType)this["ChopperType"].Value;
 
             RaltaLia.AcqInterfaces.IFactory factory = module.AcqFactory;
@@ -48,8 +56,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             rangeTimer.Stop();
 
 
-            // Timer callbacks run on a pool thread that does not carry the UI culture. Without
-            // this the Strings warnings below would come out in the default language.
+            // The thread's UI culture is set to the program's language, so the Strings warnings
+            // below come out in it.
             Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(LVLanguage.GetLanguage());
 
             LVEmsGlobal.InputRangeE beginRangeE4 = dai.GetInputRangeE(3);
@@ -100,8 +108,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 if (type == LVEmsChopper.FunctionType.TYPE_27)
                 {
                     // The cache is set here too, so TYPE_27 follows the range even when feedback
-                    // is not I4.
-                    rangeI4 = beginRangeI4;
+                    // is not I4. Under EI feedback it is left to the EI check below.
+                    if (((LVEmsChopper.FeedbackEnum)this["Feedback"].Value) != LVEmsChopper.FeedbackEnum.EI)
+                        rangeI4 = beginRangeI4;
                     if (rangeI4 == LVEmsGlobal.InputRangeI.LOW_RANGE)
                         this["FeedbackRange"].Value = LVEmsChopper.FeedbackRange.Low;
                     else
@@ -110,9 +119,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             }
 
             // The comparison is made against caches that the blocks above may already have
-            // updated. EI feedback therefore reacts only when one of them did not update the
-            // cache. Under EI that is always the case for E4, and for I4 unless the type is
-            // TYPE_27.
+            // updated. Under EI feedback neither of them updates a cache, so a change of either
+            // range reaches this check.
             if ((rangeI4 != beginRangeI4) || (rangeE4 != beginRangeE4))
             {
                 if (((LVEmsChopper.FeedbackEnum)this["Feedback"].Value) == LVEmsChopper.FeedbackEnum.EI)

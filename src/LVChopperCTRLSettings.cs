@@ -148,10 +148,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		private RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI   rangeI4 = RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI.Range4A;
 		private LVEmsChopper.FeedbackRange				feedbackRange = LVEmsChopper.FeedbackRange.HighRange;
 		/// <summary>
-		/// This field backs every FeedbackMax* property. Its initial 400 matches the
-		/// FeedbackMaxE4High default and the upper bound of that property's 10 to 400 range.
+		/// Each FeedbackMax* property has its own field; feedbackMax backs FeedbackMaxE4High. All
+		/// start at 400, the FeedbackMaxE4High default and the upper bound of its 10 to 400 range.
 		/// </summary>
 		private float									feedbackMax = 400f;
+		private float									feedbackMaxE4Low = 400f, feedbackMaxI4High = 400f, feedbackMaxI4Low = 400f;
+		private float									feedbackMaxSpeed = 400f, feedbackMaxAI2 = 400f;
+		private float									feedbackMaxE4LowI4Low = 400f, feedbackMaxE4HighI4Low = 400f;
+		private float									feedbackMaxE4LowI4High = 400f, feedbackMaxE4HighI4High = 400f;
 		private LVEmsChopper.RotationEnum				rotation;
         /// <summary>
         /// This field holds a previous Rotation value, separate from the current one.
@@ -635,10 +639,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		[DefaultValue(400f)]
 		public float FeedbackMaxE4High
 		{
-			// FeedbackMaxE4High, FeedbackMaxE4Low, FeedbackMaxI4High, FeedbackMaxI4Low,
-			// FeedbackMaxSpeed and FeedbackMaxAI2 all read and write the single field feedbackMax.
-			// Setting any one of them changes what the other five return. For example, after
-			// FeedbackMaxI4High = 20, FeedbackMaxE4High also reads 20.
 			get { return feedbackMax; }
 			set { feedbackMax = value; }
 		}
@@ -656,8 +656,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		[DefaultValue(75f)]
 		public float FeedbackMaxE4Low
 		{
-			get { return feedbackMax; }
-			set { feedbackMax = value; }
+			get { return feedbackMaxE4Low; }
+			set { feedbackMaxE4Low = value; }
 		}
 
 		/// <summary>
@@ -673,8 +673,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		[DefaultValue(FEEDBACK_MAX_I4_MAX_HIGH)]
 		public float FeedbackMaxI4High
 		{
-			get { return feedbackMax; }
-			set { feedbackMax = value; }
+			get { return feedbackMaxI4High; }
+			set { feedbackMaxI4High = value; }
 		}
 
 		/// <summary>
@@ -690,8 +690,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		[DefaultValue(FEEDBACK_MAX_I4_MAX_LOW)]
 		public float FeedbackMaxI4Low
 		{
-			get { return feedbackMax; }
-			set { feedbackMax = value; }
+			get { return feedbackMaxI4Low; }
+			set { feedbackMaxI4Low = value; }
 		}
 
 		/// <summary>
@@ -707,8 +707,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		[DefaultValue(FEEDBACK_MAX_SPEED_MAX)]
 		public float FeedbackMaxSpeed
 		{
-			get { return feedbackMax; }
-			set { feedbackMax = value; }
+			get { return feedbackMaxSpeed; }
+			set { feedbackMaxSpeed = value; }
 		}
 
 		/// <summary>
@@ -724,8 +724,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		[DefaultValue(FEEDBACK_MAX_AI2_MAX)]
 		public float FeedbackMaxAI2
 		{
-			get { return feedbackMax; }
-			set { feedbackMax = value; }
+			get { return feedbackMaxAI2; }
+			set { feedbackMaxAI2 = value; }
 		}
 		#endregion
     }

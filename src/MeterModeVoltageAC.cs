@@ -8,7 +8,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 	using System.Windows.Forms;
 	
 	/// <summary>
-	/// Mode factory class to get DC value of the Source and load.
+	/// Mode factory class to get AC value of the Source and load.
 	/// </summary>
 	public class MeterModeVoltageAC : MeterMode
 	{
@@ -17,7 +17,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// </summary>
 		public MeterModeVoltageAC()
 		{
-			// Despite its name, this class registers the DC mode label with voltage units.
+			// This constructor registers one AC mode that uses voltage units.
 			InitMode();
 		}
 		
@@ -26,7 +26,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// </summary>
 		protected override void InitMode()
 		{
-			base.AddMode(Resources.Translation.Strings.ModeDC, new MeterUnitsVoltage(), true);
+			base.AddMode(Resources.Translation.Strings.ModeAC, new MeterUnitsVoltage(), true);
 		}
 	}
 }

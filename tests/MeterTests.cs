@@ -80,6 +80,15 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             System.Threading.Thread.Sleep(700);
             Assert.DoesNotContain("9063[0] RefreshChopper", app.Since(mark));
 
+            // Closing the window ends continuous refresh.
+            app.Click(Panel.ContRefreshButton);
+            app.Ui(() => typeof(Form).GetMethod("OnClosing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(app.Form, new object[] { new System.ComponentModel.CancelEventArgs() }));
+            System.Threading.Thread.Sleep(200);
+            mark = app.Mark;
+            System.Threading.Thread.Sleep(700);
+            Assert.DoesNotContain("9063[0] RefreshChopper", app.Since(mark));
+
             app.Ui(() => Settings["ChopperType"].Value = LVEmsChopper.FunctionType.BuckChopperHS);
             Assert.False(app.Ui(() => continuous.Enabled || app.FormField<MenuItem>("viewRefreshMenu").Enabled));
         }

@@ -57,6 +57,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             Assert.Equal(LVEmsChopper.FunctionType.BuckChopperHS, app.Ui(() => Settings["ChopperType"].Value));
             Assert.Equal(new Point(40, 30), app.Ui(() => app.Form.Location));
             Assert.Contains("9063[0] SetChopperDutyCycle 30", calls);
+            // The module hands on the settings panel that report settings are applied to.
+            Assert.Same(app.Form.ChopperCTRLSettingsPanel, app.Instrument.Module.SettingsPanel);
         }
 
         [Fact]
@@ -137,13 +139,15 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         public void WithTheE4RangeLowABilateralChopperCannotStartAndTheHostIsAskedForARange()
         {
             int asked = -1;
-            app.Instrument.RangeUpdateNeeded += (range, module) => asked = range;
+            bool onUiThread = false;
+            app.Instrument.RangeUpdateNeeded += (range, module) => { onUiThread = !app.Form.InvokeRequired; asked = range; };
             proxy.SetDAIClosed();
             try
             {
                 app.Ui(() => Settings["ChopperType"].Value = LVEmsChopper.FunctionType.DCToDCConverter);
                 App.Until(() => asked == (int)LVEmsGlobal.RangeSelection.Range_125_V);
                 Assert.True(app.Ui(() => Settings["StartStop"].ReadOnly && !app.Form.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled));
+                Assert.True(onUiThread, "the range rule ran off the window's thread");
 
                 DaiController.RangeE = LVEmsGlobal.InputRangeE.High;
                 App.Until(() => app.Ui(() => app.Form.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled));

@@ -107,6 +107,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         {
             Assert.Contains("9063[0] SetChopperFeedbackMax 0.5", Set("FeedbackMaxI4Low", 2f));
             Assert.Contains("9063[0] SetChopperFeedbackMax 0.25", Set("FeedbackMaxE4High", 200f));
+            // Each maximum keeps its own value.
+            Set("FeedbackMaxSpeed", 2500f);
+            Assert.Equal(new object[] { 2f, 200f }, app.Ui(() => new[] { Settings["FeedbackMaxI4Low"].Value, Settings["FeedbackMaxE4High"].Value }));
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         static int IndexOf(string[] lines, string text) { return Array.FindIndex(lines, l => l.Contains(text)); }
 
         [Fact]
-        public void StartedAloneItDrivesTheFirstModule()
+        public void StartedAloneOrWithThreeArgumentsItDrivesTheFirstModule()
         {
             using (var acq = new Proc("LVDacEmsAcq.exe", "--no-repeat"))
             {
@@ -50,6 +50,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
                     Assert.Contains("9063[0] GetModuleSerialNumber -> 9063-00001", log);
                     Assert.True(IndexOf(log, "9063[0] SetChopperType Unselected") < IndexOf(log, "9063[0] OpenChoppers"));
                 }
+                // Factory URI, parent handle and client port only: module 0, instance 0.
+                using (new Proc("LVChopperCTRL.exe", "tcp://localhost:9165/LVDacEmsAcq.rem 0 19175"))
+                    App.Until(() => acq.Lines.Count(l => l == "9063[0] OpenChoppers") == 2, 60);
             }
         }
 
@@ -69,6 +72,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
                 int closing = IndexOf(log, "event Closing");
                 Assert.True(stop >= 0 && stop < closeChoppers && closeChoppers < saving && saving < closing, string.Join("\n", log));
                 Assert.Contains(log, l => l.StartsWith("program exited 0"));
+                Assert.Single(log, l => l.StartsWith("event Closing"));
             }
         }
     }

@@ -111,6 +111,11 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             Assert.Equal(DockState.DockRight, app.Ui(() => Form.ChopperCTRLSettingsPanel.DockState));
             Assert.True(app.Ui(() => Form.ChopperCTRLSettingsPanel8960.IsHidden));
             Assert.Contains("9063[0] Close8960", calls);
+
+            // Only a close by the user is turned into hiding; an application exit goes on.
+            var exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+            app.Ui(() => typeof(Form).GetMethod("OnFormClosing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form.SchematicForm, new object[] { exit }));
+            Assert.False(exit.Cancel);
         }
 
         [Fact]
