@@ -763,16 +763,16 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					// Only these function types enable manual and continuous refresh, and
 					// selecting one starts the 500 ms timer. Any other type, including Unselected,
 					// disables both menus and stops the timer.
-					if (((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.Dc4Q_PWM1)||
-						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.Ac4Q_PWM1)||
-						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.FD4Q_PS1_PWM1)||
+					if (((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation)||
+						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.SinglePhaseUnipolar)||
+						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.FourQuadrantsChopperFacade)||
 						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.FD4Q_PS2_PWM1)||
 						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.FD4Q_PS3_PWM1)||
 						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.FD4Q_PS1_PWM2)||
 						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.FD4Q_PS2_PWM2)||
 						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.FD4Q_PS3_PWM2)||
-						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.FD2Q_PWM2)||
-						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.Sine_PWM2))
+						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.DCToDCConverter)||
+						((LVEmsChopper.FunctionType)settings["ChopperType"].Value == LVEmsChopper.FunctionType.ThreePhasePWM))
 					{
 						this.viewRefreshMenu.Enabled = true;
 						this.viewContinuousRefreshMenu.Enabled = true;

@@ -16,15 +16,15 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             // Each branch adds exactly one function and selects it, so index 0 is always valid.
             switch(fctType)
             {
-                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.Buck_64_63: 
-                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.Boost_64_63:
+                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckChopperHS: 
+                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BoostChopper:
                 // These three types read only Q4 and pass 1 as the second argument, where every
                 // other branch passes 0.
-                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.FourQuad_64_44: this.AddFunction("D", 1, new MeterModeDutyCycleQ4()); CurrentFunctionIndex = 0; break;
-                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.Buck_Boost_64_86: this.AddFunction("D", 0, new MeterModeDutyCycleQ1Q4()); CurrentFunctionIndex = 0; break;
+                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckChopperLS: this.AddFunction("D", 1, new MeterModeDutyCycleQ4()); CurrentFunctionIndex = 0; break;
+                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckBoost: this.AddFunction("D", 0, new MeterModeDutyCycleQ1Q4()); CurrentFunctionIndex = 0; break;
                 // MeterModeDutyCycleQ1Q4Q2Q5 is used here but is not defined among the modes in
                 // this file.
-                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckChopper_HS_62_248: this.AddFunction("D", 0, new MeterModeDutyCycleQ1Q4Q2Q5()); CurrentFunctionIndex = 0; break;
+                case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.FourQuadrantsChopper: this.AddFunction("D", 0, new MeterModeDutyCycleQ1Q4Q2Q5()); CurrentFunctionIndex = 0; break;
                 // Any type not listed above, including ones added later, falls back to a Q1-only
                 // readout.
                 default:this.AddFunction("D", 0, new MeterModeDutyCycleQ1()); CurrentFunctionIndex=0; break;

@@ -203,26 +203,26 @@ namespace RaltaLia.Instruments.LVChopperCTRL
           {
             switch (functionType)
             {
-              case LVEmsChopper.FunctionType.BucSimpleVoltageControl1Q:
-              case LVEmsChopper.FunctionType.CommandAndRectified2QSimpleVoltageControl:
+              case LVEmsChopper.FunctionType.BuckChopperLS:
+              case LVEmsChopper.FunctionType.FeedbackBuckChopper:
                 this.meter1Data[0] = data[0] / 10f;
                 break;
-              case LVEmsChopper.FunctionType.Buck2QSimpleVoltageControl:
-              case LVEmsChopper.FunctionType.Boost2QSimpleVoltageControl:
-              case LVEmsChopper.FunctionType.ReferenceAndRectifiedPolarity2QSimpleVoltageControl:
+              case LVEmsChopper.FunctionType.BuckChopperHS:
+              case LVEmsChopper.FunctionType.BoostChopper:
+              case LVEmsChopper.FunctionType.FeedbackBoostChopper:
                 this.meter1Data[0] = data[0] / 10f;
                 break;
-              case LVEmsChopper.FunctionType.Buck2QBoost2QSimpleVoltageControl:
+              case LVEmsChopper.FunctionType.BuckBoost:
                 this.meter1Data[0] = data[0] / 10f;
                 this.meter1Data[1] = data[1] / 10f;
                 break;
-              case LVEmsChopper.FunctionType.Buck4QBoost4QSimpleVoltageControl:
+              case LVEmsChopper.FunctionType.FourQuadrantsChopper:
                 this.meter1Data[0] = data[0] / 10f;
                 this.meter1Data[1] = data[1] / 10f;
                 this.meter1Data[2] = data[2] / 10f;
                 this.meter1Data[3] = data[3] / 10f;
                 break;
-              case LVEmsChopper.FunctionType.TwoQuadrantVoltageControl:
+              case LVEmsChopper.FunctionType.DCToDCConverter:
                 if (( double ) data[0] != 0.0 && (StartStopStatus) this.moduleForm.SettingsChopper["StartStop"].Value != StartStopStatus.Stop)
                 {
                   this.moduleForm.SettingsChopper["StartStop"].Value = (object) StartStopStatus.Stop;
@@ -231,7 +231,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                   break;
                 }
                 break;
-              case LVEmsChopper.FunctionType.Induction4QScalarControl:
+              case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
                 if (referenceInput == LVEmsChopper.ReferenceInputEnum.Knob)
                 {
                   this.meter1Data[0] = (float) (((double) data[1] - 2500.0) * (double) ratio);
@@ -242,11 +242,11 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 this.meter2Data[0] = (float) (((double) data[1] - 2500.0) * (double) ratio);
                 this.meter3Data[0] = data[2] / 10f;
                 break;
-              case LVEmsChopper.FunctionType.InductionSensorlessScalarControl:
+              case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
                 if (referenceInput == LVEmsChopper.ReferenceInputEnum.Knob)
                 {
                   this.meter1Data[0] = (float) (((double) data[1] - 2500.0) * (double) ratio);
-                  if ((LVEmsChopper.FeedbackRange) this.moduleForm.SettingsChopper["FeedbackRange"].Value == LVEmsChopper.FeedbackRange.SmallCurrent)
+                  if ((LVEmsChopper.FeedbackRange) this.moduleForm.SettingsChopper["FeedbackRange"].Value == LVEmsChopper.FeedbackRange.F4A)
                   {
                     this.meter2Data[0] = (float) ((double) data[3] / ushort.MaxValue * 8.0 - 4.0);
                     this.meter3Data[0] = (float) ((double) data[4] / ushort.MaxValue * 8.0 - 4.0);
@@ -261,7 +261,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 }
                 this.meter1Data[0] = (float) (((double) data[0] - 2500.0) * (double) ratio);
                 this.meter2Data[0] = (float) (((double) data[1] - 2500.0) * (double) ratio);
-                if ((LVEmsChopper.FeedbackRange) this.moduleForm.SettingsChopper["FeedbackRange"].Value == LVEmsChopper.FeedbackRange.SmallCurrent)
+                if ((LVEmsChopper.FeedbackRange) this.moduleForm.SettingsChopper["FeedbackRange"].Value == LVEmsChopper.FeedbackRange.F4A)
                 {
                   this.meter3Data[0] = (float) ((double) data[3] / ushort.MaxValue * 8.0 - 4.0);
                   this.meter4Data[0] = (float) ((double) data[4] / ushort.MaxValue * 8.0 - 4.0);
@@ -273,15 +273,15 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 }
                 this.meter5Data[0] = data[2] / 10f;
                 break;
-              case LVEmsChopper.FunctionType.FdeDcUnterminatedScalarControl:
+              case LVEmsChopper.FunctionType.GateDrive:
                 break;
-              case LVEmsChopper.FunctionType.BooSimpleVoltageControl1Q:
+              case LVEmsChopper.FunctionType.SinglePhaseUnipolar:
                 break;
-              case LVEmsChopper.FunctionType.FdeAc208PhaseScalarControl:
+              case LVEmsChopper.FunctionType.ThreePhase180:
                 break;
-              case LVEmsChopper.FunctionType.FdeAc120PhaseScalarControl:
+              case LVEmsChopper.FunctionType.ThreePhasePWM:
                 break;
-              case LVEmsChopper.FunctionType.FdeAc230PhaseScalarControl:
+              case LVEmsChopper.FunctionType.ThreePhaseVF:
                 break;
             }
             this.DisplayMeter1();
@@ -669,16 +669,16 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         {
             switch ((LVEmsChopper.FunctionType)(int)moduleForm.SettingsChopper["ChopperType"].Value)
             {
-                case LVEmsChopper.FunctionType.BooSimpleVoltageControl1Q:
-                case LVEmsChopper.FunctionType.FdeAc120PhaseScalarControl:
+                case LVEmsChopper.FunctionType.SinglePhaseUnipolar:
+                case LVEmsChopper.FunctionType.ThreePhasePWM:
                     moduleForm.SettingsChopper["Voltage"].Value = (int)firstKnobButton.Value;
                     break;
-                case LVEmsChopper.FunctionType.CommandAndRectified2QSimpleVoltageControl:
-                case LVEmsChopper.FunctionType.ReferenceAndRectifiedPolarity2QSimpleVoltageControl:
+                case LVEmsChopper.FunctionType.FeedbackBuckChopper:
+                case LVEmsChopper.FunctionType.FeedbackBoostChopper:
                     moduleForm.SettingsChopper["Reference"].Value = (int)firstKnobButton.Value;
                     break;
-                case LVEmsChopper.FunctionType.Induction4QScalarControl:
-                case LVEmsChopper.FunctionType.InductionSensorlessScalarControl:
+                case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
+                case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
                     moduleForm.SettingsChopper["SpeedCommand"].Value = (int)firstKnobButton.Value;
                     break;
                 default:
@@ -692,11 +692,11 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             LVEmsChopper.FunctionType functionType = (LVEmsChopper.FunctionType)(int)moduleForm.SettingsChopper["ChopperType"].Value;
             switch (functionType)
             {
-                case LVEmsChopper.FunctionType.BucSimpleVoltageControl1Q:
-                case LVEmsChopper.FunctionType.Buck2QSimpleVoltageControl:
-                case LVEmsChopper.FunctionType.Boost2QSimpleVoltageControl:
-                case LVEmsChopper.FunctionType.Buck2QBoost2QSimpleVoltageControl:
-                case LVEmsChopper.FunctionType.Buck4QBoost4QSimpleVoltageControl:                
+                case LVEmsChopper.FunctionType.BuckChopperLS:
+                case LVEmsChopper.FunctionType.BuckChopperHS:
+                case LVEmsChopper.FunctionType.BoostChopper:
+                case LVEmsChopper.FunctionType.BuckBoost:
+                case LVEmsChopper.FunctionType.FourQuadrantsChopper:                
                     moduleForm.SettingsChopper["SwitchingFrequency"].Value = (int)secondKnobButton.Value;
                     break;
                 default:
@@ -827,22 +827,22 @@ namespace RaltaLia.Instruments.LVChopperCTRL
           this.meter5.Visible = false;
           switch ((LVEmsChopper.FunctionType) this.moduleForm.SettingsChopper["ChopperType"].Value)
           {
-            case LVEmsChopper.FunctionType.BucSimpleVoltageControl1Q:
-            case LVEmsChopper.FunctionType.Buck2QSimpleVoltageControl:
-            case LVEmsChopper.FunctionType.Buck2QBoost2QSimpleVoltageControl:
-            case LVEmsChopper.FunctionType.Boost2QSimpleVoltageControl:
+            case LVEmsChopper.FunctionType.BuckChopperLS:
+            case LVEmsChopper.FunctionType.BuckChopperHS:
+            case LVEmsChopper.FunctionType.BuckBoost:
+            case LVEmsChopper.FunctionType.BoostChopper:
               if ((LVEmsChopper.ReferenceInputEnum)this.moduleForm.SettingsChopper["ReferenceInput"].Value == LVEmsChopper.ReferenceInputEnum.Bus)
                 this.SetVisibleMeter1();
               return;
-            case LVEmsChopper.FunctionType.Buck4QBoost4QSimpleVoltageControl:
+            case LVEmsChopper.FunctionType.FourQuadrantsChopper:
               if ((LVEmsChopper.ReferenceInputEnum)this.moduleForm.SettingsChopper["ReferenceInput"].Value == LVEmsChopper.ReferenceInputEnum.Bipolar)
                 this.SetVisibleMeter1();
               return;
-            case LVEmsChopper.FunctionType.CommandAndRectified2QSimpleVoltageControl:
-            case LVEmsChopper.FunctionType.ReferenceAndRectifiedPolarity2QSimpleVoltageControl:
+            case LVEmsChopper.FunctionType.FeedbackBuckChopper:
+            case LVEmsChopper.FunctionType.FeedbackBoostChopper:
               this.SetVisibleMeter1();
               break;
-            case LVEmsChopper.FunctionType.Induction4QScalarControl:
+            case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
               if (referenceInput == LVEmsChopper.ReferenceInputEnum.Knob)
               {
                 this.metersGroupBox.Width = 252;
@@ -898,7 +898,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
               this.meter3.Left = 252;
               this.meter3.Visible = true;
               break;
-            case LVEmsChopper.FunctionType.InductionSensorlessScalarControl:
+            case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
               if (referenceInput == LVEmsChopper.ReferenceInputEnum.Knob)
               {
                 this.metersGroupBox.Width = 498;
@@ -1011,59 +1011,59 @@ namespace RaltaLia.Instruments.LVChopperCTRL
           LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
           switch (functionType)
           {
-            case LVEmsChopper.FunctionType.BucSimpleVoltageControl1Q:
+            case LVEmsChopper.FunctionType.BuckChopperLS:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "LKEY_105", "Text", (object) null);
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.Buck2QSimpleVoltageControl:
+            case LVEmsChopper.FunctionType.BuckChopperHS:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "LKEY_105", "Text", (object) null);
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.Boost2QSimpleVoltageControl:
+            case LVEmsChopper.FunctionType.BoostChopper:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "LKEY_105", "Text", (object) null);
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.TwoQuadrantVoltageControl:
+            case LVEmsChopper.FunctionType.DCToDCConverter:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "LKEY_105", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.Buck2QBoost2QSimpleVoltageControl:
+            case LVEmsChopper.FunctionType.BuckBoost:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "DutyCycleQ1", "Text", (object) null);
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.Buck4QBoost4QSimpleVoltageControl:
+            case LVEmsChopper.FunctionType.FourQuadrantsChopper:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "DutyCycleQ1", "Text", (object) null);
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.CommandAndRectified2QSimpleVoltageControl:
+            case LVEmsChopper.FunctionType.FeedbackBuckChopper:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "Reference", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.ReferenceAndRectifiedPolarity2QSimpleVoltageControl:
+            case LVEmsChopper.FunctionType.FeedbackBoostChopper:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "Reference", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.BooSimpleVoltageControl1Q:
+            case LVEmsChopper.FunctionType.SinglePhaseUnipolar:
               if (dcBus == LVEmsChopper.DCBusEnum.DCBUS)
                 LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "Voltage", "Text", (object) null);
               else
                 LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "VoltageDiv2", "Text", (object) null);
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.FdeDcUnterminatedScalarControl:
+            case LVEmsChopper.FunctionType.GateDrive:
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.FdeAc120PhaseScalarControl:
+            case LVEmsChopper.FunctionType.ThreePhasePWM:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "VoltageDiv2", "Text", (object) null);
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.FdeAc208PhaseScalarControl:
+            case LVEmsChopper.FunctionType.ThreePhase180:
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.FdeAc230PhaseScalarControl:
+            case LVEmsChopper.FunctionType.ThreePhaseVF:
               LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.Induction4QScalarControl:
+            case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "SpeedCommand", "Text", (object) null);
               break;
-            case LVEmsChopper.FunctionType.InductionSensorlessScalarControl:
+            case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
               LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "SpeedCommand", "Text", (object) null);
               break;
             default:

@@ -244,13 +244,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(QState._1)]
+        [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ1", "")]
         public QState Q1
         {
-            // Q1 to Q6 each have their own field, and each defaults to QState._1. They carry no
+            // Q1 to Q6 each have their own field, and each defaults to QState.Off. They carry no
             // Validation attribute, so the allowed values are only those of the QState
             // enumeration.
             get { return q1; }
@@ -259,7 +259,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(QState._1)]
+        [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ2", "")]
@@ -271,7 +271,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(QState._1)]
+        [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ3", "")]
@@ -283,7 +283,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(QState._1)]
+        [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ4", "")]
@@ -295,7 +295,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(QState._1)]
+        [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ5", "")]
@@ -307,7 +307,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(QState._1)]
+        [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ6", "")]

@@ -341,12 +341,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					// acNetwork value leaves it unchanged.
 					switch (acNetwork)
 					{
-						case RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ACNetwork.g60Hz:
+						case RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ACNetwork.Net60:
 						case RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ACNetwork.j60Hz:
 							iEmsDaiController.SetBaseFrequency(0, 60);
 							break;
-						case RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ACNetwork.g50Hz:
-						case RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ACNetwork.j50Hz:
+						case RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ACNetwork.Net50:
+						case RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ACNetwork.Net60_50:
 							iEmsDaiController.SetBaseFrequency(0, 50);
 							break;
 					}
@@ -475,10 +475,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 				i += RaltaLia.LVDacEms.LVEmsCommon.Module9063Packages.BasePackChopper.Length;
 			}
 			
-			// When the package is active, the type resets to HVDC, the same value chopperType
+			// When the package is active, the type resets to BuckChopperHS, the same value chopperType
 			// starts with.
 			if (packs.ChopperActive)
-				this["ChopperType"].Value = RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.HVDC;
+				this["ChopperType"].Value = RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckChopperHS;
 		}
 
 		/// <summary>
@@ -530,44 +530,44 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			this["DecRampChopper4Q"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DecRampChopper4Q); // Deceleration Ramp (Chopper 4Q)
 
 			// This uses the chopperType field, not the ChopperType setting; the field starts as
-			// HVDC and nothing shown here updates it.
+			// BuckChopperHS and nothing shown here updates it.
 			switch (chopperType)
 			{
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.Mosfet:
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.IGBT:
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.HVDC:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.FourQuadrantsChopper:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckChopperLS:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckChopperHS:
 					this["ReferenceInput"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DutyCycleControl); ; // Duty cycle control
 					break;
 
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.SCR:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BoostChopper:
 					this["ReferenceInput"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DutyCycleControl); // Duty cycle control
 					this["DutyCycle"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DutyCycleQ1);
 					break;
 
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.SCRQ2:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckBoost:
 					this["ReferenceInput"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DutyCycleControl); // Duty cycle control
 					this["DutyCycle"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DutyCycleQ1);
 					break;
 
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.SCR4Q:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.SinglePhaseUnipolar:
 					// With a full DC bus the voltage is shown as is; any other bus setting labels
 					// it as half the voltage.
 					if ((RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.DCBusEnum)this["DCBus"].Value == 
-						RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.DCBusEnum.cFull)
+						RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.DCBusEnum.DCBUS)
 						this["Voltage"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.Voltage); // Voltage
 					else
 						this["Voltage"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.VoltageDiv2); // Voltage / 2
 					break;
 
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.Inverter:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.ThreePhasePWM:
 					this["Voltage"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.VoltageDiv2); // Voltage / 2
 					break;
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.Dynamometer:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
 					this["ReferenceInput"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.ReferenceInput); // Reference input
 					this["AccRampChopper4Q"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.AccRampSpeed); // Acceleration Ramp (Speed)
 					this["DecRampChopper4Q"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DecRampSpeed); // Deceleration Ramp (Speed)
 					break;
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.FourQDrive:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
 					this["ReferenceInput"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.ReferenceInput); // Reference input
 					this["AccRampChopper4Q"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.AccRampSpeed); // Acceleration Ramp (Speed)
 					this["DecRampChopper4Q"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DecRampSpeed); // Deceleration Ramp (Speed)

@@ -81,17 +81,17 @@ namespace RaltaLia.Instruments.LVChopperCTRL
          switch ((LVEmsChopper.FunctionType)this["ChopperType"].Value)
          {
             // Only Q1 is described as available for this function.
-            case LVEmsChopper.FunctionType.MECHANICAL_FOUR_QUADRANT:
+            case LVEmsChopper.FunctionType.BuckChopperLS:
                this["Q1"].SetDescription(Strings.HelpQ1);
                break;
 
-            case LVEmsChopper.FunctionType.MECHANICAL_BUCK_ONLY:
+            case LVEmsChopper.FunctionType.BuckChopperHS:
                this["DutyCycle"].SetDescription(Strings.HelpDutyCycleLow);
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqQ4);
                this["Q4"].SetDescription(Strings.HelpQ4);
                break;
 
-            case LVEmsChopper.FunctionType.MECHANICAL_BUCK_BOOST:
+            case LVEmsChopper.FunctionType.BuckBoost:
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqQ1Q4);
                this["Q1"].SetDescription(Strings.HelpQ1);
                this["Q4"].SetDescription(Strings.HelpQ4);
@@ -99,13 +99,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
             // This matches the mechanical buck-only case: low duty-cycle text, Q4
             // switching-frequency text and only Q4 available.
-            case LVEmsChopper.FunctionType.ELECTRICAL_BUCK_ONLY:
+            case LVEmsChopper.FunctionType.BoostChopper:
                this["DutyCycle"].SetDescription(Strings.HelpDutyCycleLow);
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqQ4);
                this["Q4"].SetDescription(Strings.HelpQ4);
                break;
 
-            case LVEmsChopper.FunctionType.MECHANICAL_Q1_Q4_Q2_Q5:
+            case LVEmsChopper.FunctionType.FourQuadrantsChopper:
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqQ1Q4Q2Q5);
                this["Q1"].SetDescription(Strings.HelpQ1);
                this["Q2"].SetDescription(Strings.HelpQ2);
@@ -115,7 +115,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
             // The buck feedback function enables only Q1, while the boost feedback function below
             // enables only Q4.
-            case LVEmsChopper.FunctionType.MECHANICAL_FEEDBACK_CONTROL_BUCK:
+            case LVEmsChopper.FunctionType.FeedbackBuckChopper:
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqBuckFeedback);
                this["ReferenceInput"].SetDescription(Strings.HelpReferenceInputFeedback);
                this["Q1"].SetDescription(Strings.HelpQ1Feedback);
@@ -123,7 +123,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
             // Boost feedback replaces the reference, feedback and every feedback range text, not
             // only the switch descriptions.
-            case LVEmsChopper.FunctionType.MECHANICAL_FEEDBACK_CONTROL_BOOST:
+            case LVEmsChopper.FunctionType.FeedbackBoostChopper:
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqBoostFeedback);
                this["ReferenceInput"].SetDescription(Strings.HelpReferenceInputFeedback);
                this["Reference"].SetDescription(Strings.HelpReferenceBoost);
@@ -142,7 +142,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                this["Q4"].SetDescription(Strings.HelpQ4Feedback);
                break;
 
-            case LVEmsChopper.FunctionType.MECHANICAL_Q1_Q4_Q2_Q5_PULSEWIDTH:
+            case LVEmsChopper.FunctionType.GateDrive:
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqQ1Q4Q2Q5PWM);
                this["Q1"].SetDescription(Strings.HelpQ1MI180);
                this["Q2"].SetDescription(Strings.HelpQ2MI180);
@@ -150,7 +150,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                this["Q5"].SetDescription(Strings.HelpQ5MI180);
                break;
 
-            case LVEmsChopper.FunctionType.MECHANICAL_MODULATION_INDEX_180:
+            case LVEmsChopper.FunctionType.SinglePhaseUnipolar:
                this["Q1"].SetDescription(Strings.HelpQ1PWM);
                this["Q2"].SetDescription(Strings.HelpQ2PWM);
                this["Q4"].SetDescription(Strings.HelpQ4PWM);
@@ -158,7 +158,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                break;
 
             // All six switches share one three-phase description.
-            case LVEmsChopper.FunctionType.MI_180_THREE_PHASE:
+            case LVEmsChopper.FunctionType.ThreePhasePWM:
                this["Frequency"].SetDescription(Strings.HelpFrequencyMI180);
                this["Q1"].SetDescription(Strings.HelpQ1MI180Three);
                this["Q2"].SetDescription(Strings.HelpQ1MI180Three);
@@ -170,7 +170,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
             // This differs from the MI180 six-switch case below only in also replacing the Voltage
             // text.
-            case LVEmsChopper.FunctionType.MECHANICAL_Q1_Q4_Q2_Q5_Q3_Q6:
+            case LVEmsChopper.FunctionType.ThreePhase180:
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqQ1Q4Q2Q5Q3Q6PWM);
                this["Frequency"].SetDescription(Strings.HelpFrequencyMI180);
                this["Voltage"].SetDescription(Strings.HelpVoltageThree);
@@ -182,7 +182,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                this["Q6"].SetDescription(Strings.HelpQ6PWM);
                break;
 
-            case LVEmsChopper.FunctionType.MECHANICAL_Q1_Q4_Q2_Q5_Q3_Q6_MI180:
+            case LVEmsChopper.FunctionType.ThreePhaseVF:
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqQ1Q4Q2Q5Q3Q6PWM);
                this["Frequency"].SetDescription(Strings.HelpFrequencyMI180);
                this["Q1"].SetDescription(Strings.HelpQ1PWM);
@@ -200,7 +200,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
             // The drive functions replace the gain and four-quadrant ramp texts along with the
             // switch texts.
-            case LVEmsChopper.FunctionType.MECHANICAL_Q1_Q4_Q2_Q5_DRIVE:
+            case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqQ1Q4Q2Q5Drive);
                this["ReferenceInput"].SetDescription(Strings.HelpReferenceInputDrive);
                this["Kp"].SetDescription(Strings.HelpKpDrive);
@@ -215,7 +215,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
             // This repeats the drive case, then adds the cut-off frequency text and uses the
             // current-control texts for the switches.
-            case LVEmsChopper.FunctionType.MECHANICAL_Q1_Q4_Q2_Q5_DRIVE_CURRENT_CONTROL:
+            case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
                this["SwitchingFrequency"].SetDescription(Strings.HelpSwitchingFreqQ1Q4Q2Q5Drive);
                this["ReferenceInput"].SetDescription(Strings.HelpReferenceInputDrive);
                this["Kp"].SetDescription(Strings.HelpKpDrive);

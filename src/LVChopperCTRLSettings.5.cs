@@ -60,9 +60,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     // chopperType is the function that is currently selected. Only these chopper
                     // functions show the switching frequency on the second knob, so the knob is
                     // left alone for the others.
-                    if (chopperType == LVEmsChopper.FunctionType.DoubleChopper6Q ||
+                    if (chopperType == LVEmsChopper.FunctionType.BuckChopperLS ||
                         chopperType == LVEmsChopper.FunctionType.DoubleChopper6Q180 ||
-                        chopperType == LVEmsChopper.FunctionType.DoubleChopper4Q ||
+                        chopperType == LVEmsChopper.FunctionType.BuckBoost ||
                         chopperType == LVEmsChopper.FunctionType.DoubleChopper4Q180 ||
                         chopperType == LVEmsChopper.FunctionType.SingleChopper)
                     {
@@ -71,8 +71,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     // In these functions the cutoff frequency is capped at 4900. Its current value
                     // is then pulled down to the cap, so a value set under a looser limit never
                     // stays above the new maximum.
-                    if (chopperType == LVEmsChopper.FunctionType.DCMachineCTRL4Q ||
-                        chopperType == LVEmsChopper.FunctionType.DCMachineCTRLFdBack4Q)
+                    if (chopperType == LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation ||
+                        chopperType == LVEmsChopper.FunctionType.FourQuadrantsChopperFacade)
                     {
                         base[CONST_CUTOFFFREQ].Up = 4900;
 
@@ -118,7 +118,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     // its value is pulled down to 100 if it is higher.
                     if ((LVEmsChopper.ModulationTypeEnum)base[CONST_MODULATIONTYPE].Value == LVEmsChopper.ModulationTypeEnum.LVEmsChopperModulationSine)
                     {
-                        if (chopperType == LVEmsChopper.FunctionType.SingleInverter)
+                        if (chopperType == LVEmsChopper.FunctionType.SinglePhaseUnipolar)
                         {
                             base[CONST_VOLTAGE].Up = 100;
 
@@ -127,7 +127,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 base[CONST_VOLTAGE].Value = 100;
                             }
                         }
-                        else if (chopperType == LVEmsChopper.FunctionType.DoubleInverter)
+                        else if (chopperType == LVEmsChopper.FunctionType.ThreePhasePWM)
                         {
                             base[CONST_KNEEVOL].Up = 100;
 
@@ -214,7 +214,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     fctChanged = true;
                     // Every function switch puts the reference input back to input 1, before the
                     // function's own defaults, so the first knob starts on a known reference.
-                    base[CONST_REFINPUT].Value = (LVEmsChopper.ReferenceInputEnum)LVEmsChopper.ReferenceInputEnum.LVEmsChopperReferenceInput1;
+                    base[CONST_REFINPUT].Value = LVEmsChopper.ReferenceInputEnum.Knob;
 
                     // This switch is on the raw integer value of the function type, so these case
                     // numbers must match the function type values. A value with no case here still
@@ -234,12 +234,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 // Q1 to Q6 set which component each switch position shows for this
                                 // function: empty, diode, or diode with transistor.
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -255,12 +255,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -276,12 +276,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -297,12 +297,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -320,12 +320,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -362,14 +362,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 // Update the data logging channels
                                 WriteSetting(CONST_ACCRAMPFDBACK);
@@ -405,14 +405,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 // Update the data logging channels
                                 WriteSetting(CONST_ACCRAMPFDBACK);
@@ -445,14 +445,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
 
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
 
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -492,14 +492,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -526,14 +526,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
 
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
 
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQDiodeTransistor;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
                             }
@@ -567,14 +567,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -609,14 +609,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -646,7 +646,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 // The speed command starts at zero and the pulley ratio at R1, so
                                 // the first knob opens at standstill.
                                 base[CONST_SPEEDCMD].Value = 0;
-                                base[CONST_PULLEYRATIO].Value = LVEmsChopper.PulleyRatio.R1;
+                                base[CONST_PULLEYRATIO].Value = LVEmsChopper.PulleyRatio.r1Over1;
                                 base[CONST_FREQSWITCH].Bottom = 2000;
                                 base[CONST_FREQSWITCH].Value = 20000;
                                 base[CONST_KP].Value = FEEDBACK_MAX_I4_MAX_HIGH;
@@ -654,14 +654,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 
@@ -675,7 +675,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         case 27: //Chopper CTRL 4QFeedback
                             {
                                 base[CONST_SPEEDCMD].Value = 0;
-                                base[CONST_PULLEYRATIO].Value = LVEmsChopper.PulleyRatio.R1;
+                                base[CONST_PULLEYRATIO].Value = LVEmsChopper.PulleyRatio.r1Over1;
                                 // The 4Q feedback function always starts in the 6.7 A feedback
                                 // range. Setting the range here also goes through its own branch
                                 // of this handler, which resets the current limits.
@@ -688,14 +688,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
-                                base["Q1"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q2"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q1"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q2"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q3"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
-                                base["Q4"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
-                                base["Q5"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q3"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q4"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
+                                base["Q5"].Value = LVEmsChopper.QState.LVEmsChopperQDiode;
 
-                                base["Q6"].Value = (LVEmsChopper.QState)LVEmsChopper.QState.LVEmsChopperQEmpty;
+                                base["Q6"].Value = LVEmsChopper.QState.LVEmsChopperQEmpty;
 
                                 moduleForm.ChopperCTRLGraphicPanel.ButtonStartStop.Enabled = true;
 

@@ -63,7 +63,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         this["Q6"].ReadOnly = true;
                         break;
                     }
-                case FunctionType.Chopper4Q:
+                case FunctionType.BuckBoost:
                     {
                         this["Q1"].ReadOnly = true;
                         this["Q2"].ReadOnly = true;
@@ -221,57 +221,57 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         {
             // The default set allows InverseCommand; DC is allowed only for DCMotorControlModel26
             // and ThreePhaseInverter.
-            this["Q1"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
-            this["Q2"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
-            this["Q3"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
-            this["Q4"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
-            this["Q5"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
-            this["Q6"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.InverseCommand };
-            // The default reference sources are ManualPanel and InternalRef.
-            this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.ManualPanel, ReferenceInputEnum.InternalRef };
+            this["Q1"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.InverseCommand };
+            this["Q2"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.InverseCommand };
+            this["Q3"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.InverseCommand };
+            this["Q4"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.InverseCommand };
+            this["Q5"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.InverseCommand };
+            this["Q6"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.InverseCommand };
+            // The default reference sources are Knob and Bus.
+            this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.Knob, ReferenceInputEnum.Bus };
             // The stored type is cast to Int32, so the case labels are cast the same way to
             // compare.
             switch ((Int32)this["ChopperType"].Value)
             {
                 case (Int32)FunctionType.DCMotorControlModel21:
                     {
-                        // DCMotorControlModel21 swaps InternalRef for FunctionGenerator;
-                        // ManualPanel stays available.
-                        this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.ManualPanel, ReferenceInputEnum.FunctionGenerator };
+                        // DCMotorControlModel21 swaps Bus for Bipolar;
+                        // Knob stays available.
+                        this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.Knob, ReferenceInputEnum.Bipolar };
                         break;
                     }
                 case (Int32)FunctionType.DCMotorControlModel26:
                     {
                         // For DCMotorControlModel26, DC replaces InverseCommand on all six
                         // switches, including those UpdateReadOnly has locked.
-                        this["Q1"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q2"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q3"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q4"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q5"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q6"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q1"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q2"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q3"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q4"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q5"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q6"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
                         break;
                     }
                 case (Int32)FunctionType.ThreePhaseInverter:
                     {
-                        this["Q1"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q2"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q3"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q4"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q5"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
-                        this["Q6"].AllowedEnumValues = new object[] { QState.None, QState.TrueCommand, QState.DC };
+                        this["Q1"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q2"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q3"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q4"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q5"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
+                        this["Q6"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
                         break;
                     }
                 case (Int32)FunctionType.ACMotorControl:
                     {
                         // This assigns the same set as the default above, so the allowed sources
                         // for this type equal those of unlisted types.
-                        this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.ManualPanel, ReferenceInputEnum.InternalRef };
+                        this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.Knob, ReferenceInputEnum.Bus };
                         break;
                     }
                 case (Int32)FunctionType.DCMotorControlP21:
                     {
-                        this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.ManualPanel, ReferenceInputEnum.InternalRef };
+                        this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.Knob, ReferenceInputEnum.Bus };
                         break;
                     }
             }

@@ -73,9 +73,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
 			switch(chopperType)
 			{
-				case LVEmsChopper.FunctionType.ChopperIGBTType1:
-				case LVEmsChopper.FunctionType.ChopperIGBTType2:
-				case LVEmsChopper.FunctionType.ChopperIGBTType3:
+				case LVEmsChopper.FunctionType.BuckChopperLS:
+				case LVEmsChopper.FunctionType.BuckChopperHS:
+				case LVEmsChopper.FunctionType.BoostChopper:
 					this["SwitchingFrequency"].Visible = true;
 					this["ReferenceInput"].Visible = true;
 					this["Q1"].Visible = true;
@@ -87,7 +87,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["AccRampChopper"].Visible = true;
 					this["DecRampChopper"].Visible = true;
 					break;
-				case LVEmsChopper.FunctionType.ChopperMOSFET:
+				case LVEmsChopper.FunctionType.FourQuadrantsChopper:
 					this["SwitchingFrequency"].Visible = true;
 					this["ReferenceInput"].Visible = true;
 					this["Q1"].Visible = true;
@@ -99,7 +99,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["AccRampChopper"].Visible = true;
 					this["DecRampChopper"].Visible = true;
 					break;				
-				case LVEmsChopper.FunctionType.Chopper4Q:
+				case LVEmsChopper.FunctionType.BuckBoost:
 					this["SwitchingFrequency"].Visible = true;
 					this["ReferenceInput"].Visible = true;
 					this["Q1"].Visible = true;
@@ -111,7 +111,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["AccRampChopper4Q"].Visible = true;
 					this["DecRampChopper4Q"].Visible = true;
 					break;				
-				case LVEmsChopper.FunctionType.ChopperIGBTType1Fdbk:
+				case LVEmsChopper.FunctionType.FeedbackBuckChopper:
 					this["SwitchingFrequency"].Visible = true;
 					this["ReferenceInput"].Visible = true;
 					this["Kp"].Visible = true;
@@ -125,14 +125,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					{
 						case 0: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackE4
 							// Any E range other than the 0 to 842 one falls to the Low variant.
-							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to842)
+							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
 							    this["FeedbackMaxE4High"].Visible = true;
 							else
 								this["FeedbackMaxE4Low"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
 						case 1: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackI4
-							if(l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to8A)
+							if(l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 							    this["FeedbackMaxI4High"].Visible = true;
 							else
 								this["FeedbackMaxI4Low"].Visible = true;
@@ -152,13 +152,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 							// In the mixed case, an E/I range pair outside these four combinations
 							// shows no FeedbackMax entry at all, although CutOffFreq is still
 							// shown.
-							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to420 && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to4A)
+							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
 							    this["FeedbackMaxE4LowI4Low"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to842 && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to4A)
+							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
 								this["FeedbackMaxE4HighI4Low"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to420 && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to8A)
+							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 								this["FeedbackMaxE4LowI4High"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to842 && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to8A)
+							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 								this["FeedbackMaxE4HighI4High"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
@@ -172,7 +172,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["AccRampFeedback"].Visible = true;
 					this["DecRampFeedback"].Visible = true;
 					break;
-				case LVEmsChopper.FunctionType.ChopperMOSFETFdbk:
+				case LVEmsChopper.FunctionType.FeedbackBoostChopper:
 					this["SwitchingFrequency"].Visible = true;
 					this["ReferenceInput"].Visible = true;
 					this["Kp"].Visible = true;
@@ -181,14 +181,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					switch((int)this["Feedback"].Value)
 					{
 						case 0: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackE4
-							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to842)
+							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
 							    this["FeedbackMaxE4High"].Visible = true;
 							else
 								this["FeedbackMaxE4Low"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
 						case 1: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackI4
-							if(l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to8A)
+							if(l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 							    this["FeedbackMaxI4High"].Visible = true;
 							else
 								this["FeedbackMaxI4Low"].Visible = true;
@@ -203,13 +203,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 							this["CutOffFreq"].Visible = true;
 							break;
 						case 4: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackMixte
-							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to420 && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to4A)
+							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
 							    this["FeedbackMaxE4LowI4Low"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to842 && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to4A)
+							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
 								this["FeedbackMaxE4HighI4Low"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to420 && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to8A)
+							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 								this["FeedbackMaxE4LowI4High"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.areaOF0to842 && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.areaOF0to8A)
+							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 								this["FeedbackMaxE4HighI4High"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
@@ -223,7 +223,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["AccRampFeedback"].Visible = true;
 					this["DecRampFeedback"].Visible = true;
 					break;
-				case LVEmsChopper.FunctionType.SynchronousMotorInverter:
+				case LVEmsChopper.FunctionType.SinglePhaseUnipolar:
 					this["DCBus"].Visible = true;
 					this["SwitchingFrequency"].Visible = true;
 					this["Frequency"].Visible = true;
@@ -241,7 +241,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 						this["Frequency"].Value = (float)0;
 					this["Frequency"].Bottom = (float)(0);
 					break;
-				case LVEmsChopper.FunctionType.SynchronousMotor:
+				case LVEmsChopper.FunctionType.GateDrive:
 					this["DCBus"].Visible = true;
 					this["Frequency"].Visible = true;
 					this["Q1"].Visible = true;
@@ -254,7 +254,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 						this["Frequency"].Value = (float)0;
 					this["Frequency"].Bottom = (float)(0);
 					break;
-				case LVEmsChopper.FunctionType.InductionMotorInverter:
+				case LVEmsChopper.FunctionType.ThreePhasePWM:
 					this["SwitchingFrequency"].Visible = true;
 					this["Rotation"].Visible = true;
 					this["Frequency"].Visible = true;
@@ -267,7 +267,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["Q5"].Visible = true;
 					this["Q6"].Visible = true;
 					break;
-				case LVEmsChopper.FunctionType.InductionMotor:
+				case LVEmsChopper.FunctionType.ThreePhase180:
 					this["Rotation"].Visible = true;
 					this["Frequency"].Visible = true;
 					this["Q1"].Visible = true;
@@ -277,7 +277,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["Q5"].Visible = true;
 					this["Q6"].Visible = true;
 					break;					
-				case LVEmsChopper.FunctionType.InductionMotorInverterChoke:
+				case LVEmsChopper.FunctionType.ThreePhaseVF:
 					this["SwitchingFrequency"].Visible = true;
 					this["Rotation"].Visible = true;
 					this["Frequency"].Visible = true;
@@ -293,12 +293,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["AccRampInverter"].Visible = true;
 					this["DecRampInverter"].Visible = true;
 					break;					
-				case LVEmsChopper.FunctionType.TwoWayChopper:
+				case LVEmsChopper.FunctionType.DCToDCConverter:
 					// DutyCycle is not in the hide list above. UpdateFirstKnobSetting hides it
 					// again and decides its final visibility.
 					this["DutyCycle"].Visible = true;
 					break;
-				case LVEmsChopper.FunctionType.DC4QChopper:
+				case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
 					this["SwitchingFrequency"].Visible = true;
 					this["ReferenceInput"].Visible = true;
 					this["PulleyRatio"].Visible = true;
@@ -307,7 +307,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["AccRampChopper4Q"].Visible = true;
 					this["DecRampChopper4Q"].Visible = true;
 					break;				
-				case LVEmsChopper.FunctionType.DC4QChopperFdbk:
+				case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
 					this["SwitchingFrequency"].Visible = true;
 					this["ReferenceInput"].Visible = true;
 					this["PulleyRatio"].Visible = true;
@@ -365,10 +365,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
 			switch(type)
 			{								
-				case LVEmsChopper.FunctionType.ChopperIGBTType1:					
-				case LVEmsChopper.FunctionType.ChopperIGBTType2:					
-				case LVEmsChopper.FunctionType.ChopperIGBTType3:
-					if(input == LVEmsChopper.ReferenceInputEnum.PotentiometerInput) 
+				case LVEmsChopper.FunctionType.BuckChopperLS:					
+				case LVEmsChopper.FunctionType.BuckChopperHS:					
+				case LVEmsChopper.FunctionType.BoostChopper:
+					if(input == LVEmsChopper.ReferenceInputEnum.Knob) 
 					{
 						this["DutyCycle"].Visible = true;
 						// SetValueNoEvent moves the knob without raising its change event, so
@@ -377,16 +377,16 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 						m_Form.ChopperCTRLGraphicPanel.FirstKnobGrpBox.Show();
 					}										
 					break;
-				case LVEmsChopper.FunctionType.ChopperMOSFET:
-				case LVEmsChopper.FunctionType.Chopper4Q:
-					if(input == LVEmsChopper.ReferenceInputEnum.PotentiometerInput) 
+				case LVEmsChopper.FunctionType.FourQuadrantsChopper:
+				case LVEmsChopper.FunctionType.BuckBoost:
+					if(input == LVEmsChopper.ReferenceInputEnum.Knob) 
 					{
 						this["DutyCycle"].Visible = true;
 						m_Form.ChopperCTRLGraphicPanel.FirstKnobButton.SetValueNoEvent((int)this["DutyCycle"].Value);
 						m_Form.ChopperCTRLGraphicPanel.FirstKnobGrpBox.Show();
 					}										
 					break;
-				case LVEmsChopper.FunctionType.TwoWayChopper:
+				case LVEmsChopper.FunctionType.DCToDCConverter:
 					this["DutyCycle"].Visible = true;
 					this["DutyCycle"].Bottom = 0;
 					// The two-way chopper limits duty cycle to 0 to 45 %, and the knob range and
@@ -399,9 +399,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					m_Form.ChopperCTRLGraphicPanel.FirstKnobButton.SetValueNoEvent((int)this["DutyCycle"].Value);
 					m_Form.ChopperCTRLGraphicPanel.FirstKnobGrpBox.Show();
 					break;
-				case LVEmsChopper.FunctionType.ChopperIGBTType1Fdbk:
-				case LVEmsChopper.FunctionType.ChopperMOSFETFdbk:
-					if(input == LVEmsChopper.ReferenceInputEnum.PotentiometerInput)
+				case LVEmsChopper.FunctionType.FeedbackBuckChopper:
+				case LVEmsChopper.FunctionType.FeedbackBoostChopper:
+					if(input == LVEmsChopper.ReferenceInputEnum.Knob)
 					{
 						this["Reference"].Visible = true;
 						this["Reference"].Bottom = 0;
@@ -412,15 +412,15 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 						m_Form.ChopperCTRLGraphicPanel.FirstKnobGrpBox.Show();
 					}
 					break;
-				case LVEmsChopper.FunctionType.SynchronousMotorInverter:					
+				case LVEmsChopper.FunctionType.SinglePhaseUnipolar:					
 					m_Form.ChopperCTRLGraphicPanel.FirstKnobButton.SetValueNoEvent((int)this["Voltage"].Value);
 					m_Form.ChopperCTRLGraphicPanel.FirstKnobGrpBox.Show();					
 					break;
-				case LVEmsChopper.FunctionType.InductionMotorInverter:
+				case LVEmsChopper.FunctionType.ThreePhasePWM:
 					// PO modulation allows up to 117 % voltage, while other modulation types cap
 					// it at 100 %. The knob range is copied from the parameter, so both stay
 					// equal.
-					if(modType == LVEmsChopper.ModulationTypeEnum.ModulationPO)
+					if(modType == LVEmsChopper.ModulationTypeEnum.LVEmsChopperModulationSquare)
 					    this["Voltage"].Up = 117;
 					else
 						this["Voltage"].Up = 100;
@@ -432,9 +432,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					m_Form.ChopperCTRLGraphicPanel.FirstKnobButton.SetValueNoEvent((int)this["Voltage"].Value);
 					m_Form.ChopperCTRLGraphicPanel.FirstKnobGrpBox.Show();		
 					break;				
-				case LVEmsChopper.FunctionType.DC4QChopper:
-				case LVEmsChopper.FunctionType.DC4QChopperFdbk:
-					if(input == LVEmsChopper.ReferenceInputEnum.PotentiometerInput)
+				case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
+				case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
+					if(input == LVEmsChopper.ReferenceInputEnum.Knob)
 					{
 						this["SpeedCommand"].Visible = true;
 						this["SpeedCommand"].Bottom = -2500*ratio;
@@ -471,11 +471,11 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			m_Form.ChopperCTRLGraphicPanel.SecondKnobButton.MaxText = "120";			 
 			switch(type)
 			{				
-				case LVEmsChopper.FunctionType.ChopperIGBTType1:					
-				case LVEmsChopper.FunctionType.ChopperIGBTType2:					
-				case LVEmsChopper.FunctionType.ChopperMOSFET:					
-				case LVEmsChopper.FunctionType.ChopperIGBTType3:
-				case LVEmsChopper.FunctionType.Chopper4Q:					
+				case LVEmsChopper.FunctionType.BuckChopperLS:					
+				case LVEmsChopper.FunctionType.BuckChopperHS:					
+				case LVEmsChopper.FunctionType.FourQuadrantsChopper:					
+				case LVEmsChopper.FunctionType.BoostChopper:
+				case LVEmsChopper.FunctionType.BuckBoost:					
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobButton.MinValue = 400.0f;			 
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobButton.MinText = "400";			 
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobButton.MaxValue = 20000.0f;		 
@@ -486,15 +486,15 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobButton.SetValueNoEvent((int)this["SwitchingFrequency"].Value);
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobGrpBox.Show();
 					break;				
-				case LVEmsChopper.FunctionType.SynchronousMotor:
-				case LVEmsChopper.FunctionType.SynchronousMotorInverter:
+				case LVEmsChopper.FunctionType.GateDrive:
+				case LVEmsChopper.FunctionType.SinglePhaseUnipolar:
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobButton.FineStep = Convert.ToSingle(this["Frequency"].FineStep);
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobButton.SetValueNoEvent((float)this["Frequency"].Value);
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobGrpBox.Show();
 					break;
-				case LVEmsChopper.FunctionType.InductionMotor:					
-				case LVEmsChopper.FunctionType.InductionMotorInverter:
-				case LVEmsChopper.FunctionType.InductionMotorInverterChoke:
+				case LVEmsChopper.FunctionType.ThreePhase180:					
+				case LVEmsChopper.FunctionType.ThreePhasePWM:
+				case LVEmsChopper.FunctionType.ThreePhaseVF:
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobButton.FineStep = Convert.ToSingle(this["Frequency"].FineStep);
 					m_Form.ChopperCTRLGraphicPanel.SecondKnobButton.SetValueNoEvent((float)this["Frequency"].Value);
 					// Induction motors can reverse, so their knob range and sign come from

@@ -78,7 +78,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                 // Only the limit field that matches the new range is reset: 400 for the high E4
                 // range, 75 for the low one.
-                if (rangeE4 == LVEmsGlobal.InputRangeE.HIGH_RANGE)
+                if (rangeE4 == LVEmsGlobal.InputRangeE.High)
                     this["FeedbackMaxE4High"].Value = 400.0f;
                 else
                     this["FeedbackMaxE4Low"].Value = 75.0f;
@@ -87,7 +87,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             LVEmsGlobal.InputRangeI beginRangeI4 = dai.GetInputRangeI(3);
 
             // I4 is handled in two independent parts. One updates the feedback limit, only under
-            // I4 feedback. The other updates the displayed FeedbackRange, only for TYPE_27.
+            // I4 feedback. The other updates the displayed FeedbackRange, only for FourQuadrantsChopperFacade.
             if (rangeI4 != beginRangeI4)
             {
                 if (((LVEmsChopper.FeedbackEnum)this["Feedback"].Value) == LVEmsChopper.FeedbackEnum.I4)
@@ -99,22 +99,22 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                     rangeI4 = beginRangeI4;
 
-                    if (rangeI4 == LVEmsGlobal.InputRangeI.HIGH_RANGE)
+                    if (rangeI4 == LVEmsGlobal.InputRangeI.High)
                         this["FeedbackMaxI4High"].Value = FEEDBACK_MAX_I4_MAX_HIGH;
                     else
                         this["FeedbackMaxI4Low"].Value = 4.0f;
                 }
 
-                if (type == LVEmsChopper.FunctionType.TYPE_27)
+                if (type == LVEmsChopper.FunctionType.FourQuadrantsChopperFacade)
                 {
-                    // The cache is set here too, so TYPE_27 follows the range even when feedback
+                    // The cache is set here too, so FourQuadrantsChopperFacade follows the range even when feedback
                     // is not I4. Under EI feedback it is left to the EI check below.
                     if (((LVEmsChopper.FeedbackEnum)this["Feedback"].Value) != LVEmsChopper.FeedbackEnum.EI)
                         rangeI4 = beginRangeI4;
-                    if (rangeI4 == LVEmsGlobal.InputRangeI.LOW_RANGE)
-                        this["FeedbackRange"].Value = LVEmsChopper.FeedbackRange.Low;
+                    if (rangeI4 == LVEmsGlobal.InputRangeI.Low)
+                        this["FeedbackRange"].Value = LVEmsChopper.FeedbackRange.F4A;
                     else
-                        this["FeedbackRange"].Value = LVEmsChopper.FeedbackRange.High;
+                        this["FeedbackRange"].Value = LVEmsChopper.FeedbackRange.F6_7A;
                 }                    
             }
 
@@ -135,13 +135,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                     // There are four E4/I4 range pairs, each with its own limit field. The two
                     // mixed-range pairs share 3200.
-                    if (rangeE4 == LVEmsGlobal.InputRangeE.LOW_RANGE && rangeI4 == LVEmsGlobal.InputRangeI.LOW_RANGE)
+                    if (rangeE4 == LVEmsGlobal.InputRangeE.Low && rangeI4 == LVEmsGlobal.InputRangeI.Low)
                         this["FeedbackMaxE4LowI4Low"].Value = FEEDBACK_MAX_E4_LOW_I4_LOW;
-                    else if (rangeE4 == LVEmsGlobal.InputRangeE.HIGH_RANGE && rangeI4 == LVEmsGlobal.InputRangeI.LOW_RANGE)
+                    else if (rangeE4 == LVEmsGlobal.InputRangeE.High && rangeI4 == LVEmsGlobal.InputRangeI.Low)
                         this["FeedbackMaxE4HighI4Low"].Value = 3200.0f;
-                    else if (rangeE4 == LVEmsGlobal.InputRangeE.LOW_RANGE && rangeI4 == LVEmsGlobal.InputRangeI.HIGH_RANGE)
+                    else if (rangeE4 == LVEmsGlobal.InputRangeE.Low && rangeI4 == LVEmsGlobal.InputRangeI.High)
                         this["FeedbackMaxE4LowI4High"].Value = 3200.0f;
-                    else if (rangeE4 == LVEmsGlobal.InputRangeE.HIGH_RANGE && rangeI4 == LVEmsGlobal.InputRangeI.HIGH_RANGE)
+                    else if (rangeE4 == LVEmsGlobal.InputRangeE.High && rangeI4 == LVEmsGlobal.InputRangeI.High)
                         this["FeedbackMaxE4HighI4High"].Value = FEEDBACK_MAX_E4_HIGH_I4_HIGH;
                 }
             }
@@ -156,9 +156,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             LVEmsGlobal.InputRangeSettingI beginRangeSetI4 = dai.GetInputRangeSettingI(3);
 
             string messageBoxCS;
-            // TYPE_12 needs the E4 high range setting. Any other setting forces Stop and blocks
+            // DCToDCConverter needs the E4 high range setting. Any other setting forces Stop and blocks
             // the start button.
-            if (type == LVEmsChopper.FunctionType.TYPE_12)
+            if (type == LVEmsChopper.FunctionType.DCToDCConverter)
             {
                 if (beginRangeSetE4 != LVEmsGlobal.InputRangeSettingE.HIGH_RANGE)
                 {
@@ -201,10 +201,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 }
 
             }
-            else if (type == LVEmsChopper.FunctionType.TYPE_05 || type == LVEmsChopper.FunctionType.TYPE_06)
+            else if (type == LVEmsChopper.FunctionType.FeedbackBuckChopper || type == LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation)
             {
-                // TYPE_05 and TYPE_06 block starting only when E4 is set to the low range. This is
-                // looser than the TYPE_12 rule above.
+                // FeedbackBuckChopper and FourQuadrantsChopperWithoutModulation block starting only
+                // when E4 is set to the low range. This is looser than the DCToDCConverter rule above.
                 if (beginRangeSetE4 == LVEmsGlobal.InputRangeSettingE.LOW_RANGE)
                 {
                     if ((StartStopStatus)(this["StartStop"].Value) != StartStopStatus.Stop)
@@ -289,7 +289,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         /// <summary>
         /// Shows only the feedback-limit field that matches the current feedback source and live
         /// input range, and resets that field to its range maximum. The Ki bounds are set per
-        /// source. It acts only for TYPE_05 and TYPE_06.
+        /// source. It acts only for FeedbackBuckChopper and
+        /// FourQuadrantsChopperWithoutModulation.
         /// </summary>
         private void UpdateFeedback()
         {
@@ -299,12 +300,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
             IEmsDaiController dai = (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
 
-            if (chopperType == LVEmsChopper.FunctionType.TYPE_06 || chopperType == LVEmsChopper.FunctionType.TYPE_05)
+            if (chopperType == LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation || chopperType == LVEmsChopper.FunctionType.FeedbackBuckChopper)
             {
                 switch ((LVEmsChopper.FeedbackEnum)this["Feedback"].Value)
                 {
                 case LVEmsChopper.FeedbackEnum.E4:
-                    if (dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.HIGH_RANGE)
+                    if (dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
                     {
                         this["FeedbackMaxE4High"].Visible = true;
                         this["FeedbackMaxE4Low"].Visible = false;
@@ -334,7 +335,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     this["FeedbackMaxE4High"].Visible = false;
                     this["FeedbackMaxE4Low"].Visible = false;
                     
-                    if( dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.HIGH_RANGE )
+                    if( dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High )
                     {
                         this["FeedbackMaxI4High"].Visible = true;
                         this["FeedbackMaxI4Low"].Visible = false;
@@ -410,7 +411,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     
                     // The dai ranges are read fresh for each branch. If neither range matches
                     // HIGH_RANGE or LOW_RANGE, no combined field is shown.
-                    if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.LOW_RANGE && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.LOW_RANGE)
+                    if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low)
                     {
                         this["FeedbackMaxE4LowI4Low"].Visible = true;
                         this["FeedbackMaxE4HighI4Low"].Visible = false;
@@ -418,7 +419,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         this["FeedbackMaxE4HighI4High"].Visible = false;
                         this["FeedbackMaxE4LowI4Low"].Value = FEEDBACK_MAX_E4_LOW_I4_LOW;
                     }
-                    else if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.HIGH_RANGE && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.LOW_RANGE)
+                    else if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low)
                     {
                         this["FeedbackMaxE4LowI4Low"].Visible = false;
                         this["FeedbackMaxE4HighI4Low"].Visible = false;
@@ -426,7 +427,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         this["FeedbackMaxE4HighI4High"].Visible = false;
                         this["FeedbackMaxE4LowI4High"].Value = 3200.0f;
                     }
-                    else if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.LOW_RANGE && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.HIGH_RANGE)
+                    else if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
                     {
                         this["FeedbackMaxE4LowI4Low"].Visible = false;
                         this["FeedbackMaxE4HighI4Low"].Visible = true;
@@ -434,7 +435,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         this["FeedbackMaxE4HighI4High"].Visible = false;
                         this["FeedbackMaxE4HighI4Low"].Value = 3200.0f;
                     }
-                    else if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.HIGH_RANGE && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.HIGH_RANGE)
+                    else if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
                     {
                         this["FeedbackMaxE4LowI4Low"].Visible = false;
                         this["FeedbackMaxE4HighI4Low"].Visible = false;

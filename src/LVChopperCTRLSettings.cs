@@ -108,9 +108,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         // General
 		/// <summary>
-		/// Selects the display names in UpdateDisplayName; starts as HVDC.
+		/// Selects the display names in UpdateDisplayName; starts as BuckChopperHS.
 		/// </summary>
-		private LVEmsChopper.FunctionType				chopperType = LVEmsChopper.FunctionType.HVDC;
+		private LVEmsChopper.FunctionType				chopperType = LVEmsChopper.FunctionType.BuckChopperHS;
         private LVEmsChopper.DCBusEnum					dcBus;
         private int                                     dutyCycle;
         private int									    voltage = 100;
@@ -141,12 +141,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		private float									currentControlKp = 1f;
 		private float									currentControlKi = 250f;
 		/// <summary>
-		/// The E4 and I4 input ranges start at 400 V and 4 A, alongside HighRange for
+		/// The E4 and I4 input ranges start at 400 V and 4 A, alongside F6_7A for
 		/// feedbackRange.
 		/// </summary>
-		private RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeE   rangeE4 = RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeE.Range400V;
-		private RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI   rangeI4 = RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI.Range4A;
-		private LVEmsChopper.FeedbackRange				feedbackRange = LVEmsChopper.FeedbackRange.HighRange;
+		private RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeE   rangeE4 = RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeE.Low;
+		private RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI   rangeI4 = RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI.Low;
+		private LVEmsChopper.FeedbackRange				feedbackRange = LVEmsChopper.FeedbackRange.F6_7A;
 		/// <summary>
 		/// Each FeedbackMax* property has its own field; feedbackMax backs FeedbackMaxE4High. All
 		/// start at 400, the FeedbackMaxE4High default and the upper bound of its 10 to 400 range.
@@ -284,7 +284,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         /// </summary>
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(LVEmsChopper.FunctionType.HVDC)]
+        [DefaultValue(LVEmsChopper.FunctionType.BuckChopperHS)]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSelectionOrder, "LKEY_124", "LKEY_123", "")]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
@@ -514,7 +514,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		[Localizable(true)]
 		[Browsable(true)]
 		[ReadOnly(false)]
-		[DefaultValue(LVEmsChopper.ModulationTypeEnum.PWM)]
+		[DefaultValue(LVEmsChopper.ModulationTypeEnum.LVEmsChopperModulationSine)]
 		[Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "ModulationType", "")]
 		[TypeConverter(typeof(EnumerationConverter))]
 		public LVEmsChopper.ModulationTypeEnum ModulationType
@@ -602,7 +602,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		[Localizable(true)]
 		[Browsable(true)]
 		[ReadOnly(false)]
-		[DefaultValue(LVEmsChopper.FeedbackRange.HighRange)]
+		[DefaultValue(LVEmsChopper.FeedbackRange.F6_7A)]
 		[Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", CurrentControlOrder, "CatCurrentControl", "FeedbackRange", "")]
 		[TypeConverter(typeof(EnumerationConverter))]
 		public LVEmsChopper.FeedbackRange FeedbackRange

@@ -98,7 +98,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         {
             // With the E4 input on its high range, the range rule lets this function run.
             DaiController.RangeE = LVEmsGlobal.InputRangeE.High;
-            app.Ui(() => Settings["ChopperType"].Value = LVEmsChopper.FunctionType.TwoQuadrantVoltageControl);
+            app.Ui(() => Settings["ChopperType"].Value = LVEmsChopper.FunctionType.DCToDCConverter);
             app.Ui(() => Settings["StartStop"].Value = StartStopStatus.Start);
             lock (app.Dialogs) app.Dialogs.Clear();
 

@@ -85,11 +85,11 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
             {
                 proxy.AvailablePackages(new[] { 1 }, 0);
                 Assert.Equal(Module9063Packages.BasePackChopper, app.Ui(() => Settings["ChopperType"].AllowedEnumValues));
-                Assert.Equal(LVEmsChopper.FunctionType.HVDC, app.Ui(() => Settings["ChopperType"].Value));
+                Assert.Equal(LVEmsChopper.FunctionType.BuckChopperHS, app.Ui(() => Settings["ChopperType"].Value));
 
                 proxy.AvailablePackages(new[] { 0 }, 0);
                 Assert.Empty(app.Ui(() => Settings["ChopperType"].AllowedEnumValues));
-                Assert.Equal(LVEmsChopper.FunctionType.HVDC, app.Ui(() => Settings["ChopperType"].Value));
+                Assert.Equal(LVEmsChopper.FunctionType.BuckChopperHS, app.Ui(() => Settings["ChopperType"].Value));
             }
             finally
             {
@@ -110,8 +110,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         [Fact]
         public void TheScadaRefreshUsesTheBaseFrequencyOfTheNetwork()
         {
-            proxy.SetACNetwork(LVEmsGlobal.ACNetwork.g50Hz);
-            Assert.Equal(LVEmsGlobal.ACNetwork.g50Hz, Settings.GetACNetwork());
+            proxy.SetACNetwork(LVEmsGlobal.ACNetwork.Net50);
+            Assert.Equal(LVEmsGlobal.ACNetwork.Net50, Settings.GetACNetwork());
             Assert.Contains("9063[0] SetBaseFrequency 0 50", app.Calls(() => app.Ui(() => Settings.WriteSetting("RefreshScadaMeters"))));
 
             proxy.SetACNetwork(LVEmsGlobal.ACNetwork.j60Hz);

@@ -9,10 +9,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
     public class RecordTests
     {
         [Theory]
-        [InlineData(LVEmsChopper.FunctionType.FourQuad_64_44, typeof(MeterModeDutyCycleQ4))]
-        [InlineData(LVEmsChopper.FunctionType.Buck_Boost_64_86, typeof(MeterModeDutyCycleQ1Q4))]
-        [InlineData(LVEmsChopper.FunctionType.BuckChopper_HS_62_248, typeof(MeterModeDutyCycleQ1Q4Q2Q5))]
-        [InlineData(LVEmsChopper.FunctionType.TwoWayChopper, typeof(MeterModeDutyCycleQ1))]
+        [InlineData(LVEmsChopper.FunctionType.BuckChopperLS, typeof(MeterModeDutyCycleQ4))]
+        [InlineData(LVEmsChopper.FunctionType.BuckBoost, typeof(MeterModeDutyCycleQ1Q4))]
+        [InlineData(LVEmsChopper.FunctionType.FourQuadrantsChopper, typeof(MeterModeDutyCycleQ1Q4Q2Q5))]
+        [InlineData(LVEmsChopper.FunctionType.DCToDCConverter, typeof(MeterModeDutyCycleQ1))]
         public void EachFunctionTypeGetsItsDutyCycleModes(LVEmsChopper.FunctionType type, Type modes)
         {
             var meter = new Meter();

@@ -1,7 +1,6 @@
 // Stand-in for the maker's chopper definitions (RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper),
-// written from the program's calls. The program's parts name the same function in several ways
-// (settings grid, knobs, meters, help, pictures), so those names share one value. The functions the
-// settings switch on by number keep those numbers (2 double chopper, 3 six-quadrant, 5 and 6 DC
+// written from the program's calls: one name for each function. The functions the settings switch
+// on by number keep those numbers (2 double chopper, 3 six-quadrant, 5 and 6 DC
 // machine control, 10 single-phase and 11 three-phase inverter, 12 bilateral chopper, 27
 // four-quadrant feedback control).
 namespace RaltaLia.LVDacEms.LVEmsCommon
@@ -13,97 +12,24 @@ namespace RaltaLia.LVDacEms.LVEmsCommon
             Unselected = 0,
             SingleChopper = 1,
             BuckBoost = 2,
-            DoubleChopper4Q = 2,
-            Chopper4Q = 2,
-            Buck2QBoost2QSimpleVoltageControl = 2,
-            MECHANICAL_BUCK_BOOST = 2,
-            Buck_Boost_64_86 = 2,
-            SCRQ2 = 2,
             BuckChopperLS = 3,
-            DoubleChopper6Q = 3,
-            ChopperIGBTType1 = 3,
-            BucSimpleVoltageControl1Q = 3,
-            MECHANICAL_FOUR_QUADRANT = 3,
-            FourQuad_64_44 = 3,
-            IGBT = 3,
             DoubleChopper4Q180 = 4,
             FeedbackBuckChopper = 5,
-            TYPE_05 = 5,
-            ChopperIGBTType1Fdbk = 5,
-            CommandAndRectified2QSimpleVoltageControl = 5,
-            MECHANICAL_FEEDBACK_CONTROL_BUCK = 5,
             FourQuadrantsChopperWithoutModulation = 6,
-            TYPE_06 = 6,
-            DCMachineCTRL4Q = 6,
-            DC4QChopper = 6,
-            Induction4QScalarControl = 6,
-            MECHANICAL_Q1_Q4_Q2_Q5_DRIVE = 6,
-            Dynamometer = 6,
-            Dc4Q_PWM1 = 6,
             TYPE_07 = 7,
             TYPE_08 = 8,
             DoubleChopper6Q180 = 9,
             SinglePhaseUnipolar = 10,
-            SingleInverter = 10,
-            SynchronousMotorInverter = 10,
-            BooSimpleVoltageControl1Q = 10,
-            MECHANICAL_MODULATION_INDEX_180 = 10,
-            SCR4Q = 10,
-            Ac4Q_PWM1 = 10,
             ThreePhasePWM = 11,
-            DoubleInverter = 11,
-            InductionMotorInverter = 11,
-            FdeAc120PhaseScalarControl = 11,
-            MI_180_THREE_PHASE = 11,
-            Inverter = 11,
-            Sine_PWM2 = 11,
             DCToDCConverter = 12,
-            TYPE_12 = 12,
-            TwoWayChopper = 12,
-            TwoQuadrantVoltageControl = 12,
-            FD2Q_PWM2 = 12,
             BuckChopperHS = 13,
-            ChopperIGBTType2 = 13,
-            Buck2QSimpleVoltageControl = 13,
-            MECHANICAL_BUCK_ONLY = 13,
-            Buck_64_63 = 13,
-            HVDC = 13,
             BoostChopper = 14,
-            ChopperIGBTType3 = 14,
-            Boost2QSimpleVoltageControl = 14,
-            ELECTRICAL_BUCK_ONLY = 14,
-            Boost_64_63 = 14,
-            SCR = 14,
             FourQuadrantsChopper = 15,
-            ChopperMOSFET = 15,
-            Buck4QBoost4QSimpleVoltageControl = 15,
-            MECHANICAL_Q1_Q4_Q2_Q5 = 15,
-            BuckChopper_HS_62_248 = 15,
-            Mosfet = 15,
             FeedbackBoostChopper = 16,
-            ChopperMOSFETFdbk = 16,
-            ReferenceAndRectifiedPolarity2QSimpleVoltageControl = 16,
-            MECHANICAL_FEEDBACK_CONTROL_BOOST = 16,
             GateDrive = 17,
-            SynchronousMotor = 17,
-            FdeDcUnterminatedScalarControl = 17,
-            MECHANICAL_Q1_Q4_Q2_Q5_PULSEWIDTH = 17,
             ThreePhase180 = 18,
-            InductionMotor = 18,
-            FdeAc208PhaseScalarControl = 18,
-            MECHANICAL_Q1_Q4_Q2_Q5_Q3_Q6 = 18,
             ThreePhaseVF = 19,
-            InductionMotorInverterChoke = 19,
-            FdeAc230PhaseScalarControl = 19,
-            MECHANICAL_Q1_Q4_Q2_Q5_Q3_Q6_MI180 = 19,
             FourQuadrantsChopperFacade = 27,
-            TYPE_27 = 27,
-            DCMachineCTRLFdBack4Q = 27,
-            DC4QChopperFdbk = 27,
-            InductionSensorlessScalarControl = 27,
-            MECHANICAL_Q1_Q4_Q2_Q5_DRIVE_CURRENT_CONTROL = 27,
-            FourQDrive = 27,
-            FD4Q_PS1_PWM1 = 27,
             ACMotorControl = 100,
             Buck = 101,
             Buck2Rechopper4Q1RIo = 102,
@@ -126,13 +52,13 @@ namespace RaltaLia.LVDacEms.LVEmsCommon
             Voltageandcurrentlimitation = 119
         }
 
-        public enum DCBusEnum { Bus120, DCBUS, cFull = DCBUS, High, Unipolar, Bipolar, NoBus }
+        public enum DCBusEnum { Bus120, DCBUS, High, Unipolar, Bipolar, NoBus }
         public enum FeedbackEnum { E4 = 0, I4 = 1, Speed = 2, AI2 = 3, EI = 4, Acquisition, Calculated, E46359, I, U }
-        public enum FeedbackRange { F6_7A, HighRange = F6_7A, High = F6_7A, F4A, SmallCurrent = F4A, Low = F4A }
-        public enum ModulationTypeEnum { LVEmsChopperModulationSine, PWM = LVEmsChopperModulationSine, LVEmsChopperModulationSquare, ModulationPO = LVEmsChopperModulationSquare }
-        public enum PulleyRatio { N505, r1Over1, R1 = r1Over1, Ratio3to1 }
-        public enum QState { Off, _1 = Off, None = Off, On, TrueCommand = On, PWM, LVEmsChopperQEmpty, LVEmsChopperQDiode, LVEmsChopperQDiodeTransistor, InverseCommand, DC }
-        public enum ReferenceInputEnum { Percentage, Knob, LVEmsChopperReferenceInput1 = Knob, ManualPanel = Knob, PotentiometerInput = Knob, Bus, InternalRef = Bus, Bipolar, FunctionGenerator = Bipolar }
+        public enum FeedbackRange { F6_7A, F4A }
+        public enum ModulationTypeEnum { LVEmsChopperModulationSine, LVEmsChopperModulationSquare }
+        public enum PulleyRatio { N505, r1Over1, Ratio3to1 }
+        public enum QState { Off, On, PWM, LVEmsChopperQEmpty, LVEmsChopperQDiode, LVEmsChopperQDiodeTransistor, InverseCommand, DC }
+        public enum ReferenceInputEnum { Percentage, Knob, Bus, Bipolar }
         public enum RotationEnum { Forward, Backward, ForwardBackward }
     }
 }

@@ -10,12 +10,12 @@ namespace RaltaLia.LVDacEms.LVEmsCommon
 {
     public static class LVEmsGlobal
     {
-        public enum ACNetwork { Net50 = 0, g50Hz = 0, Net60 = 1, g60Hz = 1, Net60_50 = 2, j50Hz = 2, j60Hz = 3 }
+        public enum ACNetwork { Net50 = 0, Net60 = 1, Net60_50 = 2, j60Hz = 3 }
         public enum ConnectionState { Unconnected = 0, Connected = 1 }
         public enum ErrorType { NoError, Error75, Error76 }
         public enum Input { E1, E2, E3, E4, I1, I2, I3, I4 }
-        public enum InputRangeE { Low = 0, LOW_RANGE = 0, areaOF0to420 = 0, Range400V = 0, High = 1, HIGH_RANGE = 1, areaOF0to842 = 1 }
-        public enum InputRangeI { Low = 0, LOW_RANGE = 0, areaOF0to4A = 0, Range4A = 0, High = 1, HIGH_RANGE = 1, areaOF0to8A = 1 }
+        public enum InputRangeE { Low = 0, High = 1 }
+        public enum InputRangeI { Low = 0, High = 1 }
         public enum InputRangeSettingE { LOW_RANGE, HIGH_RANGE }
         public enum InputRangeSettingI { LOW_RANGE, HIGH_RANGE }
         public enum RangeSelection { Range_125_V, rangeFeedback4A, rangeFeedback6_7A }
