@@ -163,18 +163,16 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 int remotePort = 9185;
                 moduleInstance = new LVChopperCTRLModule(new System.IntPtr(0), remotePort);
                 moduleInstance.Initialize();
-                LVChopperCTRLInstrument = new LVChopperCTRL(moduleInstance, "tcp://localhost:" + 9165.ToString() + "/LVDacEmsAcq.rem", "", 0);
+                LVChopperCTRLInstrument = new LVChopperCTRL(moduleInstance, "tcp://localhost:9165/LVDacEmsAcq.rem", "", 0);
 
             }
-            var fenetreForm = ((LVChopperCTRLModuleForm)moduleInstance.ModuleForm);
+            var moduleForm = ((LVChopperCTRLModuleForm)moduleInstance.ModuleForm);
             // Started alone, the program drives the first module (index 0).
             int index = args.Length > 3 ? System.Convert.ToInt32(args[3]) : 0;
-            {
-                fenetreForm.SetModule9063Index(index);
-                module9063Index = index;
+            moduleForm.SetModule9063Index(index);
+            module9063Index = index;
 
-                moduleInstance.SetModule9063Index(index);
-            }
+            moduleInstance.SetModule9063Index(index);
 
             moduleInstance.StartThreads();
             LVChopperCTRLInstrument.run();

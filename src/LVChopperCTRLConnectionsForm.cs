@@ -33,9 +33,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			InitializeComponent();
 
 			//Assigner l'image du schéma électrique
-			((PictureBox)this.PictureDiagram).Image = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Buck_Chopper_HS_Facade;
+			this.PictureDiagram.Image = Images.Buck_Chopper_HS_Facade;
 
-			settings = ((LVChopperCTRLModuleForm)((LVApp) LVChopperCTRL.GetApp()).MainForm).SettingsChopper;
+			settings = ((LVChopperCTRLModuleForm)LVChopperCTRL.GetApp().MainForm).SettingsChopper;
 
 			//link to type settings
             settings["ChopperType"].SettingsChanged += new SettingsHandler(OnSettingsChanged);
@@ -99,31 +99,31 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			switch ((LVEmsChopper.FunctionType)settings["ChopperType"].Value)
 			{
 				case LVEmsChopper.FunctionType.BuckChopperHS:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Buck_Chopper_HS_Facade;
+					Picture = Images.Buck_Chopper_HS_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.BuckChopperLS:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Buck_Chopper_LS_Facade;
+					Picture = Images.Buck_Chopper_LS_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.BuckBoost:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Buck_Boost_Chopper_Facade;
+					Picture = Images.Buck_Boost_Chopper_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.BoostChopper:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Boost_Chopper_Facade;
+					Picture = Images.Boost_Chopper_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.FourQuadrantsChopper:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Four_Quadrant_Chopper_Facade;
+					Picture = Images.Four_Quadrant_Chopper_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.FeedbackBuckChopper:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.FeedBack_BuckChopper_Facade;
+					Picture = Images.FeedBack_BuckChopper_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.FeedbackBoostChopper:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.FeedBack_BoostChopper_Facade;
+					Picture = Images.FeedBack_BoostChopper_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.SinglePhaseUnipolar:
@@ -131,43 +131,43 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					switch ((LVEmsChopper.DCBusEnum)settings["DCBus"].Value)
 					{
 						case LVEmsChopper.DCBusEnum.Unipolar: 
-							Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Single_Phase_Uni_Facade; 
+							Picture = Images.Single_Phase_Uni_Facade; 
 							break;
 						case LVEmsChopper.DCBusEnum.Bipolar:  
-							Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Single_Phase_Bip_Facade;
+							Picture = Images.Single_Phase_Bip_Facade;
 							break;
 					}
 					break;
 
 				case LVEmsChopper.FunctionType.ThreePhase180:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Three_Phase_180_Facade;
+					Picture = Images.Three_Phase_180_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.ThreePhasePWM:
 					if (scadaView)
 					{
-						Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.DFIG_Scada_Facade;
+						Picture = Images.DFIG_Scada_Facade;
 					}
 					else
 					{
-						Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Three_Phase_PWM_Facade;
+						Picture = Images.Three_Phase_PWM_Facade;
 					}
 					break;
 
 				case LVEmsChopper.FunctionType.ThreePhaseVF:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Three_Phase_VF_Facade;
+					Picture = Images.Three_Phase_VF_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.DCToDCConverter:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Insulated_DC_To_DC_Converter_Facade;
+					Picture = Images.Insulated_DC_To_DC_Converter_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Four_Quadrant_DC_Motor_Drive_Without_CC_Facade;
+					Picture = Images.Four_Quadrant_DC_Motor_Drive_Without_CC_Facade;
 					break;
 
 				case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
-					Picture = (System.Drawing.Image)RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Images.Four_Quadrant_DC_Motor_Drive_Facade;
+					Picture = Images.Four_Quadrant_DC_Motor_Drive_Facade;
 					break;
 			}
 		}

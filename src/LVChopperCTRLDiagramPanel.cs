@@ -17,7 +17,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 	public class LVChopperCTRLDiagramPanel : DockContent
 	{
 		// The zoom is 1.25 to the power of zoomStep; step 0 is the picture fitted to the panel.
-		private const float ZOOM_STEP = 1.25f;
+		private const float ZOOM_FACTOR = 1.25f;
 		private const int ZOOM_STEP_MIN = -4;
 		private const int ZOOM_STEP_MAX = 8;
 
@@ -30,7 +30,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		{
 			InitializeComponent();
 
-			settings = ((LVChopperCTRLModuleForm)((LVApp) LVChopperCTRL.GetApp()).MainForm).SettingsChopper;
+			settings = ((LVChopperCTRLModuleForm)LVChopperCTRL.GetApp().MainForm).SettingsChopper;
 
 			//link to type settings
 			settings["ChopperType"].SettingsChanged += new SettingsHandler(OnSettingsChanged);
@@ -73,7 +73,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 				pictureDiagram.Dock = DockStyle.Fill;
 				return;
 			}
-			float zoom = (float)Math.Pow(ZOOM_STEP, zoomStep);
+			float zoom = (float)Math.Pow(ZOOM_FACTOR, zoomStep);
 			Size fitted = scrollPanel.ClientSize;
 			pictureDiagram.Dock = DockStyle.None;
 			pictureDiagram.Location = scrollPanel.AutoScrollPosition;

@@ -37,13 +37,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     ret = LVChopperCTRL.GetApp();
                     break;
                 case "IWindowsFormProxy":
-                    Form f = ((LVApp)LVChopperCTRL.GetApp()).MainForm;
+                    Form f = LVChopperCTRL.GetApp().MainForm;
                     if (f != null)
                         ret = new LVChopperCTRLFormProxy(f);
                     break;
                 default:
-                    Exception ex = new Exception("Le type " + interfaceType.FullName + " n'est pas connu de " + GetType().FullName);
-                    throw ex;
+                    throw new Exception("Le type " + interfaceType.FullName + " n'est pas connu de " + GetType().FullName);
             }
             return ret;
         }

@@ -29,7 +29,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         #endregion //Public Methods
 
-        #region Private methods
+        #region Methods
 
         /// <summary>
         /// May be called from any thread. Off the UI thread it queues itself with BeginInvoke and
@@ -74,34 +74,34 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     settings["KneeVoltage"].Value = chopperDeserialize.KneeVoltage;
                     settings["KneeFrequency"].Value = (float)chopperDeserialize.KneeFrequency;
                     settings["ModulationType"].Value = (RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.ModulationTypeEnum)chopperDeserialize.ModulationType;
-                    settings["Kp"].Value = (float)chopperDeserialize.Kp;
-                    settings["Ki"].Value = (float)chopperDeserialize.Ki;
-                    settings["CurrentControlKp"].Value = (float)chopperDeserialize.CurrentControlKp;
-                    settings["CurrentControlKi"].Value = (float)chopperDeserialize.CurrentControlKi;
+                    settings["Kp"].Value = chopperDeserialize.Kp;
+                    settings["Ki"].Value = chopperDeserialize.Ki;
+                    settings["CurrentControlKp"].Value = chopperDeserialize.CurrentControlKp;
+                    settings["CurrentControlKi"].Value = chopperDeserialize.CurrentControlKi;
                     settings["FeedbackRange"].Value = chopperDeserialize.FeedbackRange;
                     settings["Feedback"].Value = chopperDeserialize.Feedback;
                     // The record names carry an extra "Max" (FeedbackMaxE4MaxHigh) that the
                     // setting keys lack; both directions must keep this pairing.
-                    settings["FeedbackMaxE4High"].Value = (float)chopperDeserialize.FeedbackMaxE4MaxHigh;
-                    settings["FeedbackMaxE4Low"].Value = (float)chopperDeserialize.FeedbackMaxE4MaxLow;
-                    settings["FeedbackMaxI4High"].Value = (float)chopperDeserialize.FeedbackMaxI4MaxHigh;
-                    settings["FeedbackMaxI4Low"].Value = (float)chopperDeserialize.FeedbackMaxI4MaxLow;
-                    settings["FeedbackMaxSpeed"].Value = (float)chopperDeserialize.FeedbackMaxSpeed;
-                    settings["FeedbackMaxAI2"].Value = (float)chopperDeserialize.FeedbackMaxAI2;
-                    settings["FeedbackMaxE4LowI4Low"].Value = (float)chopperDeserialize.FeedbackMaxE4LowI4Low;
-                    settings["FeedbackMaxE4HighI4Low"].Value = (float)chopperDeserialize.FeedbackMaxE4HighI4Low;
-                    settings["FeedbackMaxE4LowI4High"].Value = (float)chopperDeserialize.FeedbackMaxE4LowI4High;
-                    settings["FeedbackMaxE4HighI4High"].Value = (float)chopperDeserialize.FeedbackMaxE4HighI4High;
+                    settings["FeedbackMaxE4High"].Value = chopperDeserialize.FeedbackMaxE4MaxHigh;
+                    settings["FeedbackMaxE4Low"].Value = chopperDeserialize.FeedbackMaxE4MaxLow;
+                    settings["FeedbackMaxI4High"].Value = chopperDeserialize.FeedbackMaxI4MaxHigh;
+                    settings["FeedbackMaxI4Low"].Value = chopperDeserialize.FeedbackMaxI4MaxLow;
+                    settings["FeedbackMaxSpeed"].Value = chopperDeserialize.FeedbackMaxSpeed;
+                    settings["FeedbackMaxAI2"].Value = chopperDeserialize.FeedbackMaxAI2;
+                    settings["FeedbackMaxE4LowI4Low"].Value = chopperDeserialize.FeedbackMaxE4LowI4Low;
+                    settings["FeedbackMaxE4HighI4Low"].Value = chopperDeserialize.FeedbackMaxE4HighI4Low;
+                    settings["FeedbackMaxE4LowI4High"].Value = chopperDeserialize.FeedbackMaxE4LowI4High;
+                    settings["FeedbackMaxE4HighI4High"].Value = chopperDeserialize.FeedbackMaxE4HighI4High;
                     settings["CutOffFreq"].Value = chopperDeserialize.CutOffFreq;
-                    settings["CurrentLimit"].Value = (float)chopperDeserialize.CurrentLimit;
-                    settings["AccRampChopper"].Value = (float)chopperDeserialize.AccRampChopper;
-                    settings["DecRampChopper"].Value = (float)chopperDeserialize.DecRampChopper;
-                    settings["AccRampChopper4Q"].Value = (float)chopperDeserialize.AccRampChopper4Q;
-                    settings["DecRampChopper4Q"].Value = (float)chopperDeserialize.DecRampChopper4Q;
-                    settings["AccRampInverter"].Value = (float)chopperDeserialize.AccRampInverter;
-                    settings["DecRampInverter"].Value = (float)chopperDeserialize.DecRampInverter;
-                    settings["AccRampFeedback"].Value = (float)chopperDeserialize.AccRampFeedback;
-                    settings["DecRampFeedback"].Value = (float)chopperDeserialize.DecRampFeedback;
+                    settings["CurrentLimit"].Value = chopperDeserialize.CurrentLimit;
+                    settings["AccRampChopper"].Value = chopperDeserialize.AccRampChopper;
+                    settings["DecRampChopper"].Value = chopperDeserialize.DecRampChopper;
+                    settings["AccRampChopper4Q"].Value = chopperDeserialize.AccRampChopper4Q;
+                    settings["DecRampChopper4Q"].Value = chopperDeserialize.DecRampChopper4Q;
+                    settings["AccRampInverter"].Value = chopperDeserialize.AccRampInverter;
+                    settings["DecRampInverter"].Value = chopperDeserialize.DecRampInverter;
+                    settings["AccRampFeedback"].Value = chopperDeserialize.AccRampFeedback;
+                    settings["DecRampFeedback"].Value = chopperDeserialize.DecRampFeedback;
                     settings["Q1"].Value = (RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.QState)chopperDeserialize.Q1;
                     settings["Q2"].Value = (RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.QState)chopperDeserialize.Q2;
                     settings["Q3"].Value = (RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.QState)chopperDeserialize.Q3;

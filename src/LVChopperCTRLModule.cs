@@ -48,7 +48,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		private LVChopperCTRLDataScada chopperCTRLDataScada;
 		//Ticket 4120
         private LVChopperCTRL8960DataScada chopperCTRL8960DataScada;
-		//
 		private int module9063Index = -1;
 		#endregion
 				
@@ -192,15 +191,15 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			LVChopperCTRL app = (LVChopperCTRL)LVApp.GetApp(typeof(LVChopperCTRL));
 			
 			//Ticket 4120
-			LVBasicAcqDataProvider acqD = null;
+			LVBasicAcqDataProvider dataProvider = null;
 			IFactory factory = app.AcqFactory;
             // This uses module9063Index as it is when the thread initializes, so
             // SetModule9063Index must be called before StartThreads or instance -1 is requested.
-            acqD = (LVBasicAcqDataProvider)factory.CreateMultiInstance(typeof(LVBasicAcqDataProvider), module9063Index, null);
+            dataProvider = (LVBasicAcqDataProvider)factory.CreateMultiInstance(typeof(LVBasicAcqDataProvider), module9063Index, null);
 			
-            acqD.InitDataReception(typeof(LVChopperData), module9063Index, 1); // 1
+            dataProvider.InitDataReception(typeof(LVChopperData), module9063Index, 1);
 			
-			return acqD;
+			return dataProvider;
 		}
 
 		/// <summary>
@@ -211,14 +210,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			LVChopperCTRL app = (LVChopperCTRL)LVApp.GetApp(typeof(LVChopperCTRL));
 			
 			//Ticket 4120
-			LVBasicAcqDataProvider acqD = null;
+			LVBasicAcqDataProvider dataProvider = null;
 			IFactory factory = app.AcqFactory;
             // This uses the same instance index as the chopper data provider, so both threads read
             // from the same acquisition instance.
-            acqD = (LVBasicAcqDataProvider)factory.CreateMultiInstance(typeof(LVBasicAcqDataProvider), module9063Index, null);
+            dataProvider = (LVBasicAcqDataProvider)factory.CreateMultiInstance(typeof(LVBasicAcqDataProvider), module9063Index, null);
 			
-            acqD.InitDataReception(typeof(LVChopperCTRLDataScada), module9063Index, 1); // 1
-			return acqD;
+            dataProvider.InitDataReception(typeof(LVChopperCTRLDataScada), module9063Index, 1);
+			return dataProvider;
 		}
 
 		/// <summary>
@@ -229,14 +228,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			LVChopperCTRL app = (LVChopperCTRL)LVApp.GetApp(typeof(LVChopperCTRL));
 			
 			//Ticket 4120
-			LVBasicAcqDataProvider acqD = null;
+			LVBasicAcqDataProvider dataProvider = null;
 			IFactory factory = app.AcqFactory;
             // This provider always uses instance 0, unlike the other two, which use the module
             // 9063 index.
-            acqD = (LVBasicAcqDataProvider)factory.CreateMultiInstance(typeof(LVBasicAcqDataProvider), 0, null);
+            dataProvider = (LVBasicAcqDataProvider)factory.CreateMultiInstance(typeof(LVBasicAcqDataProvider), 0, null);
 			
-            acqD.InitDataReception(typeof(LVChopperCTRL8960DataScada), 0, 1); // 1
-			return acqD;
+            dataProvider.InitDataReception(typeof(LVChopperCTRL8960DataScada), 0, 1);
+			return dataProvider;
 		}
 		
 		/// <summary>

@@ -38,7 +38,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             // The constructor requires the application's main form to be an
             // LVChopperCTRLModuleForm, otherwise the cast throws. Only changes to the
             // "ChopperType" setting are subscribed to.
-            settings = ((LVChopperCTRLModuleForm)(((RaltaLia.LVApp)LVChopperCTRL.GetApp()).MainForm)).SettingsChopper;
+            settings = ((LVChopperCTRLModuleForm)LVChopperCTRL.GetApp().MainForm).SettingsChopper;
 			settings["ChopperType"].SettingsChanged +=new SettingsHandler(OnSettingsChanged);
 
 		}
@@ -65,7 +65,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 				scadaView = value;
 				// The image is chosen again as soon as the view changes, not on the next settings
 				// event.
-				SelectImageFromChopperCTRLType();
+				SelectImageFromChopperType();
 			}
 		}
 
@@ -75,7 +75,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			LVThreadSafe.SetText(this,Instruments.LVChopperCTRL.Resources.Translation.Strings.FormConnections);
 			// The image comes from the Translation resources, so it is selected again after a
 			// language change.
-			SelectImageFromChopperCTRLType();
+			SelectImageFromChopperType();
 			base.OnTranslate (paramSender, paramEvent);
 		}
 		
@@ -105,12 +105,12 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			switch (args.Setting.Name)
 			{
 				case "ChopperType":
-					SelectImageFromChopperCTRLType();
+					SelectImageFromChopperType();
 					break;
 			}
 		}
 
-		private void SelectImageFromChopperCTRLType() 
+		private void SelectImageFromChopperType() 
 		{
 
 			// Only REDUNDANT_DFIG_INDUCTION_GENERATOR is handled. Any other chopper type leaves

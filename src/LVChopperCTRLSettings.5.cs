@@ -349,7 +349,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 // with Acquisition feedback and 20000 otherwise. The lower bound
                                 // is 0 in both cases. The KI default of 100 fits inside either
                                 // limit.
-                                if ((LVEmsChopper.FeedbackEnum)(int)base[CONST_FEEDBACK].Value == LVEmsChopper.FeedbackEnum.Acquisition)
+                                if ((LVEmsChopper.FeedbackEnum)base[CONST_FEEDBACK].Value == LVEmsChopper.FeedbackEnum.Acquisition)
                                 {
                                     base[CONST_KI].Bottom = 0.0f;
                                     base[CONST_KI].Up = 10000.0f;
@@ -392,7 +392,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 base[CONST_KP].Value = 2.0f;
                                 base[CONST_KI].Value = 100.0f;
 
-                                if ((LVEmsChopper.FeedbackEnum)(int)base[CONST_FEEDBACK].Value == LVEmsChopper.FeedbackEnum.Acquisition)
+                                if ((LVEmsChopper.FeedbackEnum)base[CONST_FEEDBACK].Value == LVEmsChopper.FeedbackEnum.Acquisition)
                                 {
                                     base[CONST_KI].Bottom = 0.0f;
                                     base[CONST_KI].Up = 10000.0f;
@@ -544,7 +544,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 // With square modulation the voltage is set to its full limit of
                                 // 117. Otherwise it is capped at 100, and a lower value the
                                 // operator already chose is kept.
-                                if ((LVEmsChopper.ModulationTypeEnum)(int)base[CONST_MODULATIONTYPE].Value == LVEmsChopper.ModulationTypeEnum.LVEmsChopperModulationSquare)
+                                if ((LVEmsChopper.ModulationTypeEnum)base[CONST_MODULATIONTYPE].Value == LVEmsChopper.ModulationTypeEnum.LVEmsChopperModulationSquare)
                                 {
                                     // The limit is raised before the value is assigned, so 117
                                     // is within it even if the previous function left it at 100.
@@ -591,7 +591,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 // With square modulation only the knee voltage limit is raised to
                                 // 117 and the value is kept. With sine modulation the value is
                                 // capped at 100 before the limit is lowered to 100.
-                                if ((LVEmsChopper.ModulationTypeEnum)(int)base[CONST_MODULATIONTYPE].Value == LVEmsChopper.ModulationTypeEnum.LVEmsChopperModulationSquare)
+                                if ((LVEmsChopper.ModulationTypeEnum)base[CONST_MODULATIONTYPE].Value == LVEmsChopper.ModulationTypeEnum.LVEmsChopperModulationSquare)
                                 {
                                     base[CONST_KNEEVOL].Up = 117;
                                 }
@@ -649,7 +649,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 base[CONST_PULLEYRATIO].Value = LVEmsChopper.PulleyRatio.r1Over1;
                                 base[CONST_FREQSWITCH].Bottom = 2000;
                                 base[CONST_FREQSWITCH].Value = 20000;
-                                base[CONST_KP].Value = FEEDBACK_MAX_I4_MAX_HIGH;
+                                base[CONST_KP].Value = 40f;
                                 base[CONST_KI].Value = 8000.0f;
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;

@@ -102,7 +102,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     if (rangeI4 == LVEmsGlobal.InputRangeI.High)
                         this["FeedbackMaxI4High"].Value = FEEDBACK_MAX_I4_MAX_HIGH;
                     else
-                        this["FeedbackMaxI4Low"].Value = 4.0f;
+                        this["FeedbackMaxI4Low"].Value = FEEDBACK_MAX_I4_MAX_LOW;
                 }
 
                 if (type == LVEmsChopper.FunctionType.FourQuadrantsChopperFacade)
@@ -138,9 +138,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     if (rangeE4 == LVEmsGlobal.InputRangeE.Low && rangeI4 == LVEmsGlobal.InputRangeI.Low)
                         this["FeedbackMaxE4LowI4Low"].Value = FEEDBACK_MAX_E4_LOW_I4_LOW;
                     else if (rangeE4 == LVEmsGlobal.InputRangeE.High && rangeI4 == LVEmsGlobal.InputRangeI.Low)
-                        this["FeedbackMaxE4HighI4Low"].Value = 3200.0f;
+                        this["FeedbackMaxE4HighI4Low"].Value = FEEDBACK_MAX_E4_HIGH_I4_LOW;
                     else if (rangeE4 == LVEmsGlobal.InputRangeE.Low && rangeI4 == LVEmsGlobal.InputRangeI.High)
-                        this["FeedbackMaxE4LowI4High"].Value = 3200.0f;
+                        this["FeedbackMaxE4LowI4High"].Value = FEEDBACK_MAX_E4_LOW_I4_HIGH;
                     else if (rangeE4 == LVEmsGlobal.InputRangeE.High && rangeI4 == LVEmsGlobal.InputRangeI.High)
                         this["FeedbackMaxE4HighI4High"].Value = FEEDBACK_MAX_E4_HIGH_I4_HIGH;
                 }
@@ -294,7 +294,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         /// </summary>
         private void UpdateFeedback()
         {
-            LVChopperCTRLModule module = (LVChopperCTRLModule)LVChopperCTRL.GetApp().Module;
+            LVChopperCTRLModule module = LVChopperCTRL.GetApp().Module;
 
             RaltaLia.AcqInterfaces.IFactory factory = module.AcqFactory;
 
@@ -345,7 +345,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     {
                         this["FeedbackMaxI4High"].Visible = false;
                         this["FeedbackMaxI4Low"].Visible = true;
-                        this["FeedbackMaxI4Low"].Value = 4.0f;
+                        this["FeedbackMaxI4Low"].Value = FEEDBACK_MAX_I4_MAX_LOW;
                     }
                     
                     this["FeedbackMaxSpeed"].Visible = false;
@@ -425,7 +425,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         this["FeedbackMaxE4HighI4Low"].Visible = false;
                         this["FeedbackMaxE4LowI4High"].Visible = true;
                         this["FeedbackMaxE4HighI4High"].Visible = false;
-                        this["FeedbackMaxE4LowI4High"].Value = 3200.0f;
+                        this["FeedbackMaxE4LowI4High"].Value = FEEDBACK_MAX_E4_LOW_I4_HIGH;
                     }
                     else if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
                     {
@@ -433,7 +433,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         this["FeedbackMaxE4HighI4Low"].Visible = true;
                         this["FeedbackMaxE4LowI4High"].Visible = false;
                         this["FeedbackMaxE4HighI4High"].Visible = false;
-                        this["FeedbackMaxE4HighI4Low"].Value = 3200.0f;
+                        this["FeedbackMaxE4HighI4Low"].Value = FEEDBACK_MAX_E4_HIGH_I4_LOW;
                     }
                     else if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
                     {

@@ -148,10 +148,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		private RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI   rangeI4 = RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI.Low;
 		private LVEmsChopper.FeedbackRange				feedbackRange = LVEmsChopper.FeedbackRange.F6_7A;
 		/// <summary>
-		/// Each FeedbackMax* property has its own field; feedbackMax backs FeedbackMaxE4High. All
+		/// Each FeedbackMax* property has its own field, named after it. All
 		/// start at 400, the FeedbackMaxE4High default and the upper bound of its 10 to 400 range.
 		/// </summary>
-		private float									feedbackMax = 400f;
+		private float									feedbackMaxE4High = 400f;
 		private float									feedbackMaxE4Low = 400f, feedbackMaxI4High = 400f, feedbackMaxI4Low = 400f;
 		private float									feedbackMaxSpeed = 400f, feedbackMaxAI2 = 400f;
 		private float									feedbackMaxE4LowI4Low = 400f, feedbackMaxE4HighI4Low = 400f;
@@ -179,7 +179,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         // States related members
 		private StartStopStatus							startStop;
         /// <summary>
-        /// This flag starts false. Nothing in this file sets it.
+        /// Set when the function changes; OnTimerRange acts on it once and clears it.
         /// </summary>
         bool fctChanged = false;
 
@@ -203,7 +203,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         public LVChopperCTRLSettings()
 		{
 			// Every adjustable property of this class funnels into one OnSettingsChanged handler.
-			// Each key string is the exact name of a property declared below, so renaming a
+			// Each key string is the exact name of a property of this class, so renaming a
 			// property means changing its key here too, or its changes stop being reported.
 			base["ChopperType"].SettingsChanged += new SettingsHandler(OnSettingsChanged);
 			base["DCBus"].SettingsChanged += new SettingsHandler(OnSettingsChanged);
@@ -639,8 +639,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		[DefaultValue(400f)]
 		public float FeedbackMaxE4High
 		{
-			get { return feedbackMax; }
-			set { feedbackMax = value; }
+			get { return feedbackMaxE4High; }
+			set { feedbackMaxE4High = value; }
 		}
 
 		/// <summary>

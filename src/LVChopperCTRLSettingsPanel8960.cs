@@ -216,7 +216,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         private void ModifyPropertyUnits(string propertyName, string siName, string siDesc, string imperialName, string imperialDesc)
         {
             //get the main form
-            LVChopperCTRLModuleForm mainForm = (LVChopperCTRLModuleForm)(((RaltaLia.LVApp)LVChopperCTRL.GetApp()).MainForm);
+            LVChopperCTRLModuleForm mainForm = (LVChopperCTRLModuleForm)LVChopperCTRL.GetApp().MainForm;
 
             //check the units
             if (this.units == 0 || this.units == 1)
@@ -317,7 +317,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         private void ConvertPropertyAttributes(string propertyName, ConvertTypesEnum type)
         {
             //get the main form
-            LVChopperCTRLModuleForm mainForm = (LVChopperCTRLModuleForm)(((RaltaLia.LVApp)LVChopperCTRL.GetApp()).MainForm);
+            LVChopperCTRLModuleForm mainForm = (LVChopperCTRLModuleForm)LVChopperCTRL.GetApp().MainForm;
 
             //get up, bottom, value and default
 			float realValueUp = this.ConvertToType((float)mainForm.Settings8960[propertyName].Up, type);

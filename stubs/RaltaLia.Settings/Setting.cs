@@ -25,8 +25,6 @@ namespace RaltaLia.Settings
         Stop = 0,
         Start = 1,
         StartRequest = 2,
-        /// <summary>Same value as Start (LVChopperCTRLSettings.2.cs names it in a DefaultValue).</summary>
-        START = Start,
     }
 
     /// <summary>

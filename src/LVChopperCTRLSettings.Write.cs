@@ -20,9 +20,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// </summary>
 		public override void WriteSetting(string name)
 		{
-			// The module is assumed to be an LVChopperCTRLModule; if the cast fails, module is
-			// null and the next line throws.
-			LVChopperCTRLModule module = LVChopperCTRL.GetApp().Module as LVChopperCTRLModule;
+			LVChopperCTRLModule module = LVChopperCTRL.GetApp().Module;
 			LVChopperCTRLModuleForm form = (LVChopperCTRLModuleForm)module.ModuleForm;
 
 			RaltaLia.AcqInterfaces.IFactory iFactory = module.AcqFactory;
@@ -69,8 +67,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 				case "Q1":
 					// Q1 and Q4 form one leg: if the newly written Q1 is not Off while Q4 is On,
 					// or Q1 is On while Q4 is not Off, Q4 is forced Off after the warning, so Q1
-					// always wins. Only the Q4 setting value changes here; the new Q4 state is not
-					// sent to the controller in this case.
+					// always wins. Writing Q4 raises its own change, which sends Off to the
+					// controller.
 					if ((((RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.QState)this["Q1"].Value) !=
 						RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.QState.Off) &&
 						(((RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.QState)this["Q4"].Value) ==
@@ -109,7 +107,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					break;
 				case "Q2":
 					// Q2 and Q5 form the second leg and follow the same rule as Q1/Q4: the written
-					// switch wins and Q5 is set Off in the settings only.
+					// switch wins and Q5 is set Off.
 					if ((((RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.QState)this["Q2"].Value) !=
 						RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.QState.Off) &&
 						(((RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.QState)this["Q5"].Value) ==
@@ -245,7 +243,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					break;
 				case "FeedbackMaxI4Low":
 					// The low I4 range uses a full scale of 4, so 2 gives 0.5.
-					iEmsDaiController.SetChopperFeedbackMax((float)this["FeedbackMaxI4Low"].Value / 4.0f);
+					iEmsDaiController.SetChopperFeedbackMax((float)this["FeedbackMaxI4Low"].Value / FEEDBACK_MAX_I4_MAX_LOW);
 					break;
 				case "FeedbackMaxSpeed":
 					iEmsDaiController.SetChopperFeedbackMax((float)this["FeedbackMaxSpeed"].Value / FEEDBACK_MAX_SPEED_MAX);
@@ -261,10 +259,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 				case "FeedbackMaxE4LowI4High":
 					// 80 × 40 and 800 × 4 both give 3200, so the two mixed-range cases share one
 					// divisor.
-					iEmsDaiController.SetChopperFeedbackMax((float)this["FeedbackMaxE4LowI4High"].Value / 3200.0f);
+					iEmsDaiController.SetChopperFeedbackMax((float)this["FeedbackMaxE4LowI4High"].Value / FEEDBACK_MAX_E4_LOW_I4_HIGH);
 					break;
 				case "FeedbackMaxE4HighI4Low":
-					iEmsDaiController.SetChopperFeedbackMax((float)this["FeedbackMaxE4HighI4Low"].Value / 3200.0f);
+					iEmsDaiController.SetChopperFeedbackMax((float)this["FeedbackMaxE4HighI4Low"].Value / FEEDBACK_MAX_E4_HIGH_I4_LOW);
 					break;
 				case "FeedbackMaxE4HighI4High":
 					iEmsDaiController.SetChopperFeedbackMax((float)this["FeedbackMaxE4HighI4High"].Value / FEEDBACK_MAX_E4_HIGH_I4_HIGH);
@@ -357,8 +355,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					iEmsDaiController.Refresh8960();
 					break;
 			}
-			// Only the view cases set error, so only they reach the form; every other name returns
-			// after a single controller call.
+			// Only the view cases set error, so only they reach the form.
 			if (error != RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ErrorType.NoError)
 				form.RaiseError(error);
 		}
@@ -369,7 +366,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// </summary>
 		public override void WriteAllSettings()
 		{
-			LVChopperCTRLModule module = LVChopperCTRL.GetApp().Module as LVChopperCTRLModule;
+			LVChopperCTRLModule module = LVChopperCTRL.GetApp().Module;
 			
 			RaltaLia.AcqInterfaces.IFactory iFactory = module.AcqFactory;
 			RaltaLia.LVDacEms.LVEmsCommon.IEmsDaiController iEmsDaiController = iFactory.GetMultiInstanceOf(typeof(RaltaLia.LVDacEms.LVEmsCommon.IEmsDaiController), this.module9063Index) as RaltaLia.LVDacEms.LVEmsCommon.IEmsDaiController;
@@ -384,8 +381,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			WriteSetting("KneeVoltage");
 			
 			// The legs are written Q1, Q2, Q3 before Q4, Q5, Q6, so when both switches of a leg
-			// are On, the P switch is sent first and then loses to its N partner, which is sent
-			// On.
+			// are On, the P switch is sent first and its N partner is turned Off.
 			WriteSetting("Q1");
 			WriteSetting("Q2");
 			WriteSetting("Q3");
@@ -456,22 +452,22 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// </summary>
 		public void SetPackages(int[] package)
 		{
-			int num = 0;
+			int allowedCount = 0;
 
 			RaltaLia.LVDacEms.LVEmsCommon.Module9063Packages packs = new RaltaLia.LVDacEms.LVEmsCommon.Module9063Packages(package);
 
 			if (packs.ChopperActive)
-				num += RaltaLia.LVDacEms.LVEmsCommon.Module9063Packages.BasePackChopper.Length;
+				allowedCount += RaltaLia.LVDacEms.LVEmsCommon.Module9063Packages.BasePackChopper.Length;
 						
 			// The array is sized before filling so CopyTo has room for exactly the BasePackChopper
 			// entries.
-			this["ChopperType"].AllowedEnumValues = new object[num];
+			this["ChopperType"].AllowedEnumValues = new object[allowedCount];
 
 			int i = 0;
 
 			if (packs.ChopperActive)
 			{
-				RaltaLia.LVDacEms.LVEmsCommon.Module9063Packages.BasePackChopper.CopyTo(((object[])this["ChopperType"].AllowedEnumValues), i);
+				RaltaLia.LVDacEms.LVEmsCommon.Module9063Packages.BasePackChopper.CopyTo(this["ChopperType"].AllowedEnumValues, i);
 				i += RaltaLia.LVDacEms.LVEmsCommon.Module9063Packages.BasePackChopper.Length;
 			}
 			
@@ -490,9 +486,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			return this.acNetwork;
 		}
 
-		public void SetACNetwork(RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ACNetwork networkFreq)
+		public void SetACNetwork(RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.ACNetwork network)
 		{
-			this.acNetwork = networkFreq;
+			this.acNetwork = network;
 		}
 
 		public void SetModule9063Index(int index)
@@ -529,14 +525,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			this["AccRampChopper4Q"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.AccRampChopper4Q); // Acceleration Ramp (Chopper 4Q)
 			this["DecRampChopper4Q"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DecRampChopper4Q); // Deceleration Ramp (Chopper 4Q)
 
-			// This uses the chopperType field, not the ChopperType setting; the field starts as
-			// BuckChopperHS and nothing shown here updates it.
+			// This switches on the chopperType field, which backs the ChopperType setting.
 			switch (chopperType)
 			{
 				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.FourQuadrantsChopper:
 				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckChopperLS:
 				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckChopperHS:
-					this["ReferenceInput"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DutyCycleControl); ; // Duty cycle control
+					this["ReferenceInput"].SetDisplayName(RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings.DutyCycleControl); // Duty cycle control
 					break;
 
 				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BoostChopper:

@@ -16,7 +16,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(0)]
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
-        [Validation(typeof(Single), 32f, 320f, "0.0", false)]
+        [Validation(typeof(Single), FEEDBACK_MAX_E4I4_MIN, FEEDBACK_MAX_E4_LOW_I4_LOW, "0.0", false)]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4LowI4Low", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4LowI4Low
@@ -30,7 +30,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(0)]
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
-        [Validation(typeof(Single), 32f, 3200f, "0.0", false)]
+        [Validation(typeof(Single), FEEDBACK_MAX_E4I4_MIN, FEEDBACK_MAX_E4_HIGH_I4_LOW, "0.0", false)]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4HighI4Low", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4HighI4Low
@@ -44,7 +44,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(0)]
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
-        [Validation(typeof(Single), 32f, 3200f, "0.0", false)]
+        [Validation(typeof(Single), FEEDBACK_MAX_E4I4_MIN, FEEDBACK_MAX_E4_LOW_I4_HIGH, "0.0", false)]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4LowI4High", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4LowI4High
@@ -59,7 +59,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(0)]
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
-        [Validation(typeof(Single), 32f, 32000f, "0.0", false)]
+        [Validation(typeof(Single), FEEDBACK_MAX_E4I4_MIN, FEEDBACK_MAX_E4_HIGH_I4_HIGH, "0.0", false)]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4HighI4High", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4HighI4High
@@ -319,13 +319,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(StartStopStatus.START)]
+        [DefaultValue(StartStopStatus.Start)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
         [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "LKEY_129", "")]
         public StartStopStatus StartStop
         {
-            // The default shown in the editor is START.
+            // The default shown in the editor is Start.
             get { return startStop; }
             set { startStop = value; }
         }

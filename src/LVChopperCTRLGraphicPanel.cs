@@ -197,7 +197,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
           float ratio = (LVEmsChopper.PulleyRatio)this.moduleForm.SettingsChopper["PulleyRatio"].Value == LVEmsChopper.PulleyRatio.r1Over1 ? 2f : 1f;
           if (this.InvokeRequired)
           {
-            this.Invoke((Delegate) new LVChopperCTRLGraphicPanel.SetMeterDataDelegate(this.SetMeterData), new object[1]{ (object) data });
+            this.Invoke(new SetMeterDataDelegate(this.SetMeterData), new object[] { data });
           }
           else
           {
@@ -223,29 +223,28 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 this.meter1Data[3] = data[3] / 10f;
                 break;
               case LVEmsChopper.FunctionType.DCToDCConverter:
-                if (( double ) data[0] != 0.0 && (StartStopStatus) this.moduleForm.SettingsChopper["StartStop"].Value != StartStopStatus.Stop)
+                if (data[0] != 0f && (StartStopStatus) this.moduleForm.SettingsChopper["StartStop"].Value != StartStopStatus.Stop)
                 {
-                  this.moduleForm.SettingsChopper["StartStop"].Value = (object) StartStopStatus.Stop;
-                  if (this.cautionForm.ShowDialog() == DialogResult.OK)
-                    break;
+                  this.moduleForm.SettingsChopper["StartStop"].Value = StartStopStatus.Stop;
+                  this.cautionForm.ShowDialog();
                   break;
                 }
                 break;
               case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
                 if (referenceInput == LVEmsChopper.ReferenceInputEnum.Knob)
                 {
-                  this.meter1Data[0] = (float) (((double) data[1] - 2500.0) * (double) ratio);
+                  this.meter1Data[0] = (float) ((data[1] - 2500.0) * ratio);
                   this.meter2Data[0] = data[2] / 10f;
                   break;
                 }
-                this.meter1Data[0] = (float) (((double) data[0] - 2500.0) * (double) ratio);
-                this.meter2Data[0] = (float) (((double) data[1] - 2500.0) * (double) ratio);
+                this.meter1Data[0] = (float) ((data[0] - 2500.0) * ratio);
+                this.meter2Data[0] = (float) ((data[1] - 2500.0) * ratio);
                 this.meter3Data[0] = data[2] / 10f;
                 break;
               case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
                 if (referenceInput == LVEmsChopper.ReferenceInputEnum.Knob)
                 {
-                  this.meter1Data[0] = (float) (((double) data[1] - 2500.0) * (double) ratio);
+                  this.meter1Data[0] = (float) ((data[1] - 2500.0) * ratio);
                   if ((LVEmsChopper.FeedbackRange) this.moduleForm.SettingsChopper["FeedbackRange"].Value == LVEmsChopper.FeedbackRange.F4A)
                   {
                     this.meter2Data[0] = (float) ((double) data[3] / ushort.MaxValue * 8.0 - 4.0);
@@ -259,8 +258,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                   this.meter4Data[0] = data[2] / 10f;
                   break;
                 }
-                this.meter1Data[0] = (float) (((double) data[0] - 2500.0) * (double) ratio);
-                this.meter2Data[0] = (float) (((double) data[1] - 2500.0) * (double) ratio);
+                this.meter1Data[0] = (float) ((data[0] - 2500.0) * ratio);
+                this.meter2Data[0] = (float) ((data[1] - 2500.0) * ratio);
                 if ((LVEmsChopper.FeedbackRange) this.moduleForm.SettingsChopper["FeedbackRange"].Value == LVEmsChopper.FeedbackRange.F4A)
                 {
                   this.meter3Data[0] = (float) ((double) data[3] / ushort.MaxValue * 8.0 - 4.0);
@@ -667,7 +666,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         private void OnFirstKnobButtonMovement(KnobButtonEventArgs e)
         {
-            switch ((LVEmsChopper.FunctionType)(int)moduleForm.SettingsChopper["ChopperType"].Value)
+            switch ((LVEmsChopper.FunctionType)moduleForm.SettingsChopper["ChopperType"].Value)
             {
                 case LVEmsChopper.FunctionType.SinglePhaseUnipolar:
                 case LVEmsChopper.FunctionType.ThreePhasePWM:
@@ -689,7 +688,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         private void OnSecondKnobButtonMovement(KnobButtonEventArgs e)
         {
-            LVEmsChopper.FunctionType functionType = (LVEmsChopper.FunctionType)(int)moduleForm.SettingsChopper["ChopperType"].Value;
+            LVEmsChopper.FunctionType functionType = (LVEmsChopper.FunctionType)moduleForm.SettingsChopper["ChopperType"].Value;
             switch (functionType)
             {
                 case LVEmsChopper.FunctionType.BuckChopperLS:
@@ -719,20 +718,20 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         private void OnButtonShowConnections(object sender, EventArgs e)
         {
-            LVChopperCTRLModule moduleRef = (LVChopperCTRLModule)LVChopperCTRL.GetApp().Module;
+            LVChopperCTRLModule moduleRef = LVChopperCTRL.GetApp().Module;
             LVChopperCTRLModuleForm moduleForm = (LVChopperCTRLModuleForm)moduleRef.ModuleForm;
             moduleForm.ConnectionsForm.Show();
         }
 
         private void OnSettingsChanged(Object obj, RaltaLia.Settings.SettingEventArgs args)
         {
-            LVChopperCTRL moduleRef = (LVChopperCTRL)LVChopperCTRL.GetApp(typeof(LVChopperCTRL));
+            LVChopperCTRL app = (LVChopperCTRL)LVChopperCTRL.GetApp(typeof(LVChopperCTRL));
             switch (args.Setting.Name)
             {
                 case "ChopperType":
                     UpdateText();
                     UpdateMeters();
-                    moduleRef.SendSettingsForDataTableChanged();
+                    app.SendSettingsForDataTableChanged();
                     break;
                 case "StartStop":
                     buttonStartStop.Checked = ((StartStopStatus)moduleForm.SettingsChopper["StartStop"].Value == StartStopStatus.Start);
@@ -742,7 +741,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     break;
                 case "ReferenceInput":
                     UpdateMeters();
-                    moduleRef.SendSettingsForDataTableChanged();
+                    app.SendSettingsForDataTableChanged();
                     break;
                 case "PulleyRatio":
                     UpdateMeters();
@@ -788,34 +787,34 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         private void DisplayMeter1()
         {
-          this.meter1.Value = (double) this.meter1Data[this.meter1.Modes.GetCurrentModeInt()];
+          this.meter1.Value = this.meter1Data[this.meter1.Modes.GetCurrentModeInt()];
         }
 
         private void DisplayMeter2()
         {
-          this.meter2.Value = (double) this.meter2Data[this.meter2.Modes.GetCurrentModeInt()];
+          this.meter2.Value = this.meter2Data[this.meter2.Modes.GetCurrentModeInt()];
         }
 
         private void DisplayMeter3()
         {
-          double val = (double) this.meter3Data[this.meter3.Modes.GetCurrentModeInt()];
+          double val = this.meter3Data[this.meter3.Modes.GetCurrentModeInt()];
           this.meter3.DisplayState = DisplayState.Normal;
           this.meter3.Value = val;
         }
 
         private void DisplayMeter4()
         {
-          this.meter4.Value = (double) this.meter4Data[this.meter4.Modes.GetCurrentModeInt()];
+          this.meter4.Value = this.meter4Data[this.meter4.Modes.GetCurrentModeInt()];
         }
 
         private void DisplayMeter5()
         {
-            this.meter5.Value = (double) this.meter5Data[this.meter5.Modes.GetCurrentModeInt()];
+            this.meter5.Value = this.meter5Data[this.meter5.Modes.GetCurrentModeInt()];
         }
 
         private void UpdateMeters()
         {
-          Type translateKey = typeof (Resources.Translation.Strings);
+          Type stringsType = typeof (Resources.Translation.Strings);
           LVEmsChopper.FunctionType functionType = (LVEmsChopper.FunctionType) this.moduleForm.SettingsChopper["ChopperType"].Value;
           LVEmsChopper.ReferenceInputEnum referenceInput = (LVEmsChopper.ReferenceInputEnum) this.moduleForm.SettingsChopper["ReferenceInput"].Value;
           LVEmsChopper.PulleyRatio ratio = (LVEmsChopper.PulleyRatio) this.moduleForm.SettingsChopper["PulleyRatio"].Value;
@@ -849,18 +848,18 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 this.metersGroupBox.Height = 170;
                 this.metersGroupBox.Visible = true;
                 if (ratio == LVEmsChopper.PulleyRatio.r1Over1)
-                  this.meter1.MeterType = new LVMeterType("nRefLimited", 0, (LVMeterFunction) new LVChopperCTRLSpeedFunction());
+                  this.meter1.MeterType = new LVMeterType("nRefLimited", 0, new LVChopperCTRLSpeedFunction());
                 else
-                  this.meter1.MeterType = new LVMeterType("nRefLimited", 0, (LVMeterFunction) new LVChopperCTRLSpeedHalfFunction());
+                  this.meter1.MeterType = new LVMeterType("nRefLimited", 0, new LVChopperCTRLSpeedHalfFunction());
                 this.meter1.Precision = "#0";
-                LVThreadSafe.SetPropertyFromResKey((Control) this.meter1, translateKey, "nRefLimited", "Description", (object) null);
+                LVThreadSafe.SetPropertyFromResKey(this.meter1, stringsType, "nRefLimited", "Description", (object) null);
                 this.meter1.Modes.CurrentModeIndex = 0;
                 this.meter1.UpdateMode();
                 this.meter1.Left = 6;
                 this.meter1.Visible = true;
-                this.meter2.MeterType = new LVMeterType("DutyCycle", 0, (LVMeterFunction) new LVChopperCTRLDutyCycleFunction(functionType));
+                this.meter2.MeterType = new LVMeterType("DutyCycle", 0, new LVChopperCTRLDutyCycleFunction(functionType));
                 this.meter2.Precision = "#0.0";
-                LVThreadSafe.SetPropertyFromResKey((Control) this.meter2, translateKey, "DutyCycle", "Description", (object) null);
+                LVThreadSafe.SetPropertyFromResKey(this.meter2, stringsType, "DutyCycle", "Description", (object) null);
                 this.meter2.Modes.CurrentModeIndex = 0;
                 this.meter2.UpdateMode();
                 this.meter2.Left = 129;
@@ -871,28 +870,28 @@ namespace RaltaLia.Instruments.LVChopperCTRL
               this.metersGroupBox.Height = 170;
               this.metersGroupBox.Visible = true;
               if (ratio == LVEmsChopper.PulleyRatio.r1Over1)
-                this.meter1.MeterType = new LVMeterType("nRef", 0, (LVMeterFunction) new LVChopperCTRLSpeedFunction());
+                this.meter1.MeterType = new LVMeterType("nRef", 0, new LVChopperCTRLSpeedFunction());
               else
-                this.meter1.MeterType = new LVMeterType("nRef", 0, (LVMeterFunction) new LVChopperCTRLSpeedHalfFunction());
+                this.meter1.MeterType = new LVMeterType("nRef", 0, new LVChopperCTRLSpeedHalfFunction());
               this.meter1.Precision = "#0";
-              LVThreadSafe.SetPropertyFromResKey((Control) this.meter1, translateKey, "nRef", "Description", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.meter1, stringsType, "nRef", "Description", (object) null);
               this.meter1.Modes.CurrentModeIndex = 0;
               this.meter1.UpdateMode();
               this.meter1.Left = 6;
               this.meter1.Visible = true;
               if (ratio == LVEmsChopper.PulleyRatio.r1Over1)
-                this.meter2.MeterType = new LVMeterType("nRefLimited", 0, (LVMeterFunction) new LVChopperCTRLSpeedFunction());
+                this.meter2.MeterType = new LVMeterType("nRefLimited", 0, new LVChopperCTRLSpeedFunction());
               else
-                this.meter2.MeterType = new LVMeterType("nRefLimited", 0, (LVMeterFunction) new LVChopperCTRLSpeedHalfFunction());
+                this.meter2.MeterType = new LVMeterType("nRefLimited", 0, new LVChopperCTRLSpeedHalfFunction());
               this.meter2.Precision = "#0";
-              LVThreadSafe.SetPropertyFromResKey((Control) this.meter2, translateKey, "nRefLimited", "Description", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.meter2, stringsType, "nRefLimited", "Description", (object) null);
               this.meter2.Modes.CurrentModeIndex = 0;
               this.meter2.UpdateMode();
               this.meter2.Left = 129;
               this.meter2.Visible = true;
-              this.meter3.MeterType = new LVMeterType("DutyCycle", 0, (LVMeterFunction) new LVChopperCTRLDutyCycleFunction(functionType));
+              this.meter3.MeterType = new LVMeterType("DutyCycle", 0, new LVChopperCTRLDutyCycleFunction(functionType));
               this.meter3.Precision = "#0.0";
-              LVThreadSafe.SetPropertyFromResKey((Control) this.meter3, translateKey, "DutyCycle", "Description", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.meter3, stringsType, "DutyCycle", "Description", (object) null);
               this.meter3.Modes.CurrentModeIndex = 0;
               this.meter3.UpdateMode();
               this.meter3.Left = 252;
@@ -905,32 +904,32 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 this.metersGroupBox.Height = 170;
                 this.metersGroupBox.Visible = true;
                 if (ratio == LVEmsChopper.PulleyRatio.r1Over1)
-                  this.meter1.MeterType = new LVMeterType("nRefLimited", 0, (LVMeterFunction) new LVChopperCTRLSpeedFunction());
+                  this.meter1.MeterType = new LVMeterType("nRefLimited", 0, new LVChopperCTRLSpeedFunction());
                 else
-                  this.meter1.MeterType = new LVMeterType("nRefLimited", 0, (LVMeterFunction) new LVChopperCTRLSpeedHalfFunction());
+                  this.meter1.MeterType = new LVMeterType("nRefLimited", 0, new LVChopperCTRLSpeedHalfFunction());
                 this.meter1.Precision = "#0";
-                LVThreadSafe.SetPropertyFromResKey((Control) this.meter1, translateKey, "nRefLimited", "Description", (object) null);
+                LVThreadSafe.SetPropertyFromResKey(this.meter1, stringsType, "nRefLimited", "Description", (object) null);
                 this.meter1.Modes.CurrentModeIndex = 0;
                 this.meter1.UpdateMode();
                 this.meter1.Left = 6;
                 this.meter1.Visible = true;
-                this.meter2.MeterType = new LVMeterType("IRef", 0, (LVMeterFunction) new LVChopperCTRLCurrentFunction(CurrentModeSel.DC));
+                this.meter2.MeterType = new LVMeterType("IRef", 0, new LVChopperCTRLCurrentFunction(CurrentModeSel.DC));
                 this.meter2.Precision = "#0.00";
-                LVThreadSafe.SetPropertyFromResKey((Control) this.meter2, translateKey, "IRef", "Description", (object) null);
+                LVThreadSafe.SetPropertyFromResKey(this.meter2, stringsType, "IRef", "Description", (object) null);
                 this.meter2.Modes.CurrentModeIndex = 0;
                 this.meter2.UpdateMode();
                 this.meter2.Left = 129;
                 this.meter2.Visible = true;
-                this.meter3.MeterType = new LVMeterType("IRefLimited", 0, (LVMeterFunction) new LVChopperCTRLCurrentFunction(CurrentModeSel.DC));
+                this.meter3.MeterType = new LVMeterType("IRefLimited", 0, new LVChopperCTRLCurrentFunction(CurrentModeSel.DC));
                 this.meter3.Precision = "#0.00";
-                LVThreadSafe.SetPropertyFromResKey((Control) this.meter3, translateKey, "IRefLimited", "Description", (object) null);
+                LVThreadSafe.SetPropertyFromResKey(this.meter3, stringsType, "IRefLimited", "Description", (object) null);
                 this.meter3.Modes.CurrentModeIndex = 0;
                 this.meter3.UpdateMode();
                 this.meter3.Left = 252;
                 this.meter3.Visible = true;
-                this.meter4.MeterType = new LVMeterType("DutyCycle", 0, (LVMeterFunction) new LVChopperCTRLDutyCycleFunction(functionType));
+                this.meter4.MeterType = new LVMeterType("DutyCycle", 0, new LVChopperCTRLDutyCycleFunction(functionType));
                 this.meter4.Precision = "#0.0";
-                LVThreadSafe.SetPropertyFromResKey((Control) this.meter4, translateKey, "DutyCycle", "Description", (object) null);
+                LVThreadSafe.SetPropertyFromResKey(this.meter4, stringsType, "DutyCycle", "Description", (object) null);
                 this.meter4.Modes.CurrentModeIndex = 1;
                 this.meter4.UpdateMode();
                 this.meter4.Left = 375;
@@ -941,42 +940,42 @@ namespace RaltaLia.Instruments.LVChopperCTRL
               this.metersGroupBox.Height = 170;
               this.metersGroupBox.Visible = true;
               if (ratio == LVEmsChopper.PulleyRatio.r1Over1)
-                this.meter1.MeterType = new LVMeterType("nRef", 0, (LVMeterFunction) new LVChopperCTRLSpeedFunction());
+                this.meter1.MeterType = new LVMeterType("nRef", 0, new LVChopperCTRLSpeedFunction());
               else
-                this.meter1.MeterType = new LVMeterType("nRef", 0, (LVMeterFunction) new LVChopperCTRLSpeedHalfFunction());
+                this.meter1.MeterType = new LVMeterType("nRef", 0, new LVChopperCTRLSpeedHalfFunction());
               this.meter1.Precision = "#0";
-              LVThreadSafe.SetPropertyFromResKey((Control) this.meter1, translateKey, "nRef", "Description", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.meter1, stringsType, "nRef", "Description", (object) null);
               this.meter1.Modes.CurrentModeIndex = 0;
               this.meter1.UpdateMode();
               this.meter1.Left = 6;
               this.meter1.Visible = true;
               if (ratio == LVEmsChopper.PulleyRatio.r1Over1)
-                this.meter2.MeterType = new LVMeterType("nRefLimited", 0, (LVMeterFunction) new LVChopperCTRLSpeedFunction());
+                this.meter2.MeterType = new LVMeterType("nRefLimited", 0, new LVChopperCTRLSpeedFunction());
               else
-                this.meter2.MeterType = new LVMeterType("nRefLimited", 0, (LVMeterFunction) new LVChopperCTRLSpeedHalfFunction());
+                this.meter2.MeterType = new LVMeterType("nRefLimited", 0, new LVChopperCTRLSpeedHalfFunction());
               this.meter2.Precision = "#0";
-              LVThreadSafe.SetPropertyFromResKey((Control) this.meter2, translateKey, "nRefLimited", "Description", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.meter2, stringsType, "nRefLimited", "Description", (object) null);
               this.meter2.Modes.CurrentModeIndex = 0;
               this.meter2.UpdateMode();
               this.meter2.Left = 129;
               this.meter2.Visible = true;
-              this.meter3.MeterType = new LVMeterType("IRef", 0, (LVMeterFunction) new LVChopperCTRLCurrentFunction(CurrentModeSel.DC));
+              this.meter3.MeterType = new LVMeterType("IRef", 0, new LVChopperCTRLCurrentFunction(CurrentModeSel.DC));
               this.meter3.Precision = "#0.00";
-              LVThreadSafe.SetPropertyFromResKey((Control) this.meter3, translateKey, "IRef", "Description", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.meter3, stringsType, "IRef", "Description", (object) null);
               this.meter3.Modes.CurrentModeIndex = 0;
               this.meter3.UpdateMode();
               this.meter3.Left = 252;
               this.meter3.Visible = true;
-              this.meter4.MeterType = new LVMeterType("IRefLimited", 0, (LVMeterFunction) new LVChopperCTRLCurrentFunction(CurrentModeSel.DC));
+              this.meter4.MeterType = new LVMeterType("IRefLimited", 0, new LVChopperCTRLCurrentFunction(CurrentModeSel.DC));
               this.meter4.Precision = "#0.00";
-              LVThreadSafe.SetPropertyFromResKey((Control) this.meter4, translateKey, "IRefLimited", "Description", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.meter4, stringsType, "IRefLimited", "Description", (object) null);
               this.meter4.Modes.CurrentModeIndex = 1;
               this.meter4.UpdateMode();
               this.meter4.Left = 375;
               this.meter4.Visible = true;
-              this.meter5.MeterType = new LVMeterType("DutyCycle", 0, (LVMeterFunction) new LVChopperCTRLDutyCycleFunction(functionType));
+              this.meter5.MeterType = new LVMeterType("DutyCycle", 0, new LVChopperCTRLDutyCycleFunction(functionType));
               this.meter5.Precision = "#0.0";
-              LVThreadSafe.SetPropertyFromResKey((Control) this.meter5, translateKey, "DutyCycle", "Description", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.meter5, stringsType, "DutyCycle", "Description", (object) null);
               this.meter5.Modes.CurrentModeIndex = 0;
               this.meter5.UpdateMode();
               this.meter5.Left = 498;
@@ -987,14 +986,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         private void SetVisibleMeter1()
         {
-          Type translateKey = typeof (Resources.Translation.Strings);
+          Type stringsType = typeof (Resources.Translation.Strings);
           LVEmsChopper.FunctionType functionType = (LVEmsChopper.FunctionType) this.moduleForm.SettingsChopper["ChopperType"].Value;
           this.metersGroupBox.Width = 131;
           this.metersGroupBox.Height = 170;
           this.metersGroupBox.Visible = true;
-          this.meter1.MeterType = new LVMeterType("DutyCycle", 0, (LVMeterFunction) new LVChopperCTRLDutyCycleFunction(functionType));
+          this.meter1.MeterType = new LVMeterType("DutyCycle", 0, new LVChopperCTRLDutyCycleFunction(functionType));
           this.meter1.Precision = "#0.0";
-          LVThreadSafe.SetPropertyFromResKey((Control) this.meter1, translateKey, "DutyCycle", "Description", (object) null);
+          LVThreadSafe.SetPropertyFromResKey(this.meter1, stringsType, "DutyCycle", "Description", (object) null);
           this.meter1.Modes.CurrentModeIndex = 0;
           this.meter1.UpdateMode();
           this.meter1.Visible = true;
@@ -1002,72 +1001,72 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         private void UpdateText()
         {
-          Type translateKey = typeof (Resources.Translation.Strings);
+          Type stringsType = typeof (Resources.Translation.Strings);
           LVEmsChopper.FunctionType functionType = (LVEmsChopper.FunctionType) this.moduleForm.SettingsChopper["ChopperType"].Value;
           LVEmsChopper.DCBusEnum dcBus = (LVEmsChopper.DCBusEnum) this.moduleForm.SettingsChopper["DCBus"].Value;
-          LVThreadSafe.SetPropertyFromResKey((Control) this.metersGroupBox, translateKey, "Meters", "Text", (object) null);
-          LVThreadSafe.SetPropertyFromResKey((Control) this.labelStartStop, translateKey, "StartStop", "Text", (object) null);
-          LVThreadSafe.SetPropertyFromResKey((Control) this.connectionsButton, translateKey, "ShowConnections", "Text", (object) null);
-          LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
+          LVThreadSafe.SetPropertyFromResKey(this.metersGroupBox, stringsType, "Meters", "Text", (object) null);
+          LVThreadSafe.SetPropertyFromResKey(this.labelStartStop, stringsType, "StartStop", "Text", (object) null);
+          LVThreadSafe.SetPropertyFromResKey(this.connectionsButton, stringsType, "ShowConnections", "Text", (object) null);
+          LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "LKEY_104", "Text", (object) null);
           switch (functionType)
           {
             case LVEmsChopper.FunctionType.BuckChopperLS:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "LKEY_105", "Text", (object) null);
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "LKEY_105", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "LKEY_104", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.BuckChopperHS:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "LKEY_105", "Text", (object) null);
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "LKEY_105", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "LKEY_104", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.BoostChopper:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "LKEY_105", "Text", (object) null);
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "LKEY_105", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "LKEY_104", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.DCToDCConverter:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "LKEY_105", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "LKEY_105", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.BuckBoost:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "DutyCycleQ1", "Text", (object) null);
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "DutyCycleQ1", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "LKEY_104", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.FourQuadrantsChopper:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "DutyCycleQ1", "Text", (object) null);
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "LKEY_104", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "DutyCycleQ1", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "LKEY_104", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.FeedbackBuckChopper:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "Reference", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "Reference", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.FeedbackBoostChopper:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "Reference", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "Reference", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.SinglePhaseUnipolar:
               if (dcBus == LVEmsChopper.DCBusEnum.DCBUS)
-                LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "Voltage", "Text", (object) null);
+                LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "Voltage", "Text", (object) null);
               else
-                LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "VoltageDiv2", "Text", (object) null);
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
+                LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "VoltageDiv2", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "Frequency", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.GateDrive:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "Frequency", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.ThreePhasePWM:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "VoltageDiv2", "Text", (object) null);
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "VoltageDiv2", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "Frequency", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.ThreePhase180:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "Frequency", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.ThreePhaseVF:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.secondKnobGrpBox, translateKey, "Frequency", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.secondKnobGrpBox, stringsType, "Frequency", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.FourQuadrantsChopperWithoutModulation:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "SpeedCommand", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "SpeedCommand", "Text", (object) null);
               break;
             case LVEmsChopper.FunctionType.FourQuadrantsChopperFacade:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "SpeedCommand", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "SpeedCommand", "Text", (object) null);
               break;
             default:
-              LVThreadSafe.SetPropertyFromResKey((Control) this.firstKnobGrpBox, translateKey, "LKEY_105", "Text", (object) null);
+              LVThreadSafe.SetPropertyFromResKey(this.firstKnobGrpBox, stringsType, "LKEY_105", "Text", (object) null);
               break;
           }
           if (this.cautionForm == null)

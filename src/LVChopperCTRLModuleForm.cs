@@ -46,9 +46,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		private   WeifenLuo.WinFormsUI.Docking.DockState	settingsDockState = 
 		                                                     WeifenLuo.WinFormsUI.Docking.DockState.DockRight;
 		/// <summary>
-		/// 0 is the enum's default value until the first SetConnectionState for this serial number.
+		/// Unconnected until the first SetConnectionState for this serial number.
 		/// </summary>
-		private   LVEmsGlobal.ConnectionState				connectionState = 0;
+		private   LVEmsGlobal.ConnectionState				connectionState = LVEmsGlobal.ConnectionState.Unconnected;
 		private   System.Timers.Timer						timerRefresh;
 		private   IEmsDaiController							moduleEms;                        // Objet EMS
         /// <summary>
@@ -118,7 +118,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			timerRefresh = new System.Timers.Timer();
 			// The interval is in milliseconds. No SynchronizingObject is set, so Elapsed
 			// (OnRefreshTick) runs on a thread-pool thread, not the UI thread.
-			timerRefresh.Interval = 500.0f;
+			timerRefresh.Interval = 500;
 			// call the "OnRefreshTick" function for each time out
 			timerRefresh.Elapsed	+= new System.Timers.ElapsedEventHandler(this.OnRefreshTick);
 
@@ -379,10 +379,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		public  void GetTableData(ref ArrayList data)
 		{
 			// Global objects
-			LVModule module = LVChopperCTRL.GetApp().Module;
 			string instrument = LVChopperCTRL.GetApp().GetType().Name;
 
-			LVRecordData record = new LVRecordData();
 			data.Clear();
 
 			// 09063 meter
@@ -602,7 +600,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
 		public void AvailablePackages(int[] packages9063, int packages8960)
 		{
-			(this.SettingsChopper).SetPackages (packages9063);
+			SettingsChopper.SetPackages(packages9063);
 		}
 
 		public void RaiseError(LVEmsGlobal.ErrorType error)
@@ -805,7 +803,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			this.settingsPanel.InitGrid(settings);
 			this.settingsPanel.Show(dockPanel, DockState.DockRight);
 
-			// create settings panel
+			// create 8960 settings panel
 			this.settingsPanel8960 = new LVChopperCTRLSettingsPanel8960();
 			// The translation ID is registered so the panel title follows later language changes.
 			this.languageProvider.SetTranslationID(this.settingsPanel8960, "Settings8960");
@@ -887,7 +885,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// Text that Convert.ToSingle cannot parse with the current culture is recorded as 0 rather
 		/// than dropped, so the row count still matches GetTableSetting.
 		/// </summary>
-		private void AddRecord(ref ArrayList data, string text, string obj)
+		private void AddRecord(ref ArrayList data, string text, string valueText)
 		{
 			// Global objects
 			string instrument = LVChopperCTRL.GetApp().GetType().Name;
@@ -895,13 +893,11 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			LVRecordData record = new LVRecordData();
 			try
 			{
-				float objFloat = Convert.ToSingle(obj);
-				record = new LVRecordData(instrument, text, objFloat);
+				record = new LVRecordData(instrument, text, Convert.ToSingle(valueText));
 			}
 			catch
 			{
-				float objFloat = 0;
-				record = new LVRecordData(instrument, text, objFloat);
+				record = new LVRecordData(instrument, text, 0);
 			}
 			data.Add(record);
 		}
@@ -917,9 +913,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			timerRefresh.Stop();
 
 			// Focus goes back to the owner window before this form closes.
-			IntPtr hWP = ((LVApp)LVChopperCTRL.GetApp()).GetWndParent();
-			Win32.SetActiveWindow(hWP.ToInt32());
-			Win32.SetFocus(((IntPtr)((LVApp)LVChopperCTRL.GetApp()).GetWndParent()).ToInt32());
+			IntPtr parentWindow = LVChopperCTRL.GetApp().GetWndParent();
+			Win32.SetActiveWindow(parentWindow.ToInt32());
+			Win32.SetFocus(parentWindow.ToInt32());
 			// The chopper is set to Stop and all settings are written before CloseChoppers, so the
 			// module is not left running.
 			settings["StartStop"].Value = Settings.StartStopStatus.Stop;
@@ -1027,8 +1023,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
 		private void SelectStartOrStopMeter()
 		{
-			Settings.StartStopStatus	startMotor = (Settings.StartStopStatus)settings["StartStop"].Value;
-
 			if (scadaView)
 			{
 				StartContinuousRefresh();
@@ -1037,8 +1031,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         private void LVChopperCTRLModuleForm_Activated(object sender, EventArgs e)
 		{
-			// HWND_NOTOPMOST (-2): while active, the window stays in the normal z-order. With
-			// TopMostFlags (SWP_NOMOVE | SWP_NOSIZE) the 50,50 position and 0,0 size are ignored.
+			// HWND_NOTOPMOST (-2): while active, the window stays in the normal z-order. TopMostFlags
+			// includes SWP_NOMOVE | SWP_NOSIZE, so the 50,50 position and 0,0 size are ignored.
 			Win32.SetWindowPos((uint)(int)this.Handle,-2,50,50,0,0,TopMostFlags);
 		}
 
