@@ -17,7 +17,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), FEEDBACK_MAX_E4I4_MIN, FEEDBACK_MAX_E4_LOW_I4_LOW, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4LowI4Low", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "FeedbackMaxE4LowI4Low", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4LowI4Low
         {
@@ -31,7 +31,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), FEEDBACK_MAX_E4I4_MIN, FEEDBACK_MAX_E4_HIGH_I4_LOW, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4HighI4Low", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "FeedbackMaxE4HighI4Low", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4HighI4Low
         {
@@ -45,7 +45,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), FEEDBACK_MAX_E4I4_MIN, FEEDBACK_MAX_E4_LOW_I4_HIGH, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4LowI4High", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "FeedbackMaxE4LowI4High", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4LowI4High
         {
@@ -60,7 +60,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), FEEDBACK_MAX_E4I4_MIN, FEEDBACK_MAX_E4_HIGH_I4_HIGH, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "FeedbackMaxE4HighI4High", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "FeedbackMaxE4HighI4High", "")]
         [Step(5f, 1f)]
         public float FeedbackMaxE4HighI4High
         {
@@ -75,7 +75,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(IntTypeConverter))]
         [Validation(typeof(Int32), 100, 10000, "0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "CutOffFreq", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "CutOffFreq", "")]
         [Step(100, 1)]
         public int CutOffFreq
         {
@@ -91,7 +91,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), -40f, 40f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 2, "CatCurrentControl", "CurrentCmd", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", CurrentControlOrder, "CatCurrentControl", "CurrentCmd", "")]
         [Step(10f, 1f)]
         public float CurrentCmd
         {
@@ -106,7 +106,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 0f, 40f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 2, "CatCurrentControl", "CurrentLimit", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", CurrentControlOrder, "CatCurrentControl", "CurrentLimit", "")]
         [Step(5f, 1f)]
         public float CurrentLimit
         {
@@ -122,7 +122,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 0f, 100f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "AccRampChopper", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "AccRampChopper", "")]
         [Step(1f, 0.1f)]
         public float AccRampChopper
         {
@@ -138,7 +138,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 0f, 100f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "DecRampChopper", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "DecRampChopper", "")]
         [Step(1f, 0.1f)]
         public float DecRampChopper
         {
@@ -154,7 +154,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 0f, 100f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "AccRampChopper4Q", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "AccRampChopper4Q", "")]
         [Step(1f, 0.1f)]
         public float AccRampChopper4Q
         {
@@ -170,7 +170,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 0f, 100f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "DecRampChopper4Q", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "DecRampChopper4Q", "")]
         [Step(1f, 0.1f)]
         public float DecRampChopper4Q
         {
@@ -186,7 +186,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 0f, 100f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "AccRampInverter", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "AccRampInverter", "")]
         [Step(1f, 0.1f)]
         public float AccRampInverter
         {
@@ -202,7 +202,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 0f, 100f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "DecRampInverter", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "DecRampInverter", "")]
         [Step(1f, 0.1f)]
         public float DecRampInverter
         {
@@ -216,7 +216,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 0f, 100f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "AccRampFeedback", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "AccRampFeedback", "")]
         [Step(1f, 0.1f)]
         public float AccRampFeedback
         {
@@ -232,7 +232,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [Localizable(true)]
         [TypeConverter(typeof(FloatTypeConverter))]
         [Validation(typeof(Single), 0f, 100f, "0.0", false)]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "DecRampFeedback", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "DecRampFeedback", "")]
         [Step(1f, 0.1f)]
         public float DecRampFeedback
         {
@@ -247,7 +247,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ1", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "SettingQ1", "")]
         public QState Q1
         {
             // Q1 to Q6 each have their own field, and each defaults to QState.Off. They carry no
@@ -262,7 +262,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ2", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "SettingQ2", "")]
         public QState Q2
         {
             get { return q2; }
@@ -274,7 +274,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ3", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "SettingQ3", "")]
         public QState Q3
         {
             get { return q3; }
@@ -286,7 +286,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ4", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "SettingQ4", "")]
         public QState Q4
         {
             get { return q4; }
@@ -298,7 +298,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ5", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "SettingQ5", "")]
         public QState Q5
         {
             get { return q5; }
@@ -310,7 +310,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(QState.Off)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "SettingQ6", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "SettingQ6", "")]
         public QState Q6
         {
             get { return q6; }
@@ -322,7 +322,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         [DefaultValue(StartStopStatus.Start)]
         [Localizable(true)]
         [TypeConverter(typeof(EnumerationConverter))]
-        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", 4, "LKEY_125", "LKEY_129", "")]
+        [Translation("RaltaLia.Instruments.LVChopperCTRL.Resources.Translation.Strings", FunctionSettingsOrder, "LKEY_125", "LKEY_129", "")]
         public StartStopStatus StartStop
         {
             // The default shown in the editor is Start.

@@ -111,9 +111,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     break;
                 case "OpStatus":
                         dai.Set8960OpStatus((int)this["OpStatus"].Value);
-                        // OpStatus value 1 is read as Start. Any other value powers the firmware
-                        // off.
-                        if ((int)this["OpStatus"].Value == 1)
+                        // Any status other than Start powers the firmware off.
+                        if ((StartStopStatus)this["OpStatus"].Value == StartStopStatus.Start)
                             dai.StartInFirmware(LVEms8960.Power.On);
                         else
                             dai.StartInFirmware(LVEms8960.Power.Off);
@@ -142,7 +141,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             module9063Index = index;
         }
 
-        private void OnSettingsChanged(Object obj, SettingEventArgs args)
+        private void OnSettingsChanged(Object sender, SettingEventArgs args)
         {
             // The value is written to the hardware before the torque bounds are adjusted. A clamp
             // below raises a second change that rewrites the torque.
@@ -150,9 +149,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             switch (args.Setting.PropertyName)
             {
                 case "PRatio":
-                    // PRatio 0 is taken as 24:12, 2 as 24:32, and anything else as 24:24. This
-                    // follows the T_MAX pairing.
-                    if ((int)this["PRatio"].Value == 0)
+                    // Any ratio other than 24:12 and 24:32 is taken as 24:24, following the T_MAX
+                    // pairing.
+                    if ((LVEms8960.PulleyRatio)this["PRatio"].Value == LVEms8960.PulleyRatio.MoverToLoad_24_12)
                     {
                         this["TqCTPrimeMoverCW"].Bottom = (Single)0;
                         this["TqCTPrimeMoverCW"].Up = T_MAX_24_12;
@@ -160,7 +159,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         if ((Single)this["TqCTPrimeMoverCW"].Value > T_MAX_24_12)
                             this["TqCTPrimeMoverCW"].Value = T_MAX_24_12;
                     }
-                    else if ((int)this["PRatio"].Value == 2)
+                    else if ((LVEms8960.PulleyRatio)this["PRatio"].Value == LVEms8960.PulleyRatio.MoverToLoad_24_32)
                     {
                         this["TqCTPrimeMoverCW"].Bottom = (Single)0;
                         // Only the bound is raised here, with no clamp. Moving to the highest

@@ -20,13 +20,13 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// The title is looked up only when both the resource name and key are non-empty; Translate
 		/// later re-reads it from this type's assembly.
 		/// </summary>
-		public LVChopperCTRLSettingsPanel(Assembly assmbly, string ressources, string key) : this()
+		public LVChopperCTRLSettingsPanel(Assembly assembly, string resources, string key) : this()
 		{
-            strRes = ressources;
+            strRes = resources;
             strKey = key;
             if (strRes != "" && strKey != "")
             {
-                this.Text = Setting.GetText(assmbly, strRes, strKey);
+                this.Text = Setting.GetText(assembly, strRes, strKey);
             }
 		}
 

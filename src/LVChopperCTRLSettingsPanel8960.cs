@@ -13,7 +13,7 @@ using WeifenLuo.WinFormsUI.Docking;
 namespace RaltaLia.Instruments.LVChopperCTRL
 {
 	/// <summary>
-	/// Summary description for LVChopperCTRLSettingPanel.
+	/// Summary description for LVChopperCTRLSettingsPanel8960.
 	/// </summary>
 	public class LVChopperCTRLSettingsPanel8960 : DockContent
 	{
@@ -34,17 +34,17 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		/// <param name="assmbly"></param>
-		/// <param name="ressources"></param>
+		/// <param name="assembly"></param>
+		/// <param name="resources"></param>
 		/// <param name="key"></param>
-		public LVChopperCTRLSettingsPanel8960(Assembly assmbly, string ressources, string key) : this()
+		public LVChopperCTRLSettingsPanel8960(Assembly assembly, string resources, string key) : this()
 		{
-			this.strRes = ressources;
+			this.strRes = resources;
 			this.strKey = key;
 			// If either the resource name or the key is empty, the caption is left unchanged.
 			if (strRes != "" && strKey != "") 
 			{				
-				LVThreadSafe.SetText(this,RaltaLia.Settings.Setting.GetText(assmbly,strRes,strKey));	
+				LVThreadSafe.SetText(this,RaltaLia.Settings.Setting.GetText(assembly,strRes,strKey));	
 			}
             
 		}
@@ -202,8 +202,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             //if site changed
             if (unitSwitch)
             {
-                // The new units are already stored, so conversions target them: SI units convert
-                // imperial to SI.
                 ConvertSettingsValue();
                 //Modify the concerned attributes of the grid
                 ModifyPropertyGrid();

@@ -157,25 +157,25 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         /// <summary>
         /// Moves parameters between display categories. Everything starts in the LKEY_125 group
-        /// with 4, and only ACMotorControl and DCMotorControlP21 regroup some of them.
+        /// with FunctionSettingsOrder, and only ACMotorControl and DCMotorControlP21 regroup some of them.
         /// </summary>
         private void UpdateCategories()
         {
             // The reset runs first so that switching away from a motor-control type returns its
             // parameters to LKEY_125.
-            this["Q1"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["Q2"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["Q3"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["Q4"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["Q5"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["Q6"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["Kp"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["Ki"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["CutOffFreq"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["DutyCycle"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["ReferenceInput"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["AccRampChopper4Q"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
-            this["DecRampChopper4Q"].ChangeCategory(Strings.LKEY_125, "LKEY_125", 4);
+            this["Q1"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["Q2"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["Q3"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["Q4"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["Q5"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["Q6"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["Kp"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["Ki"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["CutOffFreq"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["DutyCycle"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["ReferenceInput"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["AccRampChopper4Q"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
+            this["DecRampChopper4Q"].ChangeCategory(Strings.LKEY_125, "LKEY_125", FunctionSettingsOrder);
             // Both motor-control types put Q1, Q2, Q4 and Q5 under the four-quadrant chopper
             // group. Q3 and Q6 stay in LKEY_125, matching the types that lock them in
             // UpdateReadOnly.
@@ -183,31 +183,31 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             {
                 case FunctionType.ACMotorControl:
                     {
-                        this["ReferenceInput"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
-                        this["Kp"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
-                        this["Ki"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
-                        this["Q1"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
-                        this["Q2"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
-                        this["Q4"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
-                        this["Q5"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
-                        this["AccRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
-                        this["DecRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["ReferenceInput"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
+                        this["Kp"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
+                        this["Ki"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
+                        this["Q1"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", FourQuadrantChopper);
+                        this["Q2"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", FourQuadrantChopper);
+                        this["Q4"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", FourQuadrantChopper);
+                        this["Q5"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", FourQuadrantChopper);
+                        this["AccRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
+                        this["DecRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
                         break;
                     }
                 case FunctionType.DCMotorControlP21:
                     {
-                        this["ReferenceInput"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
-                        this["Kp"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
-                        this["Ki"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["ReferenceInput"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
+                        this["Kp"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
+                        this["Ki"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
                         // Only DCMotorControlP21 moves CutOffFreq to current control. Under
                         // ACMotorControl it stays in LKEY_125.
-                        this["CutOffFreq"].ChangeCategory(Strings.CatCurrentControl, "CatCurrentControl", 2);
-                        this["Q1"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
-                        this["Q2"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
-                        this["Q4"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
-                        this["Q5"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", 1);
-                        this["AccRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
-                        this["DecRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", 3);
+                        this["CutOffFreq"].ChangeCategory(Strings.CatCurrentControl, "CatCurrentControl", CurrentControlOrder);
+                        this["Q1"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", FourQuadrantChopper);
+                        this["Q2"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", FourQuadrantChopper);
+                        this["Q4"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", FourQuadrantChopper);
+                        this["Q5"].ChangeCategory(Strings.CatFourQuadrantChopper, "CatFourQuadrantChopper", FourQuadrantChopper);
+                        this["AccRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
+                        this["DecRampChopper4Q"].ChangeCategory(Strings.CatSpeedControl, "CatSpeedControl", SpeedControlOrder);
                         break;
                     }
             }
@@ -229,18 +229,16 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             this["Q6"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.InverseCommand };
             // The default reference sources are Knob and Bus.
             this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.Knob, ReferenceInputEnum.Bus };
-            // The stored type is cast to Int32, so the case labels are cast the same way to
-            // compare.
-            switch ((Int32)this["ChopperType"].Value)
+            switch ((FunctionType)this["ChopperType"].Value)
             {
-                case (Int32)FunctionType.DCMotorControlModel21:
+                case FunctionType.DCMotorControlModel21:
                     {
                         // DCMotorControlModel21 swaps Bus for Bipolar;
                         // Knob stays available.
                         this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.Knob, ReferenceInputEnum.Bipolar };
                         break;
                     }
-                case (Int32)FunctionType.DCMotorControlModel26:
+                case FunctionType.DCMotorControlModel26:
                     {
                         // For DCMotorControlModel26, DC replaces InverseCommand on all six
                         // switches, including those UpdateReadOnly has locked.
@@ -252,7 +250,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         this["Q6"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
                         break;
                     }
-                case (Int32)FunctionType.ThreePhaseInverter:
+                case FunctionType.ThreePhaseInverter:
                     {
                         this["Q1"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
                         this["Q2"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
@@ -262,14 +260,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         this["Q6"].AllowedEnumValues = new object[] { QState.Off, QState.On, QState.DC };
                         break;
                     }
-                case (Int32)FunctionType.ACMotorControl:
+                case FunctionType.ACMotorControl:
                     {
                         // This assigns the same set as the default above, so the allowed sources
                         // for this type equal those of unlisted types.
                         this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.Knob, ReferenceInputEnum.Bus };
                         break;
                     }
-                case (Int32)FunctionType.DCMotorControlP21:
+                case FunctionType.DCMotorControlP21:
                     {
                         this["ReferenceInput"].AllowedEnumValues = new object[] { ReferenceInputEnum.Knob, ReferenceInputEnum.Bus };
                         break;

@@ -1,8 +1,6 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
-using System.IO.Ports;
-using System.Runtime.CompilerServices;
 
 using RaltaLia.Localization;
 using RaltaLia.Settings;
@@ -22,10 +20,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// </summary>
 		private void UpdateInterface()
 		{
-			LVChopperCTRLModule l_LvChopperCtrgModule = LVChopperCTRL.GetApp().Module;
-			LVChopperCTRLModuleForm l_Form = (LVChopperCTRLModuleForm)l_LvChopperCtrgModule.ModuleForm;
-			IFactory factory = l_LvChopperCtrgModule.AcqFactory;
-			IEmsDaiController l_EmsDaiController = (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
+			LVChopperCTRLModule module = LVChopperCTRL.GetApp().Module;
+			LVChopperCTRLModuleForm form = (LVChopperCTRLModuleForm)module.ModuleForm;
+			IFactory factory = module.AcqFactory;
+			IEmsDaiController dai = (IEmsDaiController)factory.GetMultiInstanceOf(typeof(IEmsDaiController), module9063Index);
 						
 			this["DCBus"].Visible = false;
 			this["SwitchingFrequency"].Visible = false;
@@ -118,47 +116,46 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["Ki"].Visible = true;
 					this["Feedback"].Visible = true;
 					// Which maximum parameter is shown depends on the feedback source and on the
-					// range channel 3 is currently set to on the acquisition hardware. Exactly one
+					// range channel 3 is currently set to on the acquisition hardware. At most one
 					// FeedbackMax* entry is shown for each source.
-					int feedback = (int)this["Feedback"].Value;
-					switch(feedback)
+					switch((LVEmsChopper.FeedbackEnum)this["Feedback"].Value)
 					{
-						case 0: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackE4
+						case LVEmsChopper.FeedbackEnum.E4:
 							// Any E range other than the 0 to 842 one falls to the Low variant.
-							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
+							if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
 							    this["FeedbackMaxE4High"].Visible = true;
 							else
 								this["FeedbackMaxE4Low"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
-						case 1: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackI4
-							if(l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
+						case LVEmsChopper.FeedbackEnum.I4:
+							if(dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 							    this["FeedbackMaxI4High"].Visible = true;
 							else
 								this["FeedbackMaxI4Low"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
-						case 2: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackSpeed
+						case LVEmsChopper.FeedbackEnum.Speed:
 						    this["FeedbackMaxSpeed"].Visible = true;
 							// Speed feedback is the only source that keeps the cut-off frequency
 							// filter hidden.
 							this["CutOffFreq"].Visible = false;
 							break;
-						case 3: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackAI2
+						case LVEmsChopper.FeedbackEnum.AI2:
 						    this["FeedbackMaxAI2"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
-						case 4: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackMixte
+						case LVEmsChopper.FeedbackEnum.EI:
 							// In the mixed case, an E/I range pair outside these four combinations
 							// shows no FeedbackMax entry at all, although CutOffFreq is still
 							// shown.
-							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
+							if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
 							    this["FeedbackMaxE4LowI4Low"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
+							else if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
 								this["FeedbackMaxE4HighI4Low"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
+							else if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 								this["FeedbackMaxE4LowI4High"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
+							else if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 								this["FeedbackMaxE4HighI4High"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
@@ -178,38 +175,38 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["Kp"].Visible = true;
 					this["Ki"].Visible = true;
 					this["Feedback"].Visible = true;
-					switch((int)this["Feedback"].Value)
+					switch((LVEmsChopper.FeedbackEnum)this["Feedback"].Value)
 					{
-						case 0: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackE4
-							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
+						case LVEmsChopper.FeedbackEnum.E4:
+							if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High)
 							    this["FeedbackMaxE4High"].Visible = true;
 							else
 								this["FeedbackMaxE4Low"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
-						case 1: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackI4
-							if(l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
+						case LVEmsChopper.FeedbackEnum.I4:
+							if(dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 							    this["FeedbackMaxI4High"].Visible = true;
 							else
 								this["FeedbackMaxI4Low"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
-						case 2: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackSpeed
+						case LVEmsChopper.FeedbackEnum.Speed:
 							this["FeedbackMaxSpeed"].Visible = true;
 							this["CutOffFreq"].Visible = false;
 							break;
-						case 3: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackAI2
+						case LVEmsChopper.FeedbackEnum.AI2:
 							this["FeedbackMaxAI2"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
-						case 4: // ChopperIGBTType1Fdbk::FeedbackType::FeedbackMixte
-							if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
+						case LVEmsChopper.FeedbackEnum.EI:
+							if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
 							    this["FeedbackMaxE4LowI4Low"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
+							else if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low)
 								this["FeedbackMaxE4HighI4Low"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
+							else if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low && dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 								this["FeedbackMaxE4LowI4High"].Visible = true;
-							else if(l_EmsDaiController.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && l_EmsDaiController.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
+							else if(dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.High && dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.High)
 								this["FeedbackMaxE4HighI4High"].Visible = true;
 							this["CutOffFreq"].Visible = true;
 							break;
@@ -238,8 +235,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					// from a ForwardBackward induction mode is clamped to 0 before Bottom is
 					// raised, so the value never sits below its range.
 					if ((float)this["Frequency"].Value < 0)
-						this["Frequency"].Value = (float)0;
-					this["Frequency"].Bottom = (float)(0);
+						this["Frequency"].Value = 0f;
+					this["Frequency"].Bottom = 0f;
 					break;
 				case LVEmsChopper.FunctionType.GateDrive:
 					this["DCBus"].Visible = true;
@@ -251,8 +248,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					this["Q5"].Visible = true;
 					this["Q6"].Visible = true;
 					if ((float)this["Frequency"].Value < 0)
-						this["Frequency"].Value = (float)0;
-					this["Frequency"].Bottom = (float)(0);
+						this["Frequency"].Value = 0f;
+					this["Frequency"].Bottom = 0f;
 					break;
 				case LVEmsChopper.FunctionType.ThreePhasePWM:
 					this["SwitchingFrequency"].Visible = true;
@@ -328,7 +325,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			// are shown.
 			UpdateFirstKnobSetting();
 			UpdateSecondKnobSetting();
-			l_Form.ChopperCTRLGraphicPanel.UpdateKnobsAndMetersPosition();
+			form.ChopperCTRLGraphicPanel.UpdateKnobsAndMetersPosition();
 		}
 
 		/// <summary>
@@ -417,7 +414,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 					m_Form.ChopperCTRLGraphicPanel.FirstKnobGrpBox.Show();					
 					break;
 				case LVEmsChopper.FunctionType.ThreePhasePWM:
-					// PO modulation allows up to 117 % voltage, while other modulation types cap
+					// Square modulation allows up to 117 % voltage, while other modulation types cap
 					// it at 100 %. The knob range is copied from the parameter, so both stay
 					// equal.
 					if(modType == LVEmsChopper.ModulationTypeEnum.LVEmsChopperModulationSquare)
@@ -548,11 +545,11 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			// becomes 30 here, which also keeps it inside the Bottom of 0 set above.
 			if (rotation == LVEmsChopper.RotationEnum.Forward)
 			{
-				if (value < 0) value = -(value);
+				if (value < 0) value = -value;
 			} 
 			else if (rotation == LVEmsChopper.RotationEnum.Backward)
 			{
-				if (value < 0) value = -(value);
+				if (value < 0) value = -value;
 			}
 						
 			// Frequency is written after Bottom has been changed, so the value always lands inside

@@ -72,8 +72,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 UpdateAllowedValue();
                 UpdateInterface();
 
-                // The cache is updated after the Update calls, so the refresh still sees the
-                // previous range as the stored one.
                 rangeE4 = beginRangeE4;
 
                 // Only the limit field that matches the new range is reset: 400 for the high E4
@@ -155,9 +153,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
             LVEmsGlobal.InputRangeSettingE beginRangeSetE4 = dai.GetInputRangeSettingE(3);
             LVEmsGlobal.InputRangeSettingI beginRangeSetI4 = dai.GetInputRangeSettingI(3);
 
-            string messageBoxCS;
-            // DCToDCConverter needs the E4 high range setting. Any other setting forces Stop and blocks
-            // the start button.
+            string message;
+            // DCToDCConverter needs the E4 high range setting. Any other setting forces Stop and
+            // blocks the start button.
             if (type == LVEmsChopper.FunctionType.DCToDCConverter)
             {
                 if (beginRangeSetE4 != LVEmsGlobal.InputRangeSettingE.HIGH_RANGE)
@@ -182,10 +180,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                         if (daiOpened)
                         {
 
-                            messageBoxCS = Strings.WarningRangeE4H
+                            message = Strings.WarningRangeE4H
                             + "\n\n" + Strings.RangeChangingOption ;
-                            DialogResult messageBox = MessageBox.Show(form, messageBoxCS, Strings.LKEY_120, MessageBoxButtons.YesNo);
-                            if (messageBox == DialogResult.Yes)
+                            DialogResult answer = MessageBox.Show(form, message, Strings.LKEY_120, MessageBoxButtons.YesNo);
+                            if (answer == DialogResult.Yes)
                             {
                                 lvChopperCTRL.SendRangeUpdateNeeded(LVEmsGlobal.RangeSelection.Range_125_V);
                             }
@@ -220,9 +218,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                         if (daiOpened)
                         {                            
-                            messageBoxCS = Strings.WarningRangeE4 + "\n\n" + Strings.RangeChangingOption;
-                            DialogResult messageBox = MessageBox.Show(form, messageBoxCS, Strings.LKEY_120, MessageBoxButtons.YesNo);
-                            if (messageBox == DialogResult.Yes)
+                            message = Strings.WarningRangeE4 + "\n\n" + Strings.RangeChangingOption;
+                            DialogResult answer = MessageBox.Show(form, message, Strings.LKEY_120, MessageBoxButtons.YesNo);
+                            if (answer == DialogResult.Yes)
                             {
                                 lvChopperCTRL.SendRangeUpdateNeeded(LVEmsGlobal.RangeSelection.Range_125_V);
                             }
@@ -410,7 +408,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     this["FeedbackMaxAI2"].Visible = false;
                     
                     // The dai ranges are read fresh for each branch. If neither range matches
-                    // HIGH_RANGE or LOW_RANGE, no combined field is shown.
+                    // High or Low, no combined field is shown.
                     if (dai.GetInputRangeI(3) == LVEmsGlobal.InputRangeI.Low && dai.GetInputRangeE(3) == LVEmsGlobal.InputRangeE.Low)
                     {
                         this["FeedbackMaxE4LowI4Low"].Visible = true;

@@ -22,7 +22,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// <param name="args">SettingEventArgs instance, containing all the necessary information on a change that was made to a setting.</param>
 		protected void OnSettingsChanged(object sender, SettingEventArgs args)
         {
-            LVChopperCTRL lvc = (RaltaLia.Instruments.LVChopperCTRL.LVChopperCTRL)RaltaLia.LVApp.GetApp(typeof(LVChopperCTRL));
+            LVChopperCTRL app = (LVChopperCTRL)LVApp.GetApp(typeof(LVChopperCTRL));
             LVChopperCTRLModule module = LVChopperCTRL.GetApp().Module;
             LVChopperCTRLModuleForm moduleForm = (RaltaLia.Instruments.LVChopperCTRL.LVChopperCTRLModuleForm)module.ModuleForm;
 
@@ -76,8 +76,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     {
                         base[CONST_CUTOFFFREQ].Up = 4900;
 
-                        // Both sides are cast to int, so a value such as 4900.5 is not seen as
-                        // above the cap and is kept.
                         if ((int)base[CONST_CUTOFFFREQ].Value > (int)base[CONST_CUTOFFFREQ].Up)
                         {
                             base[CONST_CUTOFFFREQ].Value = base[CONST_CUTOFFFREQ].Up;
@@ -171,7 +169,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                     if ((LVEmsChopper.FeedbackRange)base[CONST_FEEDBACKRANGE].Value == LVEmsChopper.FeedbackRange.F4A)
                     {
                         base[CONST_CURRENTCMD].Up = 4.0f;
-                        base[CONST_CURRENTCMD].Bottom = -(4.0f);
+                        base[CONST_CURRENTCMD].Bottom = -4.0f;
                         // The current command goes back to zero on every range change, so a large
                         // command from the wider range never carries over into the 4 A range.
                         base[CONST_CURRENTCMD].Value = 0.0f;
@@ -181,18 +179,18 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
                         // This runs after the limits and values are set, so the range update
                         // follows the settings it describes.
-                        lvc.SendRangeUpdateNeeded(LVEmsGlobal.RangeSelection.rangeFeedback4A);
+                        app.SendRangeUpdateNeeded(LVEmsGlobal.RangeSelection.rangeFeedback4A);
                     }
                     else
                     {
                         base[CONST_CURRENTCMD].Up = FEEDBACK_MAX_I4_MAX_HIGH;
-                        base[CONST_CURRENTCMD].Bottom = -(40.0f);
+                        base[CONST_CURRENTCMD].Bottom = -40.0f;
                         base[CONST_CURRENTCMD].Value = 0.0f;
 
                         base[CONST_CURRENTLIMIT].Up = FEEDBACK_MAX_I4_MAX_HIGH;
                         base[CONST_CURRENTLIMIT].Value = 6.7f;
 
-                        lvc.SendRangeUpdateNeeded(LVEmsGlobal.RangeSelection.rangeFeedback6_7A);
+                        app.SendRangeUpdateNeeded(LVEmsGlobal.RangeSelection.rangeFeedback6_7A);
                     }
 
                     break;
@@ -316,7 +314,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 base[CONST_FREQSWITCH].Bottom = 400;
                                 base[CONST_FREQSWITCH].Value = 1000;
                                 // This function also starts at a 50 duty cycle.
-                                base["DutyCycle"].Value = 50;
+                                base[CONST_DUTYCYCLE].Value = 50;
 
                                 base[CONST_STARTSTOP].Value = StartStopStatus.Stop;
 
