@@ -19,21 +19,21 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         public override object Clone()
         {
-            LVChopperCTRL8960DataScada lVChopperCTRLData = new LVChopperCTRL8960DataScada();
-            mData.CopyTo(lVChopperCTRLData.mData, 0);
-            return lVChopperCTRLData;
+            LVChopperCTRL8960DataScada clone = new LVChopperCTRL8960DataScada();
+            mData.CopyTo(clone.mData, 0);
+            return clone;
         }
 
         public float[] GetAllData()
         {
             float value = 0;
-            short voltageDataArraySize = 7;
-            float[] dataValues = new float[voltageDataArraySize];
+            short valueCount = 7;
+            float[] dataValues = new float[valueCount];
 
             unsafe
             {
                 int i = 0, j = 0;
-                for (j = 0; j < voltageDataArraySize; j++)
+                for (j = 0; j < valueCount; j++)
                 {
                     // Float j starts at byte 4*j. For example, j = 6 reads bytes 24 to 27, the
                     // last four in the buffer.

@@ -22,18 +22,18 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         public override object Clone()
         {
-            LVChopperCTRLDataScada lVChopperCTRLData = new LVChopperCTRLDataScada();
-            mData.CopyTo(lVChopperCTRLData.mData, 0);
-            return lVChopperCTRLData;
+            LVChopperCTRLDataScada clone = new LVChopperCTRLDataScada();
+            mData.CopyTo(clone.mData, 0);
+            return clone;
         }
 
         /// <summary>
         /// Cette fonction permet entre autres de calculer les valeurs de V, I, P, Q et S du buffer d'une board part un module.
         /// </summary>
         /// <param name="moduleIndex">Index du module</param>
-        /// <param name="sf"></param>
+        /// <param name="sampleFrequency"></param>
         /// <returns></returns>
-        public float[] GetAllData(int moduleIndex, float sf)
+        public float[] GetAllData(int moduleIndex, float sampleFrequency)
         {
             float[] dataValues = new float[8];
 
@@ -141,7 +141,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
         {
             int SAMPLES_SIZE = 2048;
             int channelIndex;
-            int sampleIndex;
             int dataPos;
             float[] dataArray = new float[SAMPLES_SIZE];
             float value = 0;

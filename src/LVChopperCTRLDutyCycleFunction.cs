@@ -22,8 +22,6 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                 // other branch passes 0.
                 case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckChopperLS: this.AddFunction("D", 1, new MeterModeDutyCycleQ4()); CurrentFunctionIndex = 0; break;
                 case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.BuckBoost: this.AddFunction("D", 0, new MeterModeDutyCycleQ1Q4()); CurrentFunctionIndex = 0; break;
-                // MeterModeDutyCycleQ1Q4Q2Q5 is used here but is not defined among the modes in
-                // this file.
                 case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FunctionType.FourQuadrantsChopper: this.AddFunction("D", 0, new MeterModeDutyCycleQ1Q4Q2Q5()); CurrentFunctionIndex = 0; break;
                 // Any type not listed above, including ones added later, falls back to a Q1-only
                 // readout.

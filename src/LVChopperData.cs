@@ -19,9 +19,9 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 
         public override object Clone()
         {
-            LVChopperData la = new LVChopperData();
-            mData.CopyTo(la.mData, 0);
-            return la;
+            LVChopperData clone = new LVChopperData();
+            mData.CopyTo(clone.mData, 0);
+            return clone;
         }
 
         // iteration for all channels

@@ -17,8 +17,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		/// </summary>
 		public MeterModeVoltage()
 		{
-			// This constructor registers one DC mode with voltage units, the same as the AC and DC
-			// voltage variants.
+			// This constructor registers one DC mode with voltage units, the same as
+			// MeterModeVoltageDC.
 			InitMode();
 		}
 		

@@ -9,7 +9,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Resources.Translation
     class Images
     {
         private static string res = @"\LVChopperCTRL.ExternalRes.dll";
-        private static string entryAssemblyName = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + @"\";
+        private static string entryAssemblyDir = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + @"\";
 
         internal static string Culture
         {
@@ -23,7 +23,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Resources.Translation
         {
             get
             {
-                return (entryAssemblyName + Culture + res);
+                return (entryAssemblyDir + Culture + res);
             }
         }
 
@@ -40,7 +40,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Resources.Translation
 
                 catch (FileNotFoundException e)
                 {
-                    resAssembly = Assembly.LoadFrom(entryAssemblyName + @"en\" + res);
+                    resAssembly = Assembly.LoadFrom(entryAssemblyDir + @"en\" + res);
                     // We load the default assembly.
                     Trace.WriteLine("LVChopperCtrlImageRes: " + e.ToString());
                 }
