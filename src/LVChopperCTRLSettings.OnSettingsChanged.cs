@@ -344,10 +344,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 base[CONST_KI].Value = 100.0f;
 
                                 // The upper limit for KI depends on the feedback source: 10000
-                                // with Acquisition feedback and 20000 otherwise. The lower bound
+                                // with Speed feedback and 20000 otherwise. The lower bound
                                 // is 0 in both cases. The KI default of 100 fits inside either
                                 // limit.
-                                if ((LVEmsChopper.FeedbackEnum)base[CONST_FEEDBACK].Value == LVEmsChopper.FeedbackEnum.Acquisition)
+                                if ((LVEmsChopper.FeedbackEnum)base[CONST_FEEDBACK].Value == LVEmsChopper.FeedbackEnum.Speed)
                                 {
                                     base[CONST_KI].Bottom = 0.0f;
                                     base[CONST_KI].Up = 10000.0f;
@@ -390,7 +390,7 @@ namespace RaltaLia.Instruments.LVChopperCTRL
                                 base[CONST_KP].Value = 2.0f;
                                 base[CONST_KI].Value = 100.0f;
 
-                                if ((LVEmsChopper.FeedbackEnum)base[CONST_FEEDBACK].Value == LVEmsChopper.FeedbackEnum.Acquisition)
+                                if ((LVEmsChopper.FeedbackEnum)base[CONST_FEEDBACK].Value == LVEmsChopper.FeedbackEnum.Speed)
                                 {
                                     base[CONST_KI].Bottom = 0.0f;
                                     base[CONST_KI].Up = 10000.0f;

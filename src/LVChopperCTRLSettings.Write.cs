@@ -407,14 +407,14 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 			// and the last write wins.
 			switch ((RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum)this["Feedback"].Value)
 			{
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum.U:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum.E4:
 					// Input index 3 is read here for the E4 and I4 ranges.
 					if (iEmsDaiController.GetInputRangeE(3) == RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeE.High)
 						WriteSetting("FeedbackMaxE4High");
 					else
 						WriteSetting("FeedbackMaxE4Low");
 					break;
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum.I:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum.I4:
 					if (iEmsDaiController.GetInputRangeI(3) == RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI.High)
 						WriteSetting("FeedbackMaxI4High");
 					else
@@ -423,10 +423,10 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum.Speed:
 					WriteSetting("FeedbackMaxSpeed");
 					break;
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum.E46359:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum.AI2:
 					WriteSetting("FeedbackMaxAI2");
 					break;
-				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum.Calculated:
+				case RaltaLia.LVDacEms.LVEmsCommon.LVEmsChopper.FeedbackEnum.EI:
 					// The four range combinations are checked one by one; if the controller
 					// returns any other range value, no maximum is sent.
 					if (iEmsDaiController.GetInputRangeE(3) == RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeE.Low && iEmsDaiController.GetInputRangeI(3) == RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI.Low)

@@ -148,14 +148,15 @@ namespace RaltaLia.Instruments.LVChopperCTRL
 		private RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI   rangeI4 = RaltaLia.LVDacEms.LVEmsCommon.LVEmsGlobal.InputRangeI.Low;
 		private LVEmsChopper.FeedbackRange				feedbackRange = LVEmsChopper.FeedbackRange.F6_7A;
 		/// <summary>
-		/// Each FeedbackMax* property has its own field, named after it. All
-		/// start at 400, the FeedbackMaxE4High default and the upper bound of its 10 to 400 range.
+		/// Each FeedbackMax* property has its own field, named after it. Each starts at
+		/// the value that UpdateFeedback gives it when its range is chosen: the upper bound
+		/// of its allowed range.
 		/// </summary>
 		private float									feedbackMaxE4High = 400f;
-		private float									feedbackMaxE4Low = 400f, feedbackMaxI4High = 400f, feedbackMaxI4Low = 400f;
-		private float									feedbackMaxSpeed = 400f, feedbackMaxAI2 = 400f;
-		private float									feedbackMaxE4LowI4Low = 400f, feedbackMaxE4HighI4Low = 400f;
-		private float									feedbackMaxE4LowI4High = 400f, feedbackMaxE4HighI4High = 400f;
+		private float									feedbackMaxE4Low = 75f, feedbackMaxI4High = FEEDBACK_MAX_I4_MAX_HIGH, feedbackMaxI4Low = FEEDBACK_MAX_I4_MAX_LOW;
+		private float									feedbackMaxSpeed = FEEDBACK_MAX_SPEED_MAX, feedbackMaxAI2 = FEEDBACK_MAX_AI2_MAX;
+		private float									feedbackMaxE4LowI4Low = FEEDBACK_MAX_E4_LOW_I4_LOW, feedbackMaxE4HighI4Low = FEEDBACK_MAX_E4_HIGH_I4_LOW;
+		private float									feedbackMaxE4LowI4High = FEEDBACK_MAX_E4_LOW_I4_HIGH, feedbackMaxE4HighI4High = FEEDBACK_MAX_E4_HIGH_I4_HIGH;
 		private LVEmsChopper.RotationEnum				rotation;
         /// <summary>
         /// This field holds a previous Rotation value, separate from the current one.

@@ -105,6 +105,8 @@ namespace RaltaLia.Instruments.LVChopperCTRL.Tests
         [Fact]
         public void AFeedbackMaximumIsSentAsTheFractionOfItsRange()
         {
+            // The start writes the E4 feedback's maximum, 75 of the low E4 range's 80.
+            Assert.Contains("9063[0] SetChopperFeedbackMax 0.9375", app.Since(0).TakeWhile(l => l != "9063[0] OpenChoppers"));
             Assert.Contains("9063[0] SetChopperFeedbackMax 0.5", Set("FeedbackMaxI4Low", 2f));
             Assert.Contains("9063[0] SetChopperFeedbackMax 0.25", Set("FeedbackMaxE4High", 200f));
             // Each maximum keeps its own value.

@@ -53,7 +53,7 @@ namespace RaltaLia.LVDacEms.LVEmsCommon
         }
 
         public enum DCBusEnum { Bus120, DCBUS, High, Unipolar, Bipolar, NoBus }
-        public enum FeedbackEnum { E4 = 0, I4 = 1, Speed = 2, AI2 = 3, EI = 4, Acquisition, Calculated, E46359, I, U }
+        public enum FeedbackEnum { E4 = 0, I4 = 1, Speed = 2, AI2 = 3, EI = 4 }
         public enum FeedbackRange { F6_7A, F4A }
         public enum ModulationTypeEnum { LVEmsChopperModulationSine, LVEmsChopperModulationSquare }
         public enum PulleyRatio { N505, r1Over1, Ratio3to1 }
